@@ -1,0 +1,13 @@
+namespace MelvoTor
+{
+    /// <summary>
+    /// Type passed as the sender in LeaderboardDelegate callbacks.
+    /// </summary>
+    public class LeaderboardsManager
+    {
+        public LeaderboardsManager()
+        {
+        }
+
+    }
+}

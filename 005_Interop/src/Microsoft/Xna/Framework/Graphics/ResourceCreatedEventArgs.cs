@@ -1,0 +1,11 @@
+using System;
+
+namespace Microsoft.Xna.Framework.Graphics
+{
+    /// <summary>
+    /// Provides information for the ResourceCreated event.
+    /// </summary>
+    public sealed class ResourceCreatedEventArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,28 @@
+#region Using Statements
+using System;
+#endregion Using Statements
+
+namespace Microsoft.Xna.Framework.Net
+{
+    #region GamerLeftEventArgs
+
+
+    /// <summary>
+    /// Carries the departing gamer. The constructor stores it as given, with no null check.
+    /// </summary>
+    public class GamerLeftEventArgs : EventArgs
+    {
+        #region Fields
+        private NetworkGamer gamer;
+        #endregion
+
+        #region Public Properties
+        public NetworkGamer Gamer { get { return gamer; } }
+        #endregion
+        
+        #region Public Constructor
+        public GamerLeftEventArgs(NetworkGamer gamer) { this.gamer = gamer; }
+        #endregion
+    }
+    #endregion
+}

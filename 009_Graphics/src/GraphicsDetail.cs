@@ -1,0 +1,26 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Content;
+
+namespace Graphics
+{
+    /// <summary>
+    /// Different levels of graphic detail.
+    /// </summary>
+    public enum GraphicsDetail
+    {
+        /// <summary>
+        /// Low detail
+        /// </summary>
+        Low,
+        /// <summary>
+        /// Medium detail
+        /// </summary>
+        Medium,
+        /// <summary>
+        /// High detail
+        /// </summary>
+        High
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Syrovio
+{
+	/// <summary>
+	/// Delegate invoked by the event ComparingPlayerStats
+	/// </summary>
+	public delegate void AchievementManagerDelegate();
+}
