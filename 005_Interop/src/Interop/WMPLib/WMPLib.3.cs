@@ -12,40 +12,40 @@ namespace Interop.WMPLib {
 		/// <summary>
 		/// Colors travel as BSTR strings, not as numeric values, so callers pass and receive text.
 		/// </summary>
-		string backgroundColor { [return: MarshalAs (UnmanagedType.BStr), DispId (0x15ec)] get; [DispId (0x15ec)] set; }
-		string backgroundImage { [return: MarshalAs (UnmanagedType.BStr), DispId (0x15f1)] get; [DispId (0x15f1)] set; }
-		string backgroundSplitColor { [return: MarshalAs (UnmanagedType.BStr), DispId (0x1622)] get; [DispId (0x1622)] set; }
+		string backgroundColor { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x15ec)] get; [DispId (0x15ec)] set; }
+		string backgroundImage { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x15f1)] get; [DispId (0x15f1)] set; }
+		string backgroundSplitColor { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x1622)] get; [DispId (0x1622)] set; }
 		/// <summary>
 		/// VariantBool marshals as a 16-bit VARIANT_BOOL, where true is -1. A plain bool would
 		/// marshal as a 4-bit-wide Win32 BOOL and would not match what the dispatch interface
 		/// expects.
 		/// </summary>
-		bool allowColumnSorting { [return: MarshalAs (UnmanagedType.VariantBool), DispId (0x15f3)] get; [DispId (0x15f3)] set; }
-		bool allowItemEditing { [return: MarshalAs (UnmanagedType.VariantBool), DispId (0x15f2)] get; [DispId (0x15f2)] set; }
-		bool checkboxesVisible { [return: MarshalAs (UnmanagedType.VariantBool), DispId (0x15e9)] get; [DispId (0x15e9)] set; }
+		bool allowColumnSorting { [return: MarshalAs (UnmanagedType.VariantBool)] [DispId (0x15f3)] get; [DispId (0x15f3)] set; }
+		bool allowItemEditing { [return: MarshalAs (UnmanagedType.VariantBool)] [DispId (0x15f2)] get; [DispId (0x15f2)] set; }
+		bool checkboxesVisible { [return: MarshalAs (UnmanagedType.VariantBool)] [DispId (0x15e9)] get; [DispId (0x15e9)] set; }
 		int columnCount { [DispId (0x15e3)] get; }
-		string columnOrder { [return: MarshalAs (UnmanagedType.BStr), DispId (0x15e4)] get; [DispId (0x15e4)] set; }
-		string columns { [return: MarshalAs (UnmanagedType.BStr), DispId (0x15e2)] get; [DispId (0x15e2)] set; }
-		bool columnsVisible { [return: MarshalAs (UnmanagedType.VariantBool), DispId (0x15e5)] get; [DispId (0x15e5)] set; }
-		bool copying { [return: MarshalAs (UnmanagedType.VariantBool), DispId (0x15f6)] get; [DispId (0x15f6)] set; }
-		string disabledItemColor { [return: MarshalAs (UnmanagedType.BStr), DispId (0x15ee)] get; [DispId (0x15ee)] set; }
-		string dropDownBackgroundImage { [return: MarshalAs (UnmanagedType.BStr), DispId (0x1616)] get; [DispId (0x1616)] set; }
-		string dropDownImage { [return: MarshalAs (UnmanagedType.BStr), DispId (0x1615)] get; [DispId (0x1615)] set; }
-		string dropDownList { [return: MarshalAs (UnmanagedType.BStr), DispId (0x15f4)] get; [DispId (0x15f4)] set; }
-		string dropDownToolTip { [return: MarshalAs (UnmanagedType.BStr), DispId (0x15f5)] get; [DispId (0x15f5)] set; }
-		bool dropDownVisible { [return: MarshalAs (UnmanagedType.VariantBool), DispId (0x15e7)] get; [DispId (0x15e7)] set; }
-		bool editButtonVisible { [return: MarshalAs (UnmanagedType.VariantBool), DispId (0x1614)] get; [DispId (0x1614)] set; }
-		string foregroundColor { [return: MarshalAs (UnmanagedType.BStr), DispId (0x15ed)] get; [DispId (0x15ed)] set; }
+		string columnOrder { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x15e4)] get; [DispId (0x15e4)] set; }
+		string columns { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x15e2)] get; [DispId (0x15e2)] set; }
+		bool columnsVisible { [return: MarshalAs (UnmanagedType.VariantBool)] [DispId (0x15e5)] get; [DispId (0x15e5)] set; }
+		bool copying { [return: MarshalAs (UnmanagedType.VariantBool)] [DispId (0x15f6)] get; [DispId (0x15f6)] set; }
+		string disabledItemColor { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x15ee)] get; [DispId (0x15ee)] set; }
+		string dropDownBackgroundImage { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x1616)] get; [DispId (0x1616)] set; }
+		string dropDownImage { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x1615)] get; [DispId (0x1615)] set; }
+		string dropDownList { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x15f4)] get; [DispId (0x15f4)] set; }
+		string dropDownToolTip { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x15f5)] get; [DispId (0x15f5)] set; }
+		bool dropDownVisible { [return: MarshalAs (UnmanagedType.VariantBool)] [DispId (0x15e7)] get; [DispId (0x15e7)] set; }
+		bool editButtonVisible { [return: MarshalAs (UnmanagedType.VariantBool)] [DispId (0x1614)] get; [DispId (0x1614)] set; }
+		string foregroundColor { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x15ed)] get; [DispId (0x15ed)] set; }
 		float hueShift { [DispId (0x1617)] get; [DispId (0x1617)] set; }
 		int itemCount { [DispId (0x160b)] get; }
-		string itemErrorColor { [return: MarshalAs (UnmanagedType.BStr), DispId (0x160a)] get; [DispId (0x160a)] set; }
-		string itemPlayingBackgroundColor { [return: MarshalAs (UnmanagedType.BStr), DispId (0x15f0)] get; [DispId (0x15f0)] set; }
-		string itemPlayingColor { [return: MarshalAs (UnmanagedType.BStr), DispId (0x15ef)] get; [DispId (0x15ef)] set; }
-		string itemSelectedBackgroundColor { [return: MarshalAs (UnmanagedType.BStr), DispId (0x1620)] get; [DispId (0x1620)] set; }
-		string itemSelectedBackgroundFocusLostColor { [return: MarshalAs (UnmanagedType.BStr), DispId (0x1621)] get; [DispId (0x1621)] set; }
-		string itemSelectedColor { [return: MarshalAs (UnmanagedType.BStr), DispId (0x161e)] get; [DispId (0x161e)] set; }
-		string itemSelectedFocusLostColor { [return: MarshalAs (UnmanagedType.BStr), DispId (0x161f)] get; [DispId (0x161f)] set; }
-		string leftStatus { [return: MarshalAs (UnmanagedType.BStr), DispId (0x1612)] get; [DispId (0x1612)] set; }
+		string itemErrorColor { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x160a)] get; [DispId (0x160a)] set; }
+		string itemPlayingBackgroundColor { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x15f0)] get; [DispId (0x15f0)] set; }
+		string itemPlayingColor { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x15ef)] get; [DispId (0x15ef)] set; }
+		string itemSelectedBackgroundColor { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x1620)] get; [DispId (0x1620)] set; }
+		string itemSelectedBackgroundFocusLostColor { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x1621)] get; [DispId (0x1621)] set; }
+		string itemSelectedColor { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x161e)] get; [DispId (0x161e)] set; }
+		string itemSelectedFocusLostColor { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x161f)] get; [DispId (0x161f)] set; }
+		string leftStatus { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x1612)] get; [DispId (0x1612)] set; }
 		/// <summary>
 		/// The getter and the setter share one DispId, because IDispatch tells them apart by the
 		/// property-get or property-put invoke flag, not by separate ids.
@@ -54,12 +54,12 @@ namespace Interop.WMPLib {
 			[DispId (0x15e1)] get;
 			[DispId (0x15e1)] set;
 		}
-		bool playlistItemsVisible { [return: MarshalAs (UnmanagedType.VariantBool), DispId (0x15e8)] get; [DispId (0x15e8)] set; }
-		string rightStatus { [return: MarshalAs (UnmanagedType.BStr), DispId (0x1613)] get; [DispId (0x1613)] set; }
+		bool playlistItemsVisible { [return: MarshalAs (UnmanagedType.VariantBool)] [DispId (0x15e8)] get; [DispId (0x15e8)] set; }
+		string rightStatus { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x1613)] get; [DispId (0x1613)] set; }
 		float saturation { [DispId (0x1618)] get; [DispId (0x1618)] set; }
-		string statusColor { [return: MarshalAs (UnmanagedType.BStr), DispId (0x161a)] get; [DispId (0x161a)] set; }
-		string statusTextColor { [return: MarshalAs (UnmanagedType.BStr), DispId (0x1623)] get; [DispId (0x1623)] set; }
-		bool toolbarVisible { [return: MarshalAs (UnmanagedType.VariantBool), DispId (0x161c)] get; [DispId (0x161c)] set; }
+		string statusColor { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x161a)] get; [DispId (0x161a)] set; }
+		string statusTextColor { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x1623)] get; [DispId (0x1623)] set; }
+		bool toolbarVisible { [return: MarshalAs (UnmanagedType.VariantBool)] [DispId (0x161c)] get; [DispId (0x161c)] set; }
 		[DispId (0x15f7)]
 		void copy ();
 		[DispId (0x15f8)]
@@ -104,8 +104,8 @@ namespace Interop.WMPLib {
 
 	[ComImport, TypeLibType (TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), Guid ("5D0AD945-289E-45C5-A9C6-F301F0152108"), InterfaceType (ComInterfaceType.InterfaceIsIDispatch)]
 	public interface IWMPPluginUIHost {
-		string backgroundColor { [return: MarshalAs (UnmanagedType.BStr), DispId (0x1839)] get; [DispId (0x1839)] set; }
-		string objectID { [return: MarshalAs (UnmanagedType.BStr), DispId (0x183a)] get; [DispId (0x183a)] set; }
+		string backgroundColor { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x1839)] get; [DispId (0x1839)] set; }
+		string objectID { [return: MarshalAs (UnmanagedType.BStr)] [DispId (0x183a)] get; [DispId (0x183a)] set; }
 		/// <summary>
 		/// The property value comes back as an untyped object (a VARIANT), so callers must cast it
 		/// to the type they expect.
