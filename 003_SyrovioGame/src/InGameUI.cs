@@ -15,10 +15,6 @@ using Logic.Metrics;
 
 namespace SyrovioGame
 {
-	public delegate void InGameScreensDelegate();
-
-    public delegate void InGameUIDelegate(object sender);
-
     /// <summary>
     /// The label starts one text line below the multiplier, at the same X. Example: 720 high gives
     /// y = 36; a 40 high glyph puts it at Y 76.
@@ -139,7 +135,7 @@ namespace SyrovioGame
             startScreen = new WaitingToStartScreen(game.SetupInfo, spriteBatch,fullScreen);
 
             //Should we show the first level help screen?
-            bool showFirstLevelHelp = game.SetupInfo.GameType == GameType.ClassicGame && game.SetupInfo.Level.LevelPosition == 1 && game.SetupInfo.User.ShowTipsOnLevel(game.SetupInfo.LevelName, game.SetupInfo.GameType);
+            bool showFirstLevelHelp = game.SetupInfo.GameType == GameType.NormalGame && game.SetupInfo.Level.LevelPosition == 1 && game.SetupInfo.User.ShowTipsOnLevel(game.SetupInfo.LevelName, game.SetupInfo.GameType);
             if (showFirstLevelHelp)
             {
                 firstTimeHelpScreen = new FirstTimeHelpScreen(game.SetupInfo, spriteBatch, fullScreen);
@@ -600,7 +596,7 @@ namespace SyrovioGame
         private int SaveGameResultsInUserInfo(int score)
         {
             //Only store results when the game has been won
-            if ( game.SetupInfo.GameFinishedInfo.FinishReason != GameFinishReason.WinGame )
+            if ( game.SetupInfo.GameFinishedInfo.FinishReason != GameFinishReason.PlayerWins )
                 return -1;
 
             //Get the info for passing to the next level
@@ -619,7 +615,7 @@ namespace SyrovioGame
             //Update Scores
             switch (game.SetupInfo.GameType)
             {
-                case GameType.ClassicGame:
+                case GameType.NormalGame:
                     // A best score is only replaced by a strictly higher one. The rating is always
                     // recomputed from the best score, never from this run alone.
                     if (levelInfo.BestScoreNormal < score)
@@ -635,7 +631,7 @@ namespace SyrovioGame
                     levelInfo.RatingTimeTrial = GetGameRating(topScore);
                     break;
 
-                case GameType.Coop:
+                case GameType.CoopGame:
                     if (levelInfo.BestScoreCoop < score)
                         levelInfo.BestScoreCoop = score;
                     topScore = levelInfo.BestScoreCoop;
@@ -674,7 +670,7 @@ namespace SyrovioGame
             GameRating rating = GetGameRating(finalScore);
             
             //Save results in the game's level
-            game.SetupInfo.GameFinishedInfo.FinishReason = GameFinishReason.WinGame;
+            game.SetupInfo.GameFinishedInfo.FinishReason = GameFinishReason.PlayerWins;
             game.SetupInfo.GameFinishedInfo.PlayerScore = finalScore;
             game.SetupInfo.GameFinishedInfo.Rating = rating;
             game.SetupInfo.GameFinishedInfo.ScreenAfterGame = ScreenAfterGame.InGameEndScreen;
@@ -708,7 +704,7 @@ namespace SyrovioGame
         public void LoseGame()
         {
             //Save results in the game's level
-            game.SetupInfo.GameFinishedInfo.FinishReason = GameFinishReason.Died;
+            game.SetupInfo.GameFinishedInfo.FinishReason = GameFinishReason.PlayerLoses;
             game.SetupInfo.GameFinishedInfo.PlayerScore = game.PlayerManager.GetPlayer(0).Score;
             game.SetupInfo.GameFinishedInfo.ScreenAfterGame = ScreenAfterGame.InGameEndScreen;
             game.Canvas.Finished = true;
@@ -1032,7 +1028,7 @@ namespace SyrovioGame
 
         public void OnGamepadPauseGame(object sender, GamePadEventArgs args)
         {
-            InputType t = args.playerIndex;
+            InputType t = args.inputType;
             if (!ValidInputType(t))
                 return;
             // The same button toggles both ways. SetPause only acts from Playing or Paused, so
@@ -1050,11 +1046,11 @@ namespace SyrovioGame
 
         public void OnPauseGoBackToMenu()
         {
-            game.SetupInfo.GameFinishedInfo.FinishReason = GameFinishReason.Quit;
+            game.SetupInfo.GameFinishedInfo.FinishReason = GameFinishReason.QuitThroughMenu;
             // A score of -1 marks a quit with no result, and the game returns to the area map, not
             // the end screen.
             game.SetupInfo.GameFinishedInfo.PlayerScore = -1;
-            game.SetupInfo.GameFinishedInfo.ScreenAfterGame = ScreenAfterGame.AreaMap;
+            game.SetupInfo.GameFinishedInfo.ScreenAfterGame = ScreenAfterGame.LevelSection;
             OnGoBackToMenu();
         }
 

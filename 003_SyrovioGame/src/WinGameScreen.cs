@@ -387,16 +387,16 @@ namespace SyrovioGame
             Color color = Color.Red;
             switch (rating)
             {
-                case GameRating.ONE_STAR:
+                case GameRating.A:
                     color = Color.LightGreen;
                     break;
-                case GameRating.TWO_STARS :
+                case GameRating.B :
                     color = Color.Lavender;
                     break;
-                case GameRating.THREE_STARS:
+                case GameRating.C:
                     color = Color.Violet;
                     break;
-                case GameRating.FOUR_STARS:
+                case GameRating.D:
                     color = Color.Red;
                     break;
             }

@@ -10,29 +10,6 @@ using System.Threading;
 
 namespace Syrovio
 {
-    public enum AchievementType
-    {
-        ScreenCleared,
-        ScreenClearedTimeTrial,
-        AllStarsInScreen,
-        EnemyKilled,
-        AcquirePowerUp,
-        NoLivesLost,
-        Chapter1Completed,
-        Chapter2Completed,
-        Chapter3Completed,
-        Chapter4Completed,
-        GameCompletedNormal,
-        GameCompletedTimeTrial,
-        AllStarsGameNormal,
-        AllStarsGameTimeTrial,
-        FinishWith5Enemies,
-        FinishWitn1SecLeft,
-        KillEnemyInIce,
-        FinishWith2Crabs
-    }
-
-    public delegate void AchievementManagerDelegate();
     public class AchievementsManager
     {
         public const string AchievementsFilename = "AlviTra/Achievements.xml";

@@ -6,7 +6,7 @@ using Shared.Utils;
 using Microsoft.Xna.Framework.Graphics;
 using Shared.Particles;
 using Graphics;
-using Graphics.Pond;
+using static Graphics.Pond;
 using Shared.ResourceManagement;
 using Shared.Drawing;
 using Shared.Graphics;
@@ -118,7 +118,8 @@ namespace Logic
 		{
 			Spawning,
 			Playing,
-			Dead
+			Dead,
+			Respawnable
 		}
 
 		protected State state = State.Dead;

@@ -385,7 +385,7 @@ namespace Logic
 			validInitialPos[0] = new CanvasPoint( this, startPos );
 		}
 
-		public void LoadContent( ParticleSystemManager partSystemMgr )
+		public void LoadContent( Graphics.ParticleSystemManager partSystemMgr )
 		{
 			//	setup threadRenderer
 			threadRenderer.LoadContent( setupInfo.Content );
@@ -727,7 +727,7 @@ namespace Logic
 				//	normalized vars w. canvas size packed
 				float nX = -0.5f * levelDesc.Width	+ (float)rand.NextDouble() * levelDesc.Width; 
 				float nY = -0.5f * levelDesc.Height + (float)rand.NextDouble() * levelDesc.Height;
-				CanvasForceDesc desc = null;
+				CanvasForceDesc desc = default;
 
 				if ( levelDesc.DropEventDesc.UseDefaultCanvasForceReaction )
 				{
@@ -817,7 +817,7 @@ namespace Logic
 				SlowDownAreaEnemy slowDownAreaEnemy = enemiesManager.GetEnemy( i ) as SlowDownAreaEnemy;
 				if ( slowDownAreaEnemy != null )
 				{
-					if ( slowDownAreaEnemy.Type == EnemyType.SlowdownArea )
+					if ( slowDownAreaEnemy.Type == EnemyType.SlowDownArea )
 					{
 						slowDownAreas.Add( slowDownAreaEnemy );
 					}

@@ -272,7 +272,7 @@ namespace Logic
             switch(info.EnemyDesc.Type)
             {
                 // Normal enemies.
-                case EnemyType.Basic:           enemy = new BasicEnemy(this, info); break;
+                case EnemyType.PingPong:           enemy = new BasicEnemy(this, info); break;
                 case EnemyType.Jellyfish:       enemy = new JellyfishEnemy(this, info); break;
                 case EnemyType.Worm:            enemy = new WormEnemy(this, info); break;
                 case EnemyType.Hunter:          enemy = new HunterEnemy(this, info); break;
@@ -281,7 +281,7 @@ namespace Logic
                 case EnemyType.Bomber:          enemy = new BomberEnemy(this, info); break;
                 case EnemyType.Wall:            enemy = new WallEnemy(this, info); break;
                 case EnemyType.Lava:            enemy = new LavaEnemy(this, info); break;
-                case EnemyType.SlowDown:        enemy = new SlowDownAreaEnemy(this, info); break;
+                case EnemyType.SlowDownArea:        enemy = new SlowDownAreaEnemy(this, info); break;
                 case EnemyType.BackgroundMonster: enemy = new BackgroundMonster(this, info); break;
                 case EnemyType.BackgroundFishBank: enemy = new BackgroundFishBank(this, info); break;
 
@@ -618,7 +618,7 @@ namespace Logic
         {
             switch (powerUp.PowerUpType)
             {
-                case PowerUpType.SlowDown:
+                case PowerUpType.SlowDownEnemies:
                     // We must slow-down all enemies here.
                     this.slowDownActive = true;
                     this.elapsedSlowDownTime = 0;

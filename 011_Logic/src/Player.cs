@@ -996,29 +996,29 @@ namespace Logic
         {
             switch (powerUp.PowerUpType)
             {
-                case PowerUpType.ScoreMultiplier:
+                case PowerUpType.ScoreMultiplicator:
                     {
                         scoreMultiplier += powerUp.PowerUpScoreMultiplicatorInc;
                     } break;
 
-                case PowerUpType.ExtraTime:
+                case PowerUpType.Time:
                     {
                         if (TimeIncreasedEvent != null)
                             TimeIncreasedEvent(this, powerUp.PowerUpExtraTime);
                     } break;
 
-                case PowerUpType.TimeStop:
+                case PowerUpType.Shield:
                     {
                         shieldActive = true;
                         elapsedShieldTime = 0.0f;
                         targetShieldTime = powerUp.PowerUpShieldDuration;
                     } break;
 
-                case PowerUpType.FriendEnemy:
+                case PowerUpType.SlowDownEnemies:
                     {
                         manager.Canvas.EnemiesManager.StartPowerUp(powerUp);
                     } break;
-                case PowerUpType.ExtraLive:
+                case PowerUpType.ExtraLife:
                     {
                         LivesLeft++;
                     }break;
@@ -1118,7 +1118,7 @@ namespace Logic
             // Gamepad input types are assumed to share values with PlayerIndex One to Four, so
             // inputType is cast to a pad index.
             Debug.Assert((int)inputType >= (int)PlayerIndex.One && (int)inputType <= (int)PlayerIndex.Four);
-            GamePadState state = GamePad.GetState(inputType);
+            GamePadState state = GamePad.GetState((PlayerIndex)inputType);
 
             inputs.direction = state.ThumbSticks.Left;
             // The stick Y axis is flipped because the board's Y grows downward.

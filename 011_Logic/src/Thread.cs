@@ -454,6 +454,56 @@ namespace Logic
 		}
 
 		/// <summary>
+		/// Gives the distance from the Thread to a given point, and the closest point of the thread.
+		/// </summary>
+		public float DistanceToPoint(Point pt, out Point closestPt)
+		{
+			closestPt = this.AdaptPointToThread(pt).pos;
+			return this.DistanceToPoint(pt);
+		}
+
+		/// <summary>
+		/// Checks if two (horizontal or vertical) threads intersect. If they do, itPoint gets the
+		/// intersection point closest to the start of the first thread.
+		/// </summary>
+		public static bool Intersect(Thread a, Thread b, ref Point itPoint)
+		{
+			if (a.IsHorizontal != b.IsHorizontal)
+			{
+				// One horizontal, one vertical: they can only cross at one point.
+				Thread h = a.IsHorizontal ? a : b;
+				Thread v = a.IsHorizontal ? b : a;
+				Point cross = new Point(v.StartPoint.X, h.StartPoint.Y);
+				if (h.PointInThread(cross) && v.PointInThread(cross))
+				{
+					itPoint = cross;
+					return true;
+				}
+				return false;
+			}
+
+			// Parallel threads intersect only if they overlap: take the overlapping end point
+			// closest to the start of the first thread.
+			Point[] candidates = { a.StartPoint, a.EndPoint, b.StartPoint, b.EndPoint };
+			bool found = false;
+			float minDist = float.MaxValue;
+			foreach (Point pt in candidates)
+			{
+				if (a.PointInThread(pt) && b.PointInThread(pt))
+				{
+					float dist = GeometryUtils2D.Distance(a.StartPoint, pt);
+					if (dist < minDist)
+					{
+						minDist = dist;
+						itPoint = pt;
+						found = true;
+					}
+				}
+			}
+			return found;
+		}
+
+		/// <summary>
 		/// Gives the distance from the Thread to a given point.
 		/// </summary>
 		public float DistanceToPoint(Vector2 pos)

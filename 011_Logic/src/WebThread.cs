@@ -522,6 +522,31 @@ namespace Logic
             return crossingThread != null;
         }
 
+        //Checks if the given thread touches the web; newEnd is the touching point closest to its start
+        public bool IntersectsWeb(Thread t, out Point newEnd)
+        {
+            newEnd = t.EndPoint;
+            bool intersects = false;
+            float minDist = float.MaxValue;
+
+            foreach (Thread webThread in threads)
+            {
+                Point itPoint = new Point();
+                if (Thread.Intersect(t, webThread, ref itPoint))
+                {
+                    float dist = GeometryUtils2D.Distance(t.StartPoint, itPoint);
+                    if (dist < minDist)
+                    {
+                        minDist = dist;
+                        newEnd = itPoint;
+                        intersects = true;
+                    }
+                }
+            }
+
+            return intersects;
+        }
+
         //Checks if a circile intersects any of the threads...
         public bool DoesCircleIntersectWeb(Vector2 center, float radius, out Vector2 bestPosOut, out Thread intersectingThread)
         {

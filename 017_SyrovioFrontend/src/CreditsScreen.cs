@@ -132,7 +132,7 @@ namespace SyrovioFrontend
         public void OnGamePadGoBackEvent(object sender, GamePadEventArgs args)
         {
             // Only the gamepad mapped to the active input type can leave this screen.
-            if (GamePadHelpers.PlayerToInputType(args.playerIndex) != activeInputType) return;
+            if (InputManager.GetInputTypeForPlayerIndex(args.playerIndex) != activeInputType) return;
             if (GoBackToMainMenu != null) GoBackToMainMenu(this);
         }
 

@@ -189,13 +189,13 @@ namespace SyrovioFrontend
         {
             // Only the gamepad that maps to the active input type may leave the screen; presses
             // from other pads are ignored.
-            if (GamePadHelpers.PlayerToInputType(args.playerIndex) != activeInputType) return;
+            if (InputManager.GetInputTypeForPlayerIndex(args.playerIndex) != activeInputType) return;
             if (GoBackToMainMenu != null) GoBackToMainMenu(this);
         }
 
         public void OnGamePadGoToNextHelpScreen(object sender, GamePadEventArgs args)
         {
-            if (GamePadHelpers.PlayerToInputType(args.playerIndex) != activeInputType) return;
+            if (InputManager.GetInputTypeForPlayerIndex(args.playerIndex) != activeInputType) return;
             if (GoToNextHelpScreen != null) GoToNextHelpScreen(this);
         }
 

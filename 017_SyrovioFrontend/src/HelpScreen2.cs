@@ -414,7 +414,7 @@ namespace SyrovioFrontend
         {
             // Compares the active input type with the pad's player index, so only the controller
             // that opened the screen can leave it.
-            if (activeInputType != args.playerIndex)
+            if (activeInputType != args.inputType)
                 return;
 
             // We don't care what state the action button is in, because
@@ -435,7 +435,7 @@ namespace SyrovioFrontend
                                                 GamePadEventArgs args)
         {
             // Same ownership check as going back: only the active pad may advance.
-            if (activeInputType != args.playerIndex)
+            if (activeInputType != args.inputType)
                 return;
 
             if (onGotoNextHelpScreen != null)

@@ -687,7 +687,7 @@ namespace SyrovioFrontend
             {
                 // The pad's player index becomes the active input type, which later screens
                 // compare with args.playerIndex.
-                ActiveUserInputType = args.playerIndex;
+                ActiveUserInputType = args.inputType;
                 state = ScreenState.SigningInUser;
                 StartSignInProcess();
             }
@@ -732,7 +732,7 @@ namespace SyrovioFrontend
             // Start does the same as A, so either button begins the game.
             if (state == ScreenState.WaitingForButtonPress)
             {
-                ActiveUserInputType = args.playerIndex;
+                ActiveUserInputType = args.inputType;
                 state = ScreenState.SigningInUser;
                 StartSignInProcess();
             }

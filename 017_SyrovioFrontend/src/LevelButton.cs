@@ -254,19 +254,19 @@ namespace SyrovioFrontend
 			
 			switch (rating)
 			{
-				case GameRating.Purgatory:
+				case GameRating.A:
 					color = Color.LightGreen;
 				break;
 				
-				case GameRating.Experienced:
+				case GameRating.B:
 					color = Color.Lavender;
 				break;
 				
-				case GameRating.LoveToPlay:
+				case GameRating.C:
 					color = Color.Violet;
 				break;
 				
-				case GameRating.Hardcore:
+				case GameRating.D:
 					color = Color.Red;
 				break;
 			}
@@ -282,7 +282,7 @@ namespace SyrovioFrontend
 		float timeChangingSize = 0;
 		
 		bool showRating = false;
-		GameRating rating = GameRating.Hardcore;
+		GameRating rating = GameRating.D;
 		
 		SpriteFont font = null;
 		Texture2D lockedTexture = null;

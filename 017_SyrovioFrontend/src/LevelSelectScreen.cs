@@ -174,7 +174,7 @@ namespace SyrovioFrontend
 
             switch (setupInfo.GameType)
             {
-                case GameType.AdventureGame:
+                case GameType.NormalGame:
                     this.gameModeLabel.Text = "Adventure Game";
                     break;
                 case GameType.TimeTrial:

@@ -93,7 +93,7 @@ namespace SyrovioFrontend
             this.TextColor = Color.LightBlue;
             this.SelImageColor = Color.White;
             this.NonSelImageColor = Color.LightGray;
-            this.GameMode = GameType.AdventureGame;
+            this.GameMode = GameType.NormalGame;
         }
 
         public LevelSelectorControl(Screen screen, string fontName,
@@ -108,7 +108,7 @@ namespace SyrovioFrontend
             this.TextColor = Color.LightBlue;
             this.SelImageColor = Color.White;
             this.NonSelImageColor = Color.LightGray;
-            this.GameMode = GameType.AdventureGame;
+            this.GameMode = GameType.NormalGame;
         }
 
         /// <summary>
@@ -458,7 +458,7 @@ namespace SyrovioFrontend
                 // GameLevels must hold at least numLevelSets*9-9 levels for this index to be
                 // valid.
                 LevelUserRecords userRecords = User.GetLevelInfo(LevelManager.Instance.GameLevels[idx].Name);
-                if (gameMode == GameType.AdventureGame && userRecords.BestScoreNormal == 0)
+                if (gameMode == GameType.NormalGame && userRecords.BestScoreNormal == 0)
                     break;
                 if (gameMode == GameType.TimeTrial && userRecords.BestScoreTimeTrial == 0)
                     break;

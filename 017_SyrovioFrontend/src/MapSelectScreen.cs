@@ -217,7 +217,7 @@ namespace SyrovioFrontend
       setupInfo.LevelName = LevelManager.Instance.GetGameLevel(levelIndex).Name;
       // Single-player modes use one player and co-op uses two. Both copy the user's input type
       // into the player setup.
-      if (setupInfo.GameType != GameType.CoOperative)
+      if (setupInfo.GameType != GameType.CoopGame)
       {
         setupInfo.PlayerSetupInfo.InputType = setupInfo.User.InputType;
         setupInfo.NumPlayers = 1;
@@ -320,7 +320,7 @@ namespace SyrovioFrontend
       // reports rating F and score 0 in the label.
       switch (setupInfo.GameType)
       {
-        case GameType.Normal:
+        case GameType.NormalGame:
           rating = records.RatingNormal;
           topScore = records.BestScoreNormal;
           break;
@@ -330,7 +330,7 @@ namespace SyrovioFrontend
           break;
         default:
           System.Diagnostics.Debug.Assert(false, "Invalid or unknown game type: " + setupInfo.GameType + "!");
-          rating = GameRating.F;
+          rating = GameRating.D;
           topScore = 0;
           break;
       }
@@ -354,13 +354,13 @@ namespace SyrovioFrontend
         LevelUserRecords records = setupInfo.User.GetLevelInfo(LevelManager.Instance.GameLevels[level].Name);
         switch (setupInfo.GameType)
         {
-          case GameType.Normal:
+          case GameType.NormalGame:
             bestScore = records.BestScoreNormal;
             break;
           case GameType.TimeTrial:
             bestScore = records.BestScoreTimeTrial;
             break;
-          case GameType.CoOperative:
+          case GameType.CoopGame:
             bestScore = records.BestScoreCoop;
             break;
           default:
@@ -376,7 +376,7 @@ namespace SyrovioFrontend
     private void GetBestScoreLevel(int buttonIndex, out int bestScore, out GameRating rating)
     {
       bestScore = 0;
-      rating = GameRating.F;
+      rating = GameRating.D;
 
       int level = 9 * setupInfo.LevelSet + buttonIndex;
       if (level >= 0)
@@ -384,7 +384,7 @@ namespace SyrovioFrontend
         LevelUserRecords records = setupInfo.User.GetLevelInfo(LevelManager.Instance.GameLevels[level].Name);
         switch (setupInfo.GameType)
         {
-          case GameType.Normal:
+          case GameType.NormalGame:
             bestScore = records.BestScoreNormal;
             rating = records.RatingNormal;
             break;
@@ -392,7 +392,7 @@ namespace SyrovioFrontend
             bestScore = records.BestScoreTimeTrial;
             rating = records.RatingTimeTrial;
             break;
-          case GameType.CoOperative:
+          case GameType.CoopGame:
             bestScore = records.BestScoreCoop;
             rating = records.RatingCoop;
             break;

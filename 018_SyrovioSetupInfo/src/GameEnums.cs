@@ -24,7 +24,8 @@ namespace SyrovioSetupInfo
         SlowDownArea,
         BackgroundMonster,
         BackgroundFishBank,
-        PowerUp
+        PowerUp,
+        Crab
     }
 
     // if the name is changed, we also need to update the xml save/load files!
@@ -35,6 +36,7 @@ namespace SyrovioSetupInfo
         Shield,
         Time,
         ExtraLife,
+        Invulnerability,
         /// <summary>
         /// A count of the values above, not a real power-up; it must stay last.
         /// </summary>

@@ -18,6 +18,11 @@ namespace SyrovioSetupInfo
         /// <summary>
         /// The player quit the level through the in-game menu
         /// </summary>
-        QuitThroughMenu
+        QuitThroughMenu,
+
+        /// <summary>
+        /// The gamer playing the level signed out or changed
+        /// </summary>
+        LostControlOfGamepad
     }
 }

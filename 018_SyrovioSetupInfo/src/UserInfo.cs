@@ -13,7 +13,8 @@ namespace SyrovioSetupInfo
         InitialScreen = 0,
         MainMenu,
         LevelSection,
-        CompanyLogo
+        CompanyLogo,
+        InGameEndScreen
     }
 
     // if the name is changed, we also need to update the xml save/load files!
@@ -22,6 +23,7 @@ namespace SyrovioSetupInfo
         NormalGame = 0,
         TimeTrial,
         CoopGame,
+        OneLife,
     }
 
     /// <summary>

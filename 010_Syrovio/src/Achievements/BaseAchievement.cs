@@ -5,8 +5,6 @@ using SyrovioGame;
 
 namespace Syrovio.Achievements
 {
-    public delegate void AchievementDelegate(BaseAchievement achievement);
-
     /// <summary>
     /// Base class for all achievements. Each subclass subscribes to manager events in its
     /// constructor and calls Achieved() when its condition is met.
@@ -79,7 +77,7 @@ namespace Syrovio.Achievements
             if ((IsAchieved == true) || (manager.Game == null)) return;
 
             SyrovioSetupInfo.GameFinishedInfo gameInfo = manager.Game.SetupInfo.GameFinishedInfo;
-            if ((gameInfo.FinishReason == SyrovioSetupInfo.GameFinishReason.Won) && (gameInfo.GameType == SyrovioSetupInfo.GameType.Normal))
+            if ((gameInfo.FinishReason == SyrovioSetupInfo.GameFinishReason.PlayerWins) && (gameInfo.GameType == SyrovioSetupInfo.GameType.NormalGame))
             {
                 Achieved();
             }
@@ -108,7 +106,7 @@ namespace Syrovio.Achievements
             if ((IsAchieved == true) || (manager.Game == null)) return;
 
             SyrovioSetupInfo.GameFinishedInfo gameInfo = manager.Game.SetupInfo.GameFinishedInfo;
-            if ((gameInfo.FinishReason == SyrovioSetupInfo.GameFinishReason.Won) && (gameInfo.GameType == SyrovioSetupInfo.GameType.TimeTrial))
+            if ((gameInfo.FinishReason == SyrovioSetupInfo.GameFinishReason.PlayerWins) && (gameInfo.GameType == SyrovioSetupInfo.GameType.TimeTrial))
             {
                 Achieved();
             }
@@ -138,7 +136,7 @@ namespace Syrovio.Achievements
 
             SyrovioSetupInfo.GameFinishedInfo gameInfo = manager.Game.SetupInfo.GameFinishedInfo;
             // Any game type counts here; only the win and a three-star rating are checked.
-            if ((gameInfo.FinishReason == SyrovioSetupInfo.GameFinishReason.Won) && (gameInfo.Rating == SyrovioSetupInfo.GameRating.Star3))
+            if ((gameInfo.FinishReason == SyrovioSetupInfo.GameFinishReason.PlayerWins) && (gameInfo.Rating == SyrovioSetupInfo.GameRating.A))
             {
                 Achieved();
             }
@@ -302,7 +300,7 @@ namespace Syrovio.Achievements
             SyrovioSetupInfo.GameFinishedInfo gameInfo = manager.Game.SetupInfo.GameFinishedInfo;
             // If the achievement was already unlocked when the game started, OnGameStarted did not
             // subscribe, but the IsAchieved check above ends the method first.
-            if ((gameInfo.FinishReason == SyrovioSetupInfo.GameFinishReason.Won) && (playerKilled == false))
+            if ((gameInfo.FinishReason == SyrovioSetupInfo.GameFinishReason.PlayerWins) && (playerKilled == false))
             {
                 Achieved();
             }
@@ -565,7 +563,7 @@ namespace Syrovio.Achievements
                 // A three-star rating counts only if the level also has a normal-mode score above
                 // zero.
                 gameCompleted = (userInfo.LevelRecords[i].BestScoreNormal > 0) && 
-                    (userInfo.LevelRecords[i].RatingNormal == SyrovioSetupInfo.GameRating.Star3);
+                    (userInfo.LevelRecords[i].RatingNormal == SyrovioSetupInfo.GameRating.A);
             }
 
             if (gameCompleted == true)
@@ -602,7 +600,7 @@ namespace Syrovio.Achievements
             for (int i = 0; (i < userInfo.LevelRecords.Count) && (gameCompleted != false); i++)
             {
                 gameCompleted = (userInfo.LevelRecords[i].BestScoreTimeTrial > 0) && 
-                    (userInfo.LevelRecords[i].RatingTimeTrial == SyrovioSetupInfo.GameRating.Star3);
+                    (userInfo.LevelRecords[i].RatingTimeTrial == SyrovioSetupInfo.GameRating.A);
             }
 
             if (gameCompleted == true)

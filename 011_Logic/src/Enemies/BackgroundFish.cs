@@ -122,7 +122,7 @@ namespace Logic.Enemies
 
 			float angle = dir.ToAngle();
 			float newAngle = dirToTarget.ToAngle();
-			float angleDist = MathUtils.AngleDist( newAngle, angle );
+			float angleDist = Shared.Utils.MathUtils.AngleDist( newAngle, angle );
 			float maxAngleDist = deltaTime * MaxAngularVel;
 			angleDist = MathHelper.Clamp( angleDist, -maxAngleDist, maxAngleDist );
 			angle += angleDist;

@@ -146,7 +146,7 @@ namespace Logic.Enemies
 
 			float angle = dir.ToAngle();
 			float newAngle = distV.ToAngle();
-			float angleDist = MathUtils.AngleDist( newAngle, angle );
+			float angleDist = Shared.Utils.MathUtils.AngleDist( newAngle, angle );
 			// Turning is limited to MaxAngularVel radians per second; e.g. 2 rad/s over 0.016 s
 			// allows about 0.032 rad.
 			float maxAngleDist = deltaTime * MaxAngularVel;
@@ -212,7 +212,7 @@ namespace Logic.Enemies
 				float playerAngle = distV.ToAngle();
 
 				// Compute distance to player's angle
-				float dAngle = MathUtils.AngleDist( angle, playerAngle );
+				float dAngle = Shared.Utils.MathUtils.AngleDist( angle, playerAngle );
 
 				// Follow player
 				float sign = ( dAngle > 0 ) ? -1.0f : 1.0f;

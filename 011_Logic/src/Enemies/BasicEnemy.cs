@@ -24,7 +24,7 @@ namespace Logic.Enemies
 
         public override EnemyType Type
         {
-            get { return EnemyType.Basic; }
+            get { return EnemyType.PingPong; }
         }
 
         protected virtual void RegisterCallbacks(bool register)
@@ -235,6 +235,28 @@ namespace Logic.Enemies
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// Whether moving from oldPos to newPos kills the player: crossing one of the threads the
+        /// player is drawing (killPos is the crossing point), or touching the player.
+        /// </summary>
+        protected virtual Player.KillReason MustKillPlayer(Vector2 oldPos, Vector2 newPos, Player player, ref Vector2 killPos,
+            out Thread threadIntersected)
+        {
+            Segment2D segment = new Segment2D(oldPos, newPos);
+            if (player.SegmentIntersectsThreads(segment, ref killPos, out threadIntersected))
+            {
+                return Player.KillReason.EnemyHitThread;
+            }
+
+            if (Vector2.Distance(player.ActorPos, newPos) <= this.CollisionCircleRadius + player.CollisionCircleRadius)
+            {
+                killPos = player.ActorPos;
+                return Player.KillReason.EnemyHitPlayer;
+            }
+
+            return Player.KillReason.NotKilled;
         }
 
         protected virtual Vector2 GenerateNewDirection(Vector2 dir, bool isColliderThreadHorizontal)

@@ -49,7 +49,7 @@ namespace Logic.Enemies
 
         public override EnemyType Type
         {
-            get { return EnemyType.BomberEnemy; }
+            get { return EnemyType.Bomber; }
         }
 
         internal MineEnemy[] Mines

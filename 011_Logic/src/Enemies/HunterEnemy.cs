@@ -19,7 +19,7 @@ namespace Logic.Enemies
 
         public override EnemyType Type
         {
-            get { return EnemyType.HunterEnemy; }
+            get { return EnemyType.Hunter; }
         }
 
         #region Setup Getters

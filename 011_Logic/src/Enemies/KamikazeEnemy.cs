@@ -41,7 +41,7 @@ namespace Logic.Enemies
 
         public override EnemyType Type
         {
-            get { return EnemyType.KamikazeEnemy; }
+            get { return EnemyType.Kamikaze; }
         }
 
         public KamikazeState CurrentState

@@ -18,7 +18,7 @@ namespace Logic.Enemies
         
         public override EnemyType Type
         {
-            get { return EnemyType.LavaEnemy; }
+            get { return EnemyType.Lava; }
         }
 
         public override void Update(float deltaTime)

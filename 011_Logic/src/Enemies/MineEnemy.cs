@@ -49,6 +49,8 @@ namespace Logic.Enemies
         public const float ExplosionDuration = 0.025f;
         public const int NumCircleDivisions = 32;
         public const float CircleWidth = 1.0f;
+        // Vertices in each half of circleVertices (ring, black hole): two per circle division
+        public const int MineCircleTriangles = NumCircleDivisions * 2;
         public const float BlackHoleAlpha = 1.0f;
 
 
@@ -239,7 +241,7 @@ namespace Logic.Enemies
         protected override void UpdateState(float deltaTime)
         {
             // Mines skip the initial delay and are live from their first update.
-            if (state == State.InitialDelay)
+            if (state == State.Spawning)
                 state = State.Playing;
         }
 

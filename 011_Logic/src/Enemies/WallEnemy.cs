@@ -18,7 +18,7 @@ namespace Logic.Enemies
             Reset(instanceInfo.InitialPos, instanceInfo.InitialDir);
         }
 
-        public override EnemyType Type { get { return EnemyType.WallEnemy; } }
+        public override EnemyType Type { get { return EnemyType.Wall; } }
         public override bool GenerateCanvasForce { get { return false; } }
         public Vector2 Center { get { return center; } }
         public Vector2 Size { get { return size; } }

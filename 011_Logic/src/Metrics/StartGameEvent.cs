@@ -136,7 +136,7 @@ namespace Logic.Metrics
             pos         = MetricsHelper.Vector2FromString(toks[2]);
 
             // Any text other than "NormalGame" loads as EclipseGame.
-            gameMode    = (toks[3] == "NormalGame") ? GameType.NormalGame : GameType.EclipseGame;
+            gameMode    = (toks[3] == "NormalGame") ? GameType.NormalGame : GameType.TimeTrial;
             levelName   = toks[4];
             userName    = toks[5];
             // A date that cannot be parsed keeps the default startTime, and the method still
