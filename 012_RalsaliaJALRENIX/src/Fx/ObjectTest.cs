@@ -24,8 +24,8 @@ namespace Ralsalia.JALRENIX.Fx
 			// Two triangles make two of the pyramid's sides; the last vertex repeats the first
 			// base corner.
 			GL.Begin(BeginMode.Triangles);
-			// The integer overload takes values in 0 to 255, so this is opaque white.
-			GL.Color4(255, 255, 255, 255);									// Set The Color To White
+			// The byte overload takes values in 0 to 255, so this is opaque white.
+			GL.Color4((byte)255, (byte)255, (byte)255, (byte)255);									// Set The Color To White
 			GL.Vertex3(0.0f, 1.0f, 0.0f);										// Top
 			GL.Vertex3(-1.0f, -1.0f, 1.0f);									// Bottom Left Of The Triangle (Front)
 			GL.Vertex3(-1.0f, -1.0f, -1.0f);									// Bottom Right Of The Triangle (Front)

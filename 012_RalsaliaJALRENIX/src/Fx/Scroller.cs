@@ -110,6 +110,8 @@ namespace Ralsalia.JALRENIX.Fx
         /// </summary>
         public void Regenerate()
         {
+            if (_idx >= _scollertext.Count)
+                return; // past the last line there is no line to rebuild
             _texture.Dispose();
             _texture = new TextTexture(_font, _scollertext[_idx], _col);
             calc_width_and_height(_runner.Width, _runner.Height);

@@ -40,7 +40,7 @@ namespace Ralsalia.JALRENIX.Helpers
 		{
 			// Throws KeyNotFoundException if no fx has ever listened to "draw". Each fx runs
 			// between Push and Pop, so its transforms never leak into the next one.
-			eventTriggers["draw"].ForEach(fx =>
+			eventTriggers["draw"].ToList().ForEach(fx =>
 			{
 				OpenTK.Graphics.OpenGL.GL.PushMatrix();
 				fx.Update(t);

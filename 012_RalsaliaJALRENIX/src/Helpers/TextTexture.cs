@@ -70,7 +70,7 @@ namespace Ralsalia.JALRENIX.Helpers
                 GL.TexParameter(TextureTarget.Texture2D, TextureParameterName.TextureMinFilter, (int)All.Linear);
                 GL.TexParameter(TextureTarget.Texture2D, TextureParameterName.TextureWrapS, (int)OpenTK.Graphics.OpenGL.All.ClampToEdge);
                 GL.TexParameter(TextureTarget.Texture2D, TextureParameterName.TextureWrapT, (int)OpenTK.Graphics.OpenGL.All.ClampToEdge);
-                GL.TexEnv(All.TextureEnv, All.TextureEnvMode, (int)All.Modulate);
+                GL.TexEnv(TextureEnvTarget.TextureEnv, TextureEnvParameter.TextureEnvMode, (int)All.Modulate);
 
                 // Bgra matches the memory layout of Format32bppArgb. The bitmap must stay locked
                 // until this call returns.
