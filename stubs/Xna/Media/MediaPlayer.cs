@@ -1,0 +1,107 @@
+// Stand-in for the in-house XNA port: Microsoft.Xna.Framework.Media (Song, MediaState, MediaPlayer). Silent, with the
+// player's state: a song plays for its Duration, then restarts (IsRepeating) or stops; MediaStateChanged is a plain
+// EventHandler (the port's form), raised on the game's thread when the state changes.
+using System;
+using System.Diagnostics;
+
+namespace Microsoft.Xna.Framework.Media
+{
+    public enum MediaState
+    {
+        Stopped = 0,
+        Playing = 1,
+        Paused = 2,
+    }
+
+    public sealed class Song : IDisposable
+    {
+        internal Song(string name, TimeSpan duration)
+        {
+            Name = name;
+            Duration = duration;
+        }
+
+        public string Name { get; private set; }
+        public TimeSpan Duration { get; private set; }
+        public bool IsDisposed { get; private set; }
+
+        public void Dispose() { IsDisposed = true; }
+    }
+
+    public static class MediaPlayer
+    {
+        static readonly Stopwatch position = new Stopwatch();
+        static MediaState state = MediaState.Stopped;
+        static float volume = 1f;
+
+        public static event EventHandler MediaStateChanged;
+
+        public static MediaState State { get { return state; } }
+        public static Song Queue { get; private set; }
+        public static bool IsRepeating { get; set; }
+        public static bool IsMuted { get; set; }
+        /// <summary>Always true: no other music player takes over here.</summary>
+        public static bool GameHasControl { get { return true; } }
+        public static TimeSpan PlayPosition { get { return position.Elapsed; } }
+
+        public static float Volume
+        {
+            get { return volume; }
+            set { volume = MathHelper.Clamp(value, 0f, 1f); }
+        }
+
+        public static void Play(Song song)
+        {
+            Queue = song;
+            position.Reset();
+            position.Start();
+            SetState(MediaState.Playing);
+        }
+
+        public static void Stop()
+        {
+            position.Reset();
+            SetState(MediaState.Stopped);
+        }
+
+        public static void Pause()
+        {
+            if (state != MediaState.Playing)
+                return;
+            position.Stop();
+            SetState(MediaState.Paused);
+        }
+
+        public static void Resume()
+        {
+            if (state != MediaState.Paused)
+                return;
+            position.Start();
+            SetState(MediaState.Playing);
+        }
+
+        /// <summary>Called by the game loop once per frame: ends or repeats a song whose Duration has passed.</summary>
+        internal static void Update()
+        {
+            if (state != MediaState.Playing || Queue == null || position.Elapsed < Queue.Duration)
+                return;
+            if (IsRepeating)
+            {
+                position.Reset();
+                position.Start();
+            }
+            else
+                Stop();
+        }
+
+        static void SetState(MediaState newState)
+        {
+            if (state == newState)
+                return;
+            state = newState;
+            EventHandler handler = MediaStateChanged;
+            if (handler != null)
+                handler(null, EventArgs.Empty);
+        }
+    }
+}
