@@ -22,23 +22,49 @@ namespace Microsoft.Xna.Framework.Input
         Down = 1,
     }
 
+    /// <summary>
+    /// A key pressed and released between two GetState calls (a quick tap, as xdotool sends) still shows as down in
+    /// the next state, so a polling game sees every press once; while such a press is unseen, every release waits for
+    /// the next state (a quick shift+a shows both keys).
+    /// </summary>
     public static class Keyboard
     {
         static readonly List<Keys> down = new List<Keys>();
+        static readonly List<Keys> unseen = new List<Keys>();
+        static readonly List<Keys> releasedUnseen = new List<Keys>();
 
         public static KeyboardState GetState()
         {
             lock (down)
-                return new KeyboardState(down.ToArray());
+            {
+                KeyboardState state = new KeyboardState(down.ToArray());
+                foreach (Keys key in releasedUnseen)
+                    down.Remove(key);
+                releasedUnseen.Clear();
+                unseen.Clear();
+                return state;
+            }
         }
 
         internal static void SetKey(Keys key, bool isDown)
         {
             lock (down)
             {
-                if (isDown && !down.Contains(key))
-                    down.Add(key);
-                else if (!isDown)
+                if (isDown)
+                {
+                    releasedUnseen.Remove(key);
+                    if (!down.Contains(key))
+                    {
+                        down.Add(key);
+                        unseen.Add(key);
+                    }
+                }
+                else if (unseen.Count > 0)
+                {
+                    if (!releasedUnseen.Contains(key))
+                        releasedUnseen.Add(key);
+                }
+                else
                     down.Remove(key);
             }
         }
@@ -46,7 +72,11 @@ namespace Microsoft.Xna.Framework.Input
         internal static void ReleaseAll()
         {
             lock (down)
+            {
                 down.Clear();
+                unseen.Clear();
+                releasedUnseen.Clear();
+            }
         }
     }
 }
