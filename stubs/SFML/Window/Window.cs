@@ -196,6 +196,7 @@ namespace SFML.Window
         private void OnKeyDown(object sender, TK.KeyboardKeyEventArgs e)
         {
             KeyCode code = KeyMap.ToSfml(e.Key);
+            if (code == KeyCode.Count) return;
             input.SetKey(code, true);
             if (KeyPressed != null) KeyPressed(this, KeyArgs(code));
             // X11 (and so SFML 1.6) also reports these keys as text; OpenTK leaves control characters out.
@@ -206,6 +207,8 @@ namespace SFML.Window
         private void OnKeyUp(object sender, TK.KeyboardKeyEventArgs e)
         {
             KeyCode code = KeyMap.ToSfml(e.Key);
+            // OpenTK may report one release twice; SFML reports it once.
+            if (code == KeyCode.Count || !input.IsKeyDown(code)) return;
             input.SetKey(code, false);
             if (KeyReleased != null) KeyReleased(this, KeyArgs(code));
         }
@@ -255,8 +258,9 @@ namespace SFML.Window
 
         private void OnMouseWheel(object sender, TK.MouseWheelEventArgs e)
         {
+            // One event per wheel notch; SFML 1.6 reports each as a delta of 1 (OpenTK's X11 backend gives 2).
             if (e.Delta == 0) return;
-            if (MouseWheelMoved != null) MouseWheelMoved(this, new MouseWheelEventArgs(e.Delta));
+            if (MouseWheelMoved != null) MouseWheelMoved(this, new MouseWheelEventArgs(Math.Sign(e.Delta)));
         }
 
         private void OnResize(object sender, EventArgs e)
