@@ -2193,5 +2193,8 @@ namespace TalnoNo
 			Assets.screenManager.drawmanager.Draw (Sprites.menu.circle24, iconPos, Constants.UICOLOR, 0, 0.9f);
 			Assets.screenManager.drawmanager.Draw (Sprites.menu.arrow, iconPos, SFML.Graphics.Color.Black, iconAngle, 0.8f);
 		}
+		public void DrawFramedButton(float centerX, float centerY, float width, SFML.Graphics.Color buttonColor) { DrawFramedButton(centerX, centerY, width, buttonColor, 1f); }
+		public void DrawSignatureLine(SFML.Graphics.Vector2 leftTopPosition, bool isHovering, float signatureTransition, float fadeTransition) { DrawSignatureLine(leftTopPosition, isHovering, signatureTransition, fadeTransition, Constants.profileData.name); }
+		public void DrawTooltip(float posX, float posY, string[] text, object[] args, SFML.Graphics.Color bgColor) { DrawTooltip(posX, posY, text, args, bgColor, 1f); }
 	}
 }

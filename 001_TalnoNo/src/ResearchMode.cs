@@ -466,7 +466,7 @@ namespace TalnoNo
 
       int NEWRESEARCHINDEX = 1;
 
-      FontManager font = Assets.Fonts;
+      FontManager font = new FontManager();
 
       Assets.screenManager.drawmanager.DrawPaper(menuButtons[NEWRESEARCHINDEX].PositionX + (menuButtons[NEWRESEARCHINDEX].Width / -2), menuButtons[NEWRESEARCHINDEX].PositionY + (menuButtons[NEWRESEARCHINDEX].Height / -2), menuButtons[NEWRESEARCHINDEX].Width, menuButtons[NEWRESEARCHINDEX].Height, Constants.PAPERCOLOR);
 

@@ -182,7 +182,7 @@ namespace TalnoNo
       Color lightcolor = Helpers.fadeColor(Color.White, this.Transition);
       Color darkcolor = Helpers.fadeColor(Color.Black, this.Transition);
 
-      FontManager font = Assets.Fonts;
+      FontManager font = new FontManager();
 
       //paper
       ScreenManager.drawmanager.DrawPaper(centerScreen.X - (WIDTH / 2), centerScreen.Y - (HEIGHT / 2), WIDTH, HEIGHT, Constants.PAPERCOLOR);

@@ -60,5 +60,26 @@ namespace TalnoNo{
 		public static readonly string VolcanicsSite = "http://itunes.apple.com/us/album/example-album/id000000000";
 		public static readonly string BennySite     = "http://musician.example/band";
 		public static readonly string TeltavelSite    = "http://studio.example";
+
+		//Campaign popups, event cards and help lines
+		public static readonly string popuptitle3  = "RESEARCH UNLOCKED";
+		public static readonly string popuptext3   = "Your scientists can now research new weapons. Open the research lab to pick a project.";
+		public static readonly string popuptitle16 = "TERRITORY RECAPTURED";
+		public static readonly string popuptext16  = "{0} is back in human hands.\n\nReward: {1} scientists.";
+		public static readonly string popuptitle17 = "VICTORY!";
+		public static readonly string popuptext17  = "Every territory is back in human hands. The zombie threat is over.";
+		public static readonly string popuptitle20 = "THE ZOMBIES ARE WINNING";
+		public static readonly string popuptext20  = "The zombie score is far ahead of yours. Retake territories to catch up.";
+		public static readonly string popuptitle25 = "ELEPHANTBIRD READY";
+		public static readonly string popuptext25  = "The Elephantbird has joined your forces. Call it in during a mission.";
+		public static readonly string tickername34 = "Rainstorm";
+		public static readonly string description34 = "Heavy rain slows the zombies down.";
+		public static readonly string tickername41 = "Zombie Sprint";
+		public static readonly string description41 = "The zombies are moving faster.";
+		public static readonly string tickername42 = "Zombie Frenzy";
+		public static readonly string description42 = "Fewer zombies, but they move much faster.";
+		public static readonly string helptext9  = "{0}: rescue mission. Evacuate the citizens before the zombies reach them.";
+		public static readonly string helptext15 = "{0}: scorched earth. Destroy every zombie in the city.";
+		public static readonly string helptext35 = "No citizens can be rescued in a scorched earth mission.";
 	}
 }

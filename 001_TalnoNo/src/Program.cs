@@ -1,0 +1,14 @@
+namespace TalnoNo
+{
+    static class Program
+    {
+        [System.STAThread]
+        static void Main(string[] args)
+        {
+            ScreenManager screenManager = new ScreenManager(args);
+            screenManager.AddScreen(new LoadScreen());
+            while (screenManager.App.IsOpened())
+                screenManager.Update(screenManager.App.GetFrameTime());
+        }
+    }
+}
