@@ -1,0 +1,12 @@
+namespace TalnoNo
+{
+    /// <summary>
+    /// Owner of a territory.
+    /// </summary>
+    public enum Faction
+    {
+        human,
+        zombie,
+        none
+    }
+}
