@@ -1,5 +1,5 @@
 // Stand-in for the in-house XNA port: SoundEffect and SoundEffectInstance. Silent: they keep their state (playing
-// until the sound's length has passed, unless looped; paused; stopped), volume, pitch and pan.
+// until the sound's length has passed, then stopped), volume, pitch and pan.
 using System;
 using System.Diagnostics;
 
@@ -8,7 +8,6 @@ namespace Microsoft.Xna.Framework.Audio
     public enum SoundState
     {
         Playing = 0,
-        Paused = 1,
         Stopped = 2,
     }
 
@@ -20,13 +19,9 @@ namespace Microsoft.Xna.Framework.Audio
             Duration = duration;
         }
 
-        public string Name { get; set; }
+        public string Name { get; private set; }
         public TimeSpan Duration { get; private set; }
-        public bool IsDisposed { get; private set; }
-
         public SoundEffectInstance CreateInstance() { return new SoundEffectInstance(this); }
-
-        public bool Play() { return Play(1f, 0f, 0f); }
 
         /// <summary>Fire and forget, as XNA; true when the sound was started.</summary>
         public bool Play(float volume, float pitch, float pan)
@@ -37,7 +32,7 @@ namespace Microsoft.Xna.Framework.Audio
             return true;
         }
 
-        public void Dispose() { IsDisposed = true; }
+        public void Dispose() { }
     }
 
     public class SoundEffectInstance : IDisposable
@@ -55,14 +50,12 @@ namespace Microsoft.Xna.Framework.Audio
         public float Volume { get; set; }
         public float Pitch { get; set; }
         public float Pan { get; set; }
-        public bool IsLooped { get; set; }
-        public bool IsDisposed { get; private set; }
 
         public SoundState State
         {
             get
             {
-                if (state == SoundState.Playing && !IsLooped && played.Elapsed >= effect.Duration)
+                if (state == SoundState.Playing && played.Elapsed >= effect.Duration)
                     Stop();
                 return state;
             }
@@ -70,26 +63,10 @@ namespace Microsoft.Xna.Framework.Audio
 
         public void Play()
         {
-            if (state == SoundState.Playing)
+            if (State == SoundState.Playing)
                 return;
-            if (state == SoundState.Stopped)
-                played.Reset();
-            played.Start();
+            played.Restart();
             state = SoundState.Playing;
-        }
-
-        public void Pause()
-        {
-            if (State != SoundState.Playing)
-                return;
-            played.Stop();
-            state = SoundState.Paused;
-        }
-
-        public void Resume()
-        {
-            if (state == SoundState.Paused)
-                Play();
         }
 
         public void Stop()
@@ -98,10 +75,6 @@ namespace Microsoft.Xna.Framework.Audio
             state = SoundState.Stopped;
         }
 
-        public void Dispose()
-        {
-            Stop();
-            IsDisposed = true;
-        }
+        public void Dispose() { Stop(); }
     }
 }

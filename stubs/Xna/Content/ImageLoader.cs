@@ -33,7 +33,6 @@ namespace Microsoft.Xna.Framework.Content
                     }
                     Texture2D texture = new Texture2D(device, w, h);
                     texture.SetData(pixels);
-                    texture.Name = Path.GetFileNameWithoutExtension(path);
                     return texture;
                 }
             }

@@ -31,11 +31,7 @@ namespace Microsoft.Xna.Framework
         public byte A { get { return a; } set { a = value; } }
 
         /// <summary>Packed as XNA does: R in the low byte, A in the high byte.</summary>
-        public uint PackedValue
-        {
-            get { return (uint)(r | (g << 8) | (b << 16) | (a << 24)); }
-            set { r = (byte)value; g = (byte)(value >> 8); b = (byte)(value >> 16); a = (byte)(value >> 24); }
-        }
+        uint PackedValue { get { return (uint)(r | (g << 8) | (b << 16) | (a << 24)); } }
 
         public Vector3 ToVector3() { return new Vector3(r / 255f, g / 255f, b / 255f); }
         public Vector4 ToVector4() { return new Vector4(r / 255f, g / 255f, b / 255f, a / 255f); }

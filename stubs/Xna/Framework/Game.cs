@@ -39,7 +39,6 @@ namespace Microsoft.Xna.Framework
         public GraphicsDevice GraphicsDevice { get; private set; }
         public bool IsFixedTimeStep { get; set; }
         public TimeSpan TargetElapsedTime { get; set; }
-        public bool IsActive { get { return window != null && window.Focused; } }
 
         internal GraphicsDeviceManager GraphicsDeviceManager { get; set; }
 
@@ -72,7 +71,6 @@ namespace Microsoft.Xna.Framework
                     }
                     last = now;
                     time.ElapsedGameTime = IsFixedTimeStep ? TargetElapsedTime : elapsed;
-                    time.TotalGameTime += time.ElapsedGameTime;
 
                     Update(time);
                     MediaPlayer.Update();

@@ -5,16 +5,6 @@ namespace Microsoft.Xna.Framework
 {
     public class GameTime
     {
-        public GameTime() { }
-
-        public GameTime(TimeSpan totalGameTime, TimeSpan elapsedGameTime)
-        {
-            TotalGameTime = totalGameTime;
-            ElapsedGameTime = elapsedGameTime;
-        }
-
-        public TimeSpan TotalGameTime { get; internal set; }
         public TimeSpan ElapsedGameTime { get; internal set; }
-        public bool IsRunningSlowly { get; internal set; }
     }
 }

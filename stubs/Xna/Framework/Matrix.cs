@@ -45,17 +45,9 @@ namespace Microsoft.Xna.Framework
             set { M21 = value.X; M22 = value.Y; M23 = value.Z; }
         }
 
-        public Vector3 Forward
-        {
-            get { return new Vector3(-M31, -M32, -M33); }
-            set { M31 = -value.X; M32 = -value.Y; M33 = -value.Z; }
-        }
+        public Vector3 Forward { get { return new Vector3(-M31, -M32, -M33); } }
 
-        public Vector3 Backward
-        {
-            get { return new Vector3(M31, M32, M33); }
-            set { M31 = value.X; M32 = value.Y; M33 = value.Z; }
-        }
+        public Vector3 Backward { get { return new Vector3(M31, M32, M33); } }
 
         public static Matrix CreateTranslation(Vector3 position)
         {

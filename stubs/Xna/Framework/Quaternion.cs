@@ -13,8 +13,6 @@ namespace Microsoft.Xna.Framework
 
         public Quaternion(float x, float y, float z, float w) { X = x; Y = y; Z = z; W = w; }
 
-        public static Quaternion Identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
-
         public static Quaternion CreateFromYawPitchRoll(float yaw, float pitch, float roll)
         {
             float sr = (float)Math.Sin(roll * 0.5f), cr = (float)Math.Cos(roll * 0.5f);

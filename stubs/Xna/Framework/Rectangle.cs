@@ -13,17 +13,12 @@ namespace Microsoft.Xna.Framework
 
         public Rectangle(int x, int y, int width, int height) { X = x; Y = y; Width = width; Height = height; }
 
-        public static Rectangle Empty { get { return new Rectangle(); } }
-
         public int Left { get { return X; } }
         public int Right { get { return X + Width; } }
         public int Top { get { return Y; } }
         public int Bottom { get { return Y + Height; } }
         public Point Center { get { return new Point(X + Width / 2, Y + Height / 2); } }
-        public Point Location { get { return new Point(X, Y); } }
 
-        public bool Contains(int x, int y) { return x >= X && x < X + Width && y >= Y && y < Y + Height; }
-        public bool Contains(Point p) { return Contains(p.X, p.Y); }
 
         public static bool operator ==(Rectangle a, Rectangle b)
         {

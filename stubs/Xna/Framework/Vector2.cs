@@ -11,12 +11,9 @@ namespace Microsoft.Xna.Framework
         public float Y;
 
         public Vector2(float x, float y) { X = x; Y = y; }
-        public Vector2(float value) { X = value; Y = value; }
 
         public static Vector2 Zero { get { return new Vector2(0f, 0f); } }
         public static Vector2 One { get { return new Vector2(1f, 1f); } }
-        public static Vector2 UnitX { get { return new Vector2(1f, 0f); } }
-        public static Vector2 UnitY { get { return new Vector2(0f, 1f); } }
 
         public float Length() { return (float)Math.Sqrt(X * X + Y * Y); }
         public float LengthSquared() { return X * X + Y * Y; }
@@ -27,26 +24,16 @@ namespace Microsoft.Xna.Framework
             X *= inv; Y *= inv;
         }
 
-        public static Vector2 Normalize(Vector2 value) { value.Normalize(); return value; }
         public static float Dot(Vector2 a, Vector2 b) { return a.X * b.X + a.Y * b.Y; }
         public static float Distance(Vector2 a, Vector2 b) { return (a - b).Length(); }
         public static float DistanceSquared(Vector2 a, Vector2 b) { return (a - b).LengthSquared(); }
-        public static Vector2 Lerp(Vector2 a, Vector2 b, float amount) { return a + (b - a) * amount; }
-
-        public static Vector2 Transform(Vector2 position, Matrix m)
-        {
-            return new Vector2(position.X * m.M11 + position.Y * m.M21 + m.M41,
-                               position.X * m.M12 + position.Y * m.M22 + m.M42);
-        }
 
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.X + b.X, a.Y + b.Y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.X - b.X, a.Y - b.Y); }
         public static Vector2 operator -(Vector2 a) { return new Vector2(-a.X, -a.Y); }
-        public static Vector2 operator *(Vector2 a, Vector2 b) { return new Vector2(a.X * b.X, a.Y * b.Y); }
         public static Vector2 operator *(Vector2 a, float s) { return new Vector2(a.X * s, a.Y * s); }
         public static Vector2 operator *(float s, Vector2 a) { return new Vector2(a.X * s, a.Y * s); }
         public static Vector2 operator /(Vector2 a, float s) { float inv = 1f / s; return new Vector2(a.X * inv, a.Y * inv); }
-        public static Vector2 operator /(Vector2 a, Vector2 b) { return new Vector2(a.X / b.X, a.Y / b.Y); }
         public static bool operator ==(Vector2 a, Vector2 b) { return a.X == b.X && a.Y == b.Y; }
         public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
 

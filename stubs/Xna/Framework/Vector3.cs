@@ -12,8 +12,6 @@ namespace Microsoft.Xna.Framework
         public float Z;
 
         public Vector3(float x, float y, float z) { X = x; Y = y; Z = z; }
-        public Vector3(float value) { X = value; Y = value; Z = value; }
-        public Vector3(Vector2 value, float z) { X = value.X; Y = value.Y; Z = z; }
 
         public static Vector3 Zero { get { return new Vector3(0f, 0f, 0f); } }
         public static Vector3 One { get { return new Vector3(1f, 1f, 1f); } }
@@ -42,7 +40,6 @@ namespace Microsoft.Xna.Framework
 
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).Length(); }
         public static float DistanceSquared(Vector3 a, Vector3 b) { return (a - b).LengthSquared(); }
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float amount) { return a + (b - a) * amount; }
 
         /// <summary>Row vector times matrix, translation included (XNA convention).</summary>
         public static Vector3 Transform(Vector3 p, Matrix m)
@@ -63,11 +60,9 @@ namespace Microsoft.Xna.Framework
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.X + b.X, a.Y + b.Y, a.Z + b.Z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.X - b.X, a.Y - b.Y, a.Z - b.Z); }
         public static Vector3 operator -(Vector3 a) { return new Vector3(-a.X, -a.Y, -a.Z); }
-        public static Vector3 operator *(Vector3 a, Vector3 b) { return new Vector3(a.X * b.X, a.Y * b.Y, a.Z * b.Z); }
         public static Vector3 operator *(Vector3 a, float s) { return new Vector3(a.X * s, a.Y * s, a.Z * s); }
         public static Vector3 operator *(float s, Vector3 a) { return new Vector3(a.X * s, a.Y * s, a.Z * s); }
         public static Vector3 operator /(Vector3 a, float s) { float inv = 1f / s; return new Vector3(a.X * inv, a.Y * inv, a.Z * inv); }
-        public static Vector3 operator /(Vector3 a, Vector3 b) { return new Vector3(a.X / b.X, a.Y / b.Y, a.Z / b.Z); }
         public static bool operator ==(Vector3 a, Vector3 b) { return a.X == b.X && a.Y == b.Y && a.Z == b.Z; }
         public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 

@@ -15,14 +15,6 @@ namespace Microsoft.Xna.Framework
         public Vector4(float x, float y, float z, float w) { X = x; Y = y; Z = z; W = w; }
         public Vector4(Vector3 value, float w) { X = value.X; Y = value.Y; Z = value.Z; W = w; }
 
-        public static Vector4 Zero { get { return new Vector4(0f, 0f, 0f, 0f); } }
-        public static Vector4 One { get { return new Vector4(1f, 1f, 1f, 1f); } }
-
-        public float Length() { return (float)Math.Sqrt(X * X + Y * Y + Z * Z + W * W); }
-        public float LengthSquared() { return X * X + Y * Y + Z * Z + W * W; }
-
-        public static Vector4 Lerp(Vector4 a, Vector4 b, float amount) { return a + (b - a) * amount; }
-
         /// <summary>Row vector times matrix (XNA convention).</summary>
         public static Vector4 Transform(Vector4 v, Matrix m)
         {
@@ -34,8 +26,6 @@ namespace Microsoft.Xna.Framework
 
         public static Vector4 operator +(Vector4 a, Vector4 b) { return new Vector4(a.X + b.X, a.Y + b.Y, a.Z + b.Z, a.W + b.W); }
         public static Vector4 operator -(Vector4 a, Vector4 b) { return new Vector4(a.X - b.X, a.Y - b.Y, a.Z - b.Z, a.W - b.W); }
-        public static Vector4 operator -(Vector4 a) { return new Vector4(-a.X, -a.Y, -a.Z, -a.W); }
-        public static Vector4 operator *(Vector4 a, Vector4 b) { return new Vector4(a.X * b.X, a.Y * b.Y, a.Z * b.Z, a.W * b.W); }
         public static Vector4 operator *(Vector4 a, float s) { return new Vector4(a.X * s, a.Y * s, a.Z * s, a.W * s); }
         public static Vector4 operator *(float s, Vector4 a) { return new Vector4(a.X * s, a.Y * s, a.Z * s, a.W * s); }
         public static Vector4 operator /(Vector4 a, float s) { float inv = 1f / s; return a * inv; }

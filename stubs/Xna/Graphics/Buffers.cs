@@ -23,10 +23,7 @@ namespace Microsoft.Xna.Framework.Graphics
 
         public IndexBuffer(GraphicsDevice graphicsDevice, IndexElementSize indexElementSize, int indexCount, BufferUsage usage)
         {
-            IndexCount = indexCount;
         }
-
-        public int IndexCount { get; private set; }
 
         public void SetData<T>(T[] data) where T : struct { this.data = (T[])data.Clone(); }
     }

@@ -8,10 +8,6 @@ namespace Microsoft.Xna.Framework.Graphics
 {
     public class EffectPass
     {
-        internal EffectPass(string name) { Name = name; }
-
-        public string Name { get; private set; }
-
         public void Apply() { }
     }
 
@@ -22,7 +18,6 @@ namespace Microsoft.Xna.Framework.Graphics
         internal EffectPassCollection(params EffectPass[] passes) { this.passes.AddRange(passes); }
 
         public EffectPass this[int index] { get { return passes[index]; } }
-        public int Count { get { return passes.Count; } }
 
         public IEnumerator<EffectPass> GetEnumerator() { return passes.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return passes.GetEnumerator(); }
@@ -33,7 +28,7 @@ namespace Microsoft.Xna.Framework.Graphics
         internal EffectTechnique(string name)
         {
             Name = name;
-            Passes = new EffectPassCollection(new EffectPass("P0"));
+            Passes = new EffectPassCollection(new EffectPass());
         }
 
         public string Name { get; private set; }
@@ -48,8 +43,6 @@ namespace Microsoft.Xna.Framework.Graphics
 
         /// <summary>Null for an unknown name, as XNA.</summary>
         public EffectTechnique this[string name] { get { return techniques.Find(t => t.Name == name); } }
-        public EffectTechnique this[int index] { get { return techniques[index]; } }
-        public int Count { get { return techniques.Count; } }
 
         public IEnumerator<EffectTechnique> GetEnumerator() { return techniques.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return techniques.GetEnumerator(); }
@@ -104,14 +97,12 @@ namespace Microsoft.Xna.Framework.Graphics
     {
         protected Effect(GraphicsDevice graphicsDevice, params string[] techniqueNames)
         {
-            GraphicsDevice = graphicsDevice;
             EffectTechnique[] techniques = Array.ConvertAll(techniqueNames, n => new EffectTechnique(n));
             Techniques = new EffectTechniqueCollection(techniques);
             Parameters = new EffectParameterCollection();
             CurrentTechnique = techniques[0];
         }
 
-        public GraphicsDevice GraphicsDevice { get; private set; }
         public EffectTechnique CurrentTechnique { get; set; }
         public EffectTechniqueCollection Techniques { get; private set; }
         public EffectParameterCollection Parameters { get; private set; }

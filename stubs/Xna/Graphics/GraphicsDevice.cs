@@ -69,9 +69,9 @@ namespace Microsoft.Xna.Framework.Graphics
             PresentationParameters = parameters;
             this.present = present;
             Viewport = new Viewport(0, 0, parameters.BackBufferWidth, parameters.BackBufferHeight);
-            BlendState = BlendState.Opaque;
+            BlendState = BlendState.AlphaBlend;
             DepthStencilState = DepthStencilState.Default;
-            RasterizerState = RasterizerState.CullCounterClockwise;
+            RasterizerState = RasterizerState.CullNone;
         }
 
         public PresentationParameters PresentationParameters { get; private set; }

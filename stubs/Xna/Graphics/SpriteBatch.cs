@@ -6,9 +6,7 @@ namespace Microsoft.Xna.Framework.Graphics
 {
     public class SpriteBatch : GraphicsResource
     {
-        public SpriteBatch(GraphicsDevice graphicsDevice) { GraphicsDevice = graphicsDevice; }
-
-        public GraphicsDevice GraphicsDevice { get; private set; }
+        public SpriteBatch(GraphicsDevice graphicsDevice) { }
 
         public void Begin() { }
         public void End() { }

@@ -17,9 +17,9 @@ namespace Microsoft.Xna.Framework.Graphics
             DefaultCharacter = defaultCharacter;
         }
 
-        public int LineSpacing { get; set; }
-        public float Spacing { get; set; }
-        public char? DefaultCharacter { get; set; }
+        internal int LineSpacing { get; private set; }
+        internal float Spacing { get; private set; }
+        internal char? DefaultCharacter { get; private set; }
 
         public Vector2 MeasureString(string text) { return Measure(text); }
 

@@ -1,5 +1,5 @@
-// Stand-in for the in-house XNA port: BlendState, DepthStencilState, RasterizerState. They only hold their
-// settings: drawing is a no-op in this stand-in.
+// Stand-in for the in-house XNA port: BlendState, DepthStencilState, RasterizerState. A BlendState holds the blend
+// factors set on it; the predefined states are plain objects: drawing is a no-op in this stand-in.
 namespace Microsoft.Xna.Framework.Graphics
 {
     public class BlendState
@@ -21,33 +21,19 @@ namespace Microsoft.Xna.Framework.Graphics
             ColorDestinationBlend = destination; AlphaDestinationBlend = destination;
         }
 
-        public static readonly BlendState Opaque = new BlendState(Blend.One, Blend.Zero);
         public static readonly BlendState AlphaBlend = new BlendState(Blend.One, Blend.InverseSourceAlpha);
         public static readonly BlendState Additive = new BlendState(Blend.SourceAlpha, Blend.One);
     }
 
     public class DepthStencilState
     {
-        public bool DepthBufferEnable { get; set; }
-        public bool DepthBufferWriteEnable { get; set; }
-
-        public static readonly DepthStencilState Default = new DepthStencilState { DepthBufferEnable = true, DepthBufferWriteEnable = true };
-        public static readonly DepthStencilState DepthRead = new DepthStencilState { DepthBufferEnable = true, DepthBufferWriteEnable = false };
-        public static readonly DepthStencilState None = new DepthStencilState { DepthBufferEnable = false, DepthBufferWriteEnable = false };
-    }
-
-    public enum CullMode
-    {
-        None = 0,
-        CullClockwiseFace = 1,
-        CullCounterClockwiseFace = 2,
+        public static readonly DepthStencilState Default = new DepthStencilState();
+        public static readonly DepthStencilState DepthRead = new DepthStencilState();
+        public static readonly DepthStencilState None = new DepthStencilState();
     }
 
     public class RasterizerState
     {
-        public CullMode CullMode { get; set; }
-
-        public static readonly RasterizerState CullNone = new RasterizerState { CullMode = CullMode.None };
-        public static readonly RasterizerState CullCounterClockwise = new RasterizerState { CullMode = CullMode.CullCounterClockwiseFace };
+        public static readonly RasterizerState CullNone = new RasterizerState();
     }
 }

@@ -10,7 +10,6 @@ namespace Microsoft.Xna.Framework.Graphics
     public abstract class GraphicsResource : IDisposable
     {
         public bool IsDisposed { get; private set; }
-        public string Name { get; set; }
 
         public void Dispose()
         {
@@ -49,16 +48,12 @@ namespace Microsoft.Xna.Framework.Graphics
             this.graphicsDevice = graphicsDevice;
             this.width = width;
             this.height = height;
-            Format = format;
             pixels = new Color[width * height];
             initGL();
         }
 
-        public GraphicsDevice GraphicsDevice { get { return graphicsDevice; } }
         public int Width { get { return width; } }
         public int Height { get { return height; } }
-        public SurfaceFormat Format { get; private set; }
-        public Rectangle Bounds { get { return new Rectangle(0, 0, width, height); } }
 
         /// <summary>Allocates the GL texture (RGBA8, no data) when a context is current.</summary>
         protected virtual void initGL()

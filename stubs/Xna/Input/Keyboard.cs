@@ -10,16 +10,7 @@ namespace Microsoft.Xna.Framework.Input
         public KeyboardState(params Keys[] keys) { pressed = keys == null ? new Keys[0] : (Keys[])keys.Clone(); }
 
         public bool IsKeyDown(Keys key) { return pressed != null && System.Array.IndexOf(pressed, key) >= 0; }
-        public bool IsKeyUp(Keys key) { return !IsKeyDown(key); }
         public Keys[] GetPressedKeys() { return pressed == null ? new Keys[0] : (Keys[])pressed.Clone(); }
-
-        public KeyState this[Keys key] { get { return IsKeyDown(key) ? KeyState.Down : KeyState.Up; } }
-    }
-
-    public enum KeyState
-    {
-        Up = 0,
-        Down = 1,
     }
 
     /// <summary>

@@ -10,7 +10,6 @@ namespace Microsoft.Xna.Framework.Media
     {
         Stopped = 0,
         Playing = 1,
-        Paused = 2,
     }
 
     public sealed class Song : IDisposable
@@ -23,9 +22,7 @@ namespace Microsoft.Xna.Framework.Media
 
         public string Name { get; private set; }
         public TimeSpan Duration { get; private set; }
-        public bool IsDisposed { get; private set; }
-
-        public void Dispose() { IsDisposed = true; }
+        public void Dispose() { }
     }
 
     public static class MediaPlayer
@@ -37,12 +34,10 @@ namespace Microsoft.Xna.Framework.Media
         public static event EventHandler MediaStateChanged;
 
         public static MediaState State { get { return state; } }
-        public static Song Queue { get; private set; }
+        static Song song;
         public static bool IsRepeating { get; set; }
-        public static bool IsMuted { get; set; }
         /// <summary>Always true: no other music player takes over here.</summary>
         public static bool GameHasControl { get { return true; } }
-        public static TimeSpan PlayPosition { get { return position.Elapsed; } }
 
         public static float Volume
         {
@@ -52,7 +47,7 @@ namespace Microsoft.Xna.Framework.Media
 
         public static void Play(Song song)
         {
-            Queue = song;
+            MediaPlayer.song = song;
             position.Reset();
             position.Start();
             SetState(MediaState.Playing);
@@ -64,26 +59,10 @@ namespace Microsoft.Xna.Framework.Media
             SetState(MediaState.Stopped);
         }
 
-        public static void Pause()
-        {
-            if (state != MediaState.Playing)
-                return;
-            position.Stop();
-            SetState(MediaState.Paused);
-        }
-
-        public static void Resume()
-        {
-            if (state != MediaState.Paused)
-                return;
-            position.Start();
-            SetState(MediaState.Playing);
-        }
-
         /// <summary>Called by the game loop once per frame: ends or repeats a song whose Duration has passed.</summary>
         internal static void Update()
         {
-            if (state != MediaState.Playing || Queue == null || position.Elapsed < Queue.Duration)
+            if (state != MediaState.Playing || song == null || position.Elapsed < song.Duration)
                 return;
             if (IsRepeating)
             {

@@ -11,8 +11,6 @@ namespace Microsoft.Xna.Framework.Net
 
     public sealed partial class AvailableNetworkSessionCollection
     {
-        public bool IsDisposed { get; private set; }
-
-        public void Dispose() { IsDisposed = true; }
+        public void Dispose() { }
     }
 }
