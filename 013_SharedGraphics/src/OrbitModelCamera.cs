@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using Microsoft.Xna.Framework;
+using Shared.Utils;
 
 namespace Shared.Graphics
 {

@@ -1,15 +1,22 @@
 using System;
-using System.Runtime.InteropServices;
+using System.Diagnostics;
 
 namespace Shared.Utils
 {
     public class HighPerformanceTimer
     {
-        [DllImport("kernel32.dll")]
-        protected static extern bool QueryPerformanceCounter(ref Int64 lpPerformanceCount);
+        // The performance counter through Stopwatch (kernel32 is not there on Linux/Mono).
+        protected static bool QueryPerformanceCounter(ref Int64 lpPerformanceCount)
+        {
+            lpPerformanceCount = Stopwatch.GetTimestamp();
+            return true;
+        }
 
-        [DllImport("kernel32.dll")]
-        protected static extern bool QueryPerformanceFrequency(ref Int64 lpFrequency);
+        protected static bool QueryPerformanceFrequency(ref Int64 lpFrequency)
+        {
+            lpFrequency = Stopwatch.Frequency;
+            return true;
+        }
 
         protected Int64 m_counterStart = 0;
         protected Int64 m_counterElapsed = 0;
