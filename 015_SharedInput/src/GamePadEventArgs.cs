@@ -143,7 +143,7 @@ namespace Shared.Input
             this.playerIndex = playerIndex;
             // inputType is derived from the same player index, so both stay tied to the controller
             // given to Reset.
-            this.inputType = playerIndex;
+            this.inputType = (InputType)playerIndex;
 
             // The controller counts as disconnected until a caller fills in fresh state.
             isConnected = false;

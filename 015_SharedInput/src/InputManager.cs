@@ -12,9 +12,9 @@ namespace Shared.Input
 
 	public delegate void OnGamePadEvent(object sender, GamePadEventArgs args);
 
-	public delegate void OnTouchScreenEvent(object sender, TouchScreenArgs args);
+	public delegate void OnTouchScreenEvent(object sender, TouchScreenEventArgs args);
 
-	public delegate void OnGestureEvent(object sender, GestureArgs args);
+	public delegate void OnGestureEvent(object sender, GestureEventArgs args);
 
 	public class InputManager
 	{
