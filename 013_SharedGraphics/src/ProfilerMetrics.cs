@@ -8,7 +8,10 @@ namespace Shared.Graphics
         LastTickTime,
         AverageTime,
         MinTime,
-        MaxTime
+        MaxTime,
+
+        LastTime = LastTickTime,
+        Average = AverageTime
     }
 
 }
