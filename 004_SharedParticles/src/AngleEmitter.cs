@@ -84,6 +84,16 @@ public class AngleEmitter : IEmitter
 		minInitialSpeed = desc.MinInitialSpeed;
 		maxInitialSpeed = desc.MaxInitialSpeed;
 	}
+
+	/** Particles start at the emitter and leave along Dir, turned by up to MaxAngle either way. */
+	public virtual void GenerateParticleParams(out Vector3 position, out Vector3 velocity)
+	{
+		System.Random rand = particleSystem.Manager.Rand;
+		float angle = ((float)rand.NextDouble() * 2 - 1) * maxAngle;
+		Vector3 dir = (float)System.Math.Cos(angle) * transform.Right + (float)System.Math.Sin(angle) * transform.Up;
+		position = transform.Translation;
+		velocity = (minInitialSpeed + (float)rand.NextDouble() * (maxInitialSpeed - minInitialSpeed)) * dir;
+	}
 }
 
 }

@@ -78,6 +78,16 @@ public class CircularEmitter : IEmitter
 		minInitialSpeed = desc.MinInitialSpeed;
 		maxInitialSpeed = desc.MaxInitialSpeed;
 	}
+
+	/** A random point of the disc in the emitter's plane, moving outwards from its centre. */
+	public virtual void GenerateParticleParams(out Vector3 position, out Vector3 velocity)
+	{
+		System.Random rand = particleSystem.Manager.Rand;
+		float angle = (float)rand.NextDouble() * MathHelper.TwoPi;
+		Vector3 dir = (float)System.Math.Cos(angle) * transform.Right + (float)System.Math.Sin(angle) * transform.Up;
+		position = transform.Translation + (float)rand.NextDouble() * radius * dir;
+		velocity = (minInitialSpeed + (float)rand.NextDouble() * (maxInitialSpeed - minInitialSpeed)) * dir;
+	}
 }
 
 }

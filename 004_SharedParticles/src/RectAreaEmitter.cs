@@ -58,6 +58,16 @@ namespace Shared.Particles
             maxInitialSpeed = desc.MaxInitialSpeed;
         }
 
+        /// <summary>
+        /// A random point of the rectangle around the centre, moving along velDir.
+        /// </summary>
+        public virtual void GenerateParticleParams(out Vector3 position, out Vector3 velocity)
+        {
+            System.Random rand = particleSystem.Manager.Rand;
+            position = center + new Vector3(((float)rand.NextDouble() - 0.5f) * size.X, ((float)rand.NextDouble() - 0.5f) * size.Y, 0);
+            velocity = (minInitialSpeed + (float)rand.NextDouble() * (maxInitialSpeed - minInitialSpeed)) * velDir;
+        }
+
         #endregion
 
     }

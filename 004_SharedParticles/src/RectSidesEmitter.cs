@@ -69,6 +69,20 @@ namespace Shared.Particles
             sides[3] = new Segment2D(lb, lt);
         }
 
+        /// <summary>
+        /// A random point on one side (top or bottom with horizontalChances, else left or right),
+        /// moving outwards from the rectangle.
+        /// </summary>
+        public virtual void GenerateParticleParams(out Vector3 position, out Vector3 velocity)
+        {
+            System.Random rand = particleSystem.Manager.Rand;
+            int side = ((float)rand.NextDouble() < horizontalChances ? 0 : 1) + 2 * rand.Next(2);
+            Vector2 point = sides[side].GetPoint((float)rand.NextDouble());
+            Vector2 dir = sides[side].DirNormalized;
+            position = center + new Vector3(point.X, point.Y, 0);
+            velocity = (minInitialSpeed + (float)rand.NextDouble() * (maxInitialSpeed - minInitialSpeed)) * new Vector3(dir.Y, -dir.X, 0);
+        }
+
         #endregion
     }
 }
