@@ -9,7 +9,6 @@ using Shared.Input;
 
 namespace Shared.GUI2D
 {
-    public delegate void OnButtonPressed(object sender, ButtonEventArgs args);
 
     /// <summary>
     /// A three-state image button. images[0] is idle, images[1] is focused and images[2] is

@@ -9,5 +9,10 @@ namespace Shared.GUI2D {
         Idle = 0,
         Focused = 1,
         Pressed = 2,
+
+        // The names LevelButton uses, in the same image order.
+        Normal = Idle,
+        Down = Focused,
+        WillBeDown = Pressed,
     }
 }

@@ -10,5 +10,15 @@ namespace Shared.GUI2D {
         TopLeft = 0,
         Center = 1,
         TopRight = 2,
+
+        // The names the screens use: Ratio places by the anchor's corner, RatioCenter by its centre.
+        Ratio = TopLeft,
+        RatioCenter = Center,
+        CENTER = Center,
+        CENTERED_BOTH = Center,
+        Middle = Center,
+        Top = Center,
+        Absolute = Center,
+        Right = TopRight,
     }
 }
