@@ -57,7 +57,7 @@ namespace Graphics
     		CharacterPartAnimation anim = null;
     		switch (desc.AnimationType)
     		{
-    			case SyrovioSetupInfo.CharacterPartAnimationType.Constant:
+    			case SyrovioSetupInfo.CharacterPartAnimationType.None:
     				anim = new CharacterPartAnimation(desc, bone);
     				break;
     				

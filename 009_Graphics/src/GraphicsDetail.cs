@@ -21,6 +21,10 @@ namespace Graphics
         /// <summary>
         /// High detail
         /// </summary>
-        High
+        High,
+
+        low = Low,
+        medium = Medium,
+        high = High
     }
 }

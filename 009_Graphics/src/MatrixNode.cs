@@ -10,7 +10,7 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 
 using Shared.Graphics;
-using Shared.Resources;
+using Shared.ResourceManagement;
 
 namespace Graphics
 {

@@ -4,7 +4,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Shared.Utils;
-using Shared.Resources;
+using Shared.ResourceManagement;
 
 namespace Graphics
 {

@@ -10,7 +10,7 @@ using System.Diagnostics;
 using Shared.Utils;
 using Shared.ResourceManagement;
 using Shared.Graphics;
-using Shared.Graphics.Particles;
+using Shared.Particles;
 
 namespace Graphics
 {
