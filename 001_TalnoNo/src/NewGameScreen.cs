@@ -6,7 +6,8 @@ namespace TalnoNo
 {
     /// <summary>
     /// Shown when no profile exists yet: the player enters a name, which makes and saves the
-    /// profile, then starts a campaign with the given settings or goes on to the title screen.
+    /// profile (and saves the first run's options), then starts a campaign with the given
+    /// settings or goes on to the title screen.
     /// </summary>
     class NewGameScreen : MenuScreen
     {
@@ -72,6 +73,7 @@ namespace TalnoNo
             profile.stat_medals = new int[Enum.GetValues(typeof(Medal)).Length];
             profile.comicsUnlocked = new string[COMICSLOTS];
             StorageManager.SaveProfile(profile);
+            StorageManager.SaveOptions(Constants.optionsData);
             Constants.profileData = profile;
             ScreenManager.audiomanager.PlaySound("signature");
             ExitScreen();
