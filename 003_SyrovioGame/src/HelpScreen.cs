@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Input;
 
 using Shared.GameStateMachine;
 using Shared.GUI2D;
-using Graphics.Animation;
 using Shared.Utils;
 using Shared.Graphics;
 using Shared.ResourceManagement;

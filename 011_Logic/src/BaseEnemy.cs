@@ -8,7 +8,6 @@ using Shared.Particles;
 using Graphics;
 using static Graphics.Pond;
 using Shared.ResourceManagement;
-using Shared.Drawing;
 using Shared.Graphics;
 
 

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Collections.Generic;
 
-using Shared.RenderEngine;
 using Shared.ResourceManagement;
 using Shared.Particles;
 

@@ -6,7 +6,6 @@ using System.IO;
 using System.Xml.Serialization;
 
 using Shared.Input;
-using Shared.RenderEngine;
 using Shared.ResourceManagement;
 using Shared.Utils;
 

@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Graphics;
 
 using Shared;
 using Shared.Utils;
-using Shared.SpriteAnimation;
 using Shared.Particles;
 using Shared.Graphics;
 using Graphics;

@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Content;
 
 using Shared;
 using Shared.Utils;
-using Shared.SpriteAnimation;
 using Shared.Particles;
 using Shared.ResourceManagement;
 using Shared.Graphics;
