@@ -4,8 +4,8 @@ using SFML.Graphics;
 namespace TalnoNo
 {
     /// <summary>
-    /// A city building over a set of tiles: its bounds, centre, look and damage.
-    /// The bounds are kept here; damage and drawing are written by the missions issue.
+    /// A city building over a set of tiles: its bounds, centre, look and damage. Blasts wear
+    /// down its health; at zero it collapses into rubble and its tiles become free ground.
     /// </summary>
     public class Building
     {
@@ -22,6 +22,18 @@ namespace TalnoNo
         public int ShakeX;
         public int ShakeY;
         public bool isExplosive = false;
+
+        /// <summary>
+        /// Health at the start of a mission; artillery shells do 15, a superzombie's growl 500.
+        /// </summary>
+        public const int MAXHEALTH = 100;
+        const float SHAKETIME = 0.3f;
+        private int health = MAXHEALTH;
+        private bool isDestroyed;
+        private float shakeTimer;
+
+        public int Health { get { return health; } }
+        public bool IsDestroyed { get { return isDestroyed; } }
 
         public Building(Point[] points)
         {
@@ -52,17 +64,56 @@ namespace TalnoNo
         /// </summary>
         public bool Damage(World world, int amount)
         {
-            throw new NotImplementedException();
+            if (isDestroyed)
+                return false;
+            health -= amount;
+            shakeTimer = SHAKETIME;
+            if (health > 0)
+                return false;
+            health = 0;
+            isDestroyed = true;
+            Height = 0;
+            for (int i = 0; i < points.Length; i++)
+            {
+                world.MarkPosition(points[i].X, points[i].Y, false);
+                world.SetTexture(points[i].X, points[i].Y, Helpers.random.Next(2) <= 0 ? Sprites.rubble1 : Sprites.rubble2);
+            }
+            Assets.screenManager.audiomanager.PlaySound("explosion");
+            return true;
         }
 
+        /// <summary>
+        /// Emits the building's quads into the open batch (none once destroyed); a recently hit
+        /// building shakes.
+        /// </summary>
         public void Draw(float elapsedTime)
         {
-            throw new NotImplementedException();
+            if (isDestroyed)
+                return;
+            if (shakeTimer > 0)
+            {
+                shakeTimer -= elapsedTime;
+                ShakeX = Helpers.RandInt(-1, 2);
+                ShakeY = Helpers.RandInt(-1, 2);
+            }
+            else
+            {
+                ShakeX = 0;
+                ShakeY = 0;
+            }
+            Assets.screenManager.drawmanager.DrawBuilding(this);
         }
 
+        /// <summary>
+        /// Smoke over a damaged building, thicker as its health drops.
+        /// </summary>
         public void DrawDamage()
         {
-            throw new NotImplementedException();
+            if (isDestroyed || health >= MAXHEALTH)
+                return;
+            float damage = 1f - (float)health / MAXHEALTH;
+            Color smoke = new Color(60, 60, 60, (byte)(200 * damage));
+            Assets.screenManager.drawmanager.DrawPoly(centerPoint.X, centerPoint.Y, Height + 4, 0, 0, (int)(16 + 32 * damage), (int)(16 + 32 * damage), Constants.worldTimer * 0.2f, Sprites.particles.smoke1, Cardinal.north, smoke);
         }
     }
 }
