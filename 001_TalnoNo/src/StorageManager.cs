@@ -141,6 +141,14 @@ namespace TalnoNo
         }
 
         /// <summary>
+        /// Writes the campaign to the profile's folder under its save name.
+        /// </summary>
+        public static bool SaveCampaignData(CampaignData data, string profileName)
+        {
+            return Save(data, Path.Combine(GetProfileDirectory(profileName), data.savefile + SAVESUFFIX));
+        }
+
+        /// <summary>
         /// Leaves the menus for the saved campaign.
         /// </summary>
         public static void ContinueCampaign(string path)
@@ -148,6 +156,8 @@ namespace TalnoNo
             CampaignData data = LoadCampaignData(path);
             if (data == null)
                 return;
+            // The file may have been renamed since; it keeps being saved under its present name.
+            data.savefile = Path.GetFileNameWithoutExtension(path);
             Assets.screenManager.KillAllScreens();
             Assets.screenManager.AddScreen(new GeoScape(data, data.player.MaxVictoryPoints, data.player.GameModifiers));
         }
