@@ -3,6 +3,7 @@
 // SFML 1.6's events and keeps Input up to date; Display swaps the buffers and keeps the frame-rate limit and
 // frame time.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
 using OpenTK;
@@ -21,6 +22,7 @@ namespace SFML.Window
         private GraphicsContext context;
         private readonly int contextId;
         private readonly Input input = new Input();
+        private readonly Dictionary<KeyCode, KeyValuePair<TK.Key, double>> heldKeys = new Dictionary<KeyCode, KeyValuePair<TK.Key, double>>();
         private readonly Stopwatch clock = Stopwatch.StartNew();
         private double lastDisplay;
         private float frameTime;
@@ -34,7 +36,9 @@ namespace SFML.Window
         {
             if (initialized) return;
             initialized = true;
-            Toolkit.Init(new ToolkitOptions { Backend = PlatformBackend.PreferNative });
+            var toolkit = Toolkit.Init(new ToolkitOptions { Backend = PlatformBackend.PreferNative });
+            // OpenTK's X11 input thread waits in Xlib and would hold the process at exit; disposing the toolkit ends it.
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => toolkit.Dispose();
         }
         private static bool initialized;
 
@@ -76,6 +80,7 @@ namespace SFML.Window
 
             window.Visible = true;
             GL.Viewport(0, 0, window.Width, window.Height);
+            TK.Keyboard.GetState(); // starts the raw keyboard state that OnKeyUp checks
             lastDisplay = clock.Elapsed.TotalSeconds;
         }
 
@@ -122,7 +127,7 @@ namespace SFML.Window
         {
             if (window == null) return;
             dispatching = true;
-            try { window.ProcessEvents(); }
+            try { window.ProcessEvents(); ReleaseKeysUpInRawState(); }
             finally { dispatching = false; }
             if (closePending) { closePending = false; Close(); }
         }
@@ -198,6 +203,7 @@ namespace SFML.Window
             KeyCode code = KeyMap.ToSfml(e.Key);
             if (code == KeyCode.Count) return;
             input.SetKey(code, true);
+            heldKeys[code] = new KeyValuePair<TK.Key, double>(e.Key, clock.Elapsed.TotalSeconds);
             if (KeyPressed != null) KeyPressed(this, KeyArgs(code));
             // X11 (and so SFML 1.6) also reports these keys as text; OpenTK leaves control characters out.
             char control = KeyMap.ControlChar(e.Key);
@@ -206,11 +212,31 @@ namespace SFML.Window
 
         private void OnKeyUp(object sender, TK.KeyboardKeyEventArgs e)
         {
-            KeyCode code = KeyMap.ToSfml(e.Key);
-            // OpenTK may report one release twice; SFML reports it once.
+            // OpenTK's X11 backend also reports releases that did not happen (a modifier while it is pressed, a key
+            // twice); the raw keyboard state tells them apart. SFML reports one release per press.
+            TK.KeyboardState raw = TK.Keyboard.GetState();
+            if (raw.IsConnected && raw.IsKeyDown(e.Key)) return;
+            ReleaseKey(KeyMap.ToSfml(e.Key));
+        }
+
+        private void ReleaseKey(KeyCode code)
+        {
             if (code == KeyCode.Count || !input.IsKeyDown(code)) return;
             input.SetKey(code, false);
+            heldKeys.Remove(code);
             if (KeyReleased != null) KeyReleased(this, KeyArgs(code));
+        }
+
+        /// <summary>Releases the keys whose release was reported before the raw keyboard state caught up.</summary>
+        private void ReleaseKeysUpInRawState()
+        {
+            if (heldKeys.Count == 0) return;
+            TK.KeyboardState raw = TK.Keyboard.GetState();
+            if (!raw.IsConnected) return;
+            double now = clock.Elapsed.TotalSeconds;
+            foreach (var held in new List<KeyValuePair<KeyCode, KeyValuePair<TK.Key, double>>>(heldKeys))
+                if (now - held.Value.Value > 0.1 && !raw.IsKeyDown(held.Value.Key))
+                    ReleaseKey(held.Key);
         }
 
         private void OnKeyPress(object sender, KeyPressEventArgs e)
@@ -279,6 +305,7 @@ namespace SFML.Window
             else
             {
                 input.ReleaseAll();
+                heldKeys.Clear();
                 if (LostFocus != null) LostFocus(this, EventArgs.Empty);
             }
         }
