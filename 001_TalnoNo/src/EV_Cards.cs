@@ -1,13 +1,15 @@
 namespace TalnoNo
 {
     // The event cards of the deck (Player) besides the three in AssaultZeppelin.cs. Each sets
-    // the protected Card fields it changes; their ticker names, descriptions and the rest of
-    // their effects are written by the campaign issue. EV_Salad is the card a save falls back
-    // to.
+    // the protected Card fields it changes. EV_Salad, a month without events, is the card a save
+    // falls back to.
     class EV_Aurora : Card
     {
         public EV_Aurora()
         {
+            tickerName = "Aurora";
+            description = "Lights in the northern sky. The nights grow long.";
+            daytimeModifier = 0.75f;
         }
     }
 
@@ -15,6 +17,10 @@ namespace TalnoNo
     {
         public EV_Malfunction()
         {
+            tickerName = "Rotor malfunction";
+            description = "The evac heli is due for repairs and flies slower.";
+            heliSpeed = 0.75f;
+            minimumMissionCount = 1;
         }
     }
 
@@ -22,6 +28,8 @@ namespace TalnoNo
     {
         public EV_SuperArty()
         {
+            tickerName = "Elephantbird protocol";
+            description = "Only the ELEPHANTBIRD cannon fights this month.";
             superArty = true;
         }
     }
@@ -30,6 +38,9 @@ namespace TalnoNo
     {
         public EV_Virulent()
         {
+            tickerName = "Virulent strain";
+            description = "Every new outbreak starts at full strength.";
+            minimumMissionCount = 3;
             virulentExplosions = true;
         }
     }
@@ -38,6 +49,9 @@ namespace TalnoNo
     {
         public EV_Petroleum()
         {
+            tickerName = "Petroleum surplus";
+            description = "Fuel is plentiful. The evac heli flies faster.";
+            heliSpeed = 1.3f;
         }
     }
 
@@ -45,6 +59,8 @@ namespace TalnoNo
     {
         public EV_Salad()
         {
+            tickerName = "Salad days";
+            description = "A quiet month in Nuevos Aires.";
         }
     }
 
@@ -52,6 +68,9 @@ namespace TalnoNo
     {
         public EV_MidnightSun()
         {
+            tickerName = "Midnight sun";
+            description = "The days last longer. Night falls late.";
+            daytimeModifier = 1.5f;
         }
     }
 
@@ -59,6 +78,10 @@ namespace TalnoNo
     {
         public EV_Swarm()
         {
+            tickerName = "Swarm";
+            description = "Zed swarm the countryside. More new outbreaks this month.";
+            outbreakAmount = 4;
+            minimumMissionCount = 2;
         }
     }
 
@@ -66,6 +89,8 @@ namespace TalnoNo
     {
         public EV_LlamaBomb()
         {
+            tickerName = "Llama drop";
+            description = "Llama bombs are ready. Pick territories to cleanse.";
             llamaBombActive = true;
         }
     }

@@ -1,7 +1,7 @@
 namespace TalnoNo
 {
     /// <summary>
-    /// Goodie for the artillery squad. Its cost, texts and pictures are filled by the campaign issue.
+    /// Goodie for the artillery squad.
     /// </summary>
     class GdBomb : Goodie
     {
@@ -11,6 +11,10 @@ namespace TalnoNo
             this.name = Resources.bombName;
             this.shortName = "artillery";
             this.zedpediaName = "artillery";
+            this.description = "Artillery. Shells a city block from afar.";
+            this.iconImage = Sprites.menu.bombIcon;
+            this.photoImage = Sprites.Photos.zed;
+            this.cost = 100;
         }
 
         public override void OnPurchase(string name, Player player)

@@ -1,7 +1,7 @@
 namespace TalnoNo
 {
     /// <summary>
-    /// Goodie for the dynamite squad. Its cost, texts and pictures are filled by the campaign issue.
+    /// Goodie for the dynamite squad.
     /// </summary>
     class GdDynamite : Goodie
     {
@@ -11,6 +11,10 @@ namespace TalnoNo
             this.name = Resources.dynamiteName;
             this.shortName = "dynamite";
             this.zedpediaName = "dynamite";
+            this.description = "Dynamite. Blows up a building and whoever is near.";
+            this.iconImage = Sprites.menu.bombIcon;
+            this.photoImage = Sprites.Photos.zed;
+            this.cost = 80;
         }
 
         public override void OnPurchase(string name, Player player)

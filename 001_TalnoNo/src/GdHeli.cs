@@ -1,8 +1,7 @@
 namespace TalnoNo
 {
     /// <summary>
-    /// Goodie of the evac helicopter, which every player has from the start (HeliMode). Its cost,
-    /// texts and pictures are filled by the campaign issue.
+    /// Goodie of the evac helicopter, which every player has from the start (HeliMode).
     /// </summary>
     class GdHeli : Goodie
     {
@@ -12,6 +11,15 @@ namespace TalnoNo
             this.name = Resources.heliName;
             this.shortName = "evac heli";
             this.zedpediaName = "helicopter";
+            this.description = "The evac helicopter. Carries civilians out.";
+            this.iconImage = Sprites.helicopter.icon;
+            this.photoImage = Sprites.Photos.zed;
+            this.cost = 0;
+        }
+
+        public override bool RequiresNaming(Player player)
+        {
+            return false;
         }
 
         public override void OnPurchase(string name, Player player)

@@ -1,7 +1,7 @@
 namespace TalnoNo
 {
     /// <summary>
-    /// Goodie for the infantry squad. Its cost, texts and pictures are filled by the campaign issue.
+    /// Goodie for the infantry squad.
     /// </summary>
     class GdInfantry : Goodie
     {
@@ -11,6 +11,10 @@ namespace TalnoNo
             this.name = Resources.infantryName;
             this.shortName = "infantry";
             this.zedpediaName = "infantry";
+            this.description = "Infantry. Holds a street and shoots Zed.";
+            this.iconImage = Sprites.civilianIcon;
+            this.photoImage = Sprites.Photos.zed;
+            this.cost = 120;
         }
 
         public override void OnPurchase(string name, Player player)

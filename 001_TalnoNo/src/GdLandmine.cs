@@ -1,7 +1,7 @@
 namespace TalnoNo
 {
     /// <summary>
-    /// Goodie for the landmines squad. Its cost, texts and pictures are filled by the campaign issue.
+    /// Goodie for the landmines squad.
     /// </summary>
     class GdLandmine : Goodie
     {
@@ -11,6 +11,10 @@ namespace TalnoNo
             this.name = Resources.landmine;
             this.shortName = "landmines";
             this.zedpediaName = "landmine";
+            this.description = "Landmines. Zed walking over them explode.";
+            this.iconImage = Sprites.menu.bombIcon;
+            this.photoImage = Sprites.Photos.zed;
+            this.cost = 80;
         }
 
         public override void OnPurchase(string name, Player player)

@@ -1,7 +1,7 @@
 namespace TalnoNo
 {
     /// <summary>
-    /// Goodie for the zed bait squad. Its cost, texts and pictures are filled by the campaign issue.
+    /// Goodie for the zed bait squad.
     /// </summary>
     class GdNectar : Goodie
     {
@@ -11,6 +11,24 @@ namespace TalnoNo
             this.name = Resources.nectarName;
             this.shortName = "zed bait";
             this.zedpediaName = "nectar";
+            this.description = "Zed bait. Lures Zed to one spot.";
+            this.iconImage = Sprites.civilianIcon;
+            this.photoImage = Sprites.Photos.zed;
+            this.cost = 60;
+        }
+
+        /// <summary>
+        /// The player has one bait squad at most (Player.AddNectarBomb); a second contract needs
+        /// no name.
+        /// </summary>
+        public override bool RequiresNaming(Player player)
+        {
+            for (int i = 0; i < player.controlmodes.Length; i++)
+            {
+                if (player.controlmodes[i] is NectarMode)
+                    return false;
+            }
+            return true;
         }
 
         public override void OnPurchase(string name, Player player)

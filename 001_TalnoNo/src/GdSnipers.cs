@@ -1,7 +1,7 @@
 namespace TalnoNo
 {
     /// <summary>
-    /// Goodie for the snipers squad. Its cost, texts and pictures are filled by the campaign issue.
+    /// Goodie for the snipers squad.
     /// </summary>
     class GdSnipers : Goodie
     {
@@ -11,6 +11,10 @@ namespace TalnoNo
             this.name = Resources.sniperName;
             this.shortName = "snipers";
             this.zedpediaName = "sniper";
+            this.description = "Snipers. Pick off Zed from a rooftop.";
+            this.iconImage = Sprites.civilianIcon;
+            this.photoImage = Sprites.Photos.zed;
+            this.cost = 120;
         }
 
         public override void OnPurchase(string name, Player player)

@@ -2,8 +2,9 @@ using System;
 
 namespace TalnoNo
 {
-    // The research store's upgrades (StoreScreen). Each raises one UpgradeType; the name,
-    // description, price and cost table that Initialize sets are written by the campaign issue.
+    // The research store's upgrades (StoreScreen), bought with scientists. Each raises one
+    // UpgradeType by a level; costArray holds the price of each next level, so a table of four
+    // prices gives three levels. Superweapon upgrades stay locked until their milestone.
     class PU_HeliCapacity : Purchaseable
     {
         public PU_HeliCapacity()
@@ -13,7 +14,16 @@ namespace TalnoNo
 
         public override void Initialize()
         {
-            throw new NotImplementedException();
+            name = "Evac capacity";
+            costArray = new int[] { 5, 10, 15, 0 };
+            price = costArray[ownerPlayer.UpgradeArray(upgradeType)];
+            if (!IsPurchaseable())
+            {
+                NoMoreUpgradesAvailable();
+                return;
+            }
+            description = "The evac heli carries more civilians on each trip.";
+            SetupData();
         }
     }
 
@@ -26,7 +36,21 @@ namespace TalnoNo
 
         public override void Initialize()
         {
-            throw new NotImplementedException();
+            name = "Llama capacity";
+            costArray = new int[] { 5, 10, 15, 0 };
+            price = costArray[ownerPlayer.UpgradeArray(upgradeType)];
+            if (!IsPurchaseable())
+            {
+                NoMoreUpgradesAvailable();
+                return;
+            }
+            description = "One more llama bomb in each llama drop.";
+            SetupData();
+        }
+
+        protected override bool IsLocked()
+        {
+            return !ownerPlayer.MilestoneFlag(MilestoneTypes.VM_LlamaPurchaseable);
         }
     }
 
@@ -39,7 +63,16 @@ namespace TalnoNo
 
         public override void Initialize()
         {
-            throw new NotImplementedException();
+            name = "Artillery barrage";
+            costArray = new int[] { 5, 10, 15, 0 };
+            price = costArray[ownerPlayer.UpgradeArray(upgradeType)];
+            if (!IsPurchaseable())
+            {
+                NoMoreUpgradesAvailable();
+                return;
+            }
+            description = "One more shell in each artillery barrage.";
+            SetupData();
         }
     }
 
@@ -52,7 +85,21 @@ namespace TalnoNo
 
         public override void Initialize()
         {
-            throw new NotImplementedException();
+            name = "Elephantbird";
+            costArray = new int[] { 5, 10, 15, 0 };
+            price = costArray[ownerPlayer.UpgradeArray(upgradeType)];
+            if (!IsPurchaseable())
+            {
+                NoMoreUpgradesAvailable();
+                return;
+            }
+            description = "One more shot of the ELEPHANTBIRD cannon.";
+            SetupData();
+        }
+
+        protected override bool IsLocked()
+        {
+            return !ownerPlayer.MilestoneFlag(MilestoneTypes.VM_Elephantbird);
         }
     }
 
@@ -65,7 +112,16 @@ namespace TalnoNo
 
         public override void Initialize()
         {
-            throw new NotImplementedException();
+            name = "Field training";
+            costArray = new int[] { 5, 10, 15, 0 };
+            price = costArray[ownerPlayer.UpgradeArray(upgradeType)];
+            if (!IsPurchaseable())
+            {
+                NoMoreUpgradesAvailable();
+                return;
+            }
+            description = "Mercenaries earn more experience on missions.";
+            SetupData();
         }
     }
 
@@ -78,7 +134,21 @@ namespace TalnoNo
 
         public override void Initialize()
         {
-            throw new NotImplementedException();
+            name = "Catbird cannon";
+            costArray = new int[] { 5, 10, 15, 0 };
+            price = costArray[ownerPlayer.UpgradeArray(upgradeType)];
+            if (!IsPurchaseable())
+            {
+                NoMoreUpgradesAvailable();
+                return;
+            }
+            description = "The CATBIRD cannon charges faster.";
+            SetupData();
+        }
+
+        protected override bool IsLocked()
+        {
+            return !ownerPlayer.MilestoneFlag(MilestoneTypes.VM_Catbird);
         }
     }
 
@@ -91,7 +161,21 @@ namespace TalnoNo
 
         public override void Initialize()
         {
-            throw new NotImplementedException();
+            name = "Kraken rounds";
+            costArray = new int[] { 5, 10, 15, 0 };
+            price = costArray[ownerPlayer.UpgradeArray(upgradeType)];
+            if (!IsPurchaseable())
+            {
+                NoMoreUpgradesAvailable();
+                return;
+            }
+            description = "Heavier rounds against super Zed.";
+            SetupData();
+        }
+
+        protected override bool IsLocked()
+        {
+            return !ownerPlayer.MilestoneFlag(MilestoneTypes.VM_Superzombies);
         }
     }
 
@@ -104,7 +188,16 @@ namespace TalnoNo
 
         public override void Initialize()
         {
-            throw new NotImplementedException();
+            name = "Speed boots";
+            costArray = new int[] { 5, 10, 15, 0 };
+            price = costArray[ownerPlayer.UpgradeArray(upgradeType)];
+            if (!IsPurchaseable())
+            {
+                NoMoreUpgradesAvailable();
+                return;
+            }
+            description = "Infantry and civilians run faster.";
+            SetupData();
         }
     }
 }

@@ -2,17 +2,25 @@ using System;
 
 namespace TalnoNo
 {
-    // The research projects of ResearchMode. Their names, times, keys, unlocks and effects are
-    // written by the campaign issue.
+    // The research projects of ResearchMode. Times are in research points: each month a lab
+    // territory adds its research factor. Finishing one of the first two unlocks the next.
     class RI_ZombieCorpse : ResearchItem
     {
         public RI_ZombieCorpse()
         {
+            name = "Zed autopsy";
+            contractName = "Project Cadaver";
+            timeRequired = 2f;
+            unlockItems = new Type[] { typeof(RI_ScorchedEarth) };
         }
 
+        /// <summary>
+        /// Knowing the enemy: the Zed's page and more experience for the squads.
+        /// </summary>
         public override void OnComplete(Player player)
         {
-            throw new NotImplementedException();
+            player.AddZedpediaPage("zombies");
+            Upgrade(player, UpgradeType.xpBonusLevel, Constants.XPBONUSAMOUNTS);
         }
     }
 
@@ -20,11 +28,18 @@ namespace TalnoNo
     {
         public RI_SiegeArtillery()
         {
+            name = "Siege artillery";
+            contractName = "Project Longbow";
+            timeRequired = 3f;
+            unlockItems = new Type[] { typeof(RI_SuperArtillery) };
         }
 
+        /// <summary>
+        /// One more shell in each artillery barrage.
+        /// </summary>
         public override void OnComplete(Player player)
         {
-            throw new NotImplementedException();
+            Upgrade(player, UpgradeType.barrageLevel, Constants.BARRAGEAMOUNTS);
         }
     }
 
@@ -32,11 +47,18 @@ namespace TalnoNo
     {
         public RI_SuperArtillery()
         {
+            name = "Super artillery";
+            contractName = "Project Elephant";
+            timeRequired = 4f;
+            unlockKeys = 1;
         }
 
+        /// <summary>
+        /// One more ELEPHANTBIRD shot.
+        /// </summary>
         public override void OnComplete(Player player)
         {
-            throw new NotImplementedException();
+            Upgrade(player, UpgradeType.elephantbirdLevel, Constants.ELEPHANTBIRDAMOUNTS);
         }
     }
 
@@ -44,11 +66,18 @@ namespace TalnoNo
     {
         public RI_ScorchedEarth()
         {
+            name = "Scorched earth";
+            contractName = "Project Cinder";
+            timeRequired = 4f;
+            unlockKeys = 1;
         }
 
+        /// <summary>
+        /// One more llama bomb in each drop.
+        /// </summary>
         public override void OnComplete(Player player)
         {
-            throw new NotImplementedException();
+            Upgrade(player, UpgradeType.llamabombLevel, Constants.LLAMA_UPG_AMOUNTS);
         }
     }
 }

@@ -42,5 +42,21 @@ namespace TalnoNo
         public virtual void OnComplete(Player player)
         {
         }
+
+        /// <summary>
+        /// Raises the upgrade one level (as far as its table goes), flags it as new in the store
+        /// and logs the finished project.
+        /// </summary>
+        protected void Upgrade(Player player, UpgradeType type, int[] table)
+        {
+            player.UpgradeIncrease(type, table);
+            player.newUpgradeAlert.Add(type);
+            player.AddLog(string.Format("RESEARCH COMPLETE\n{0}.\n\n", name));
+        }
+
+        protected void Upgrade(Player player, UpgradeType type, float[] table)
+        {
+            Upgrade(player, type, new int[table.Length]);
+        }
     }
 }
