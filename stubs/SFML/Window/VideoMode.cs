@@ -25,6 +25,7 @@ namespace SFML.Window
             {
                 if (modes == null)
                 {
+                    Window.InitToolkit();
                     var device = DisplayDevice.Default;
                     var list = new List<VideoMode>();
                     if (device != null)
@@ -55,6 +56,7 @@ namespace SFML.Window
         {
             get
             {
+                Window.InitToolkit();
                 var device = DisplayDevice.Default;
                 if (device == null)
                     return new VideoMode(0, 0, 0);
