@@ -1,3 +1,5 @@
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("TalnoNo.Tests")]
+
 namespace TalnoNo
 {
     static class Program
