@@ -5,9 +5,6 @@ namespace SFML
 {
     public class LoadingFailedException : Exception
     {
-        public LoadingFailedException(string resourceName)
-            : base("Failed to load " + resourceName + " from memory") { }
-
         public LoadingFailedException(string resourceName, string filename)
             : base("Failed to load " + resourceName + " from file " + filename) { }
     }

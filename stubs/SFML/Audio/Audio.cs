@@ -86,16 +86,9 @@ namespace SFML.Audio
 
         public void Play()
         {
-            if (status != SoundStatus.Paused) played.Reset();
+            played.Reset();
             played.Start();
             status = SoundStatus.Playing;
-        }
-
-        public void Pause()
-        {
-            if (Status != SoundStatus.Playing) return;
-            played.Stop();
-            status = SoundStatus.Paused;
         }
 
         public void Stop()
@@ -117,7 +110,7 @@ namespace SFML.Audio
         }
 
         /// <summary>Length in seconds.</summary>
-        public float Duration { get { return duration; } }
+        internal float Duration { get { return duration; } }
 
         public void Dispose() { }
     }
@@ -144,7 +137,7 @@ namespace SFML.Audio
         }
 
         /// <summary>Length in seconds.</summary>
-        public float Duration { get { return duration; } }
+        internal float Duration { get { return duration; } }
 
         protected override float Length { get { return duration; } }
     }

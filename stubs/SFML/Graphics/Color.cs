@@ -13,11 +13,7 @@ namespace SFML.Graphics
         public static readonly Color White = new Color(255, 255, 255);
         public static readonly Color Red = new Color(255, 0, 0);
         public static readonly Color Green = new Color(0, 255, 0);
-        public static readonly Color Blue = new Color(0, 0, 255);
         public static readonly Color Yellow = new Color(255, 255, 0);
-        public static readonly Color Magenta = new Color(255, 0, 255);
         public static readonly Color Cyan = new Color(0, 255, 255);
-
-        public override string ToString() { return "[Color] R(" + R + ") G(" + G + ") B(" + B + ") A(" + A + ")"; }
     }
 }

@@ -16,19 +16,14 @@ namespace SFML.Graphics
         private BlendMode blendMode = BlendMode.Alpha;
 
         public Vector2 Position { get { return position; } set { position = value; } }
-        public float X { get { return position.X; } set { position.X = value; } }
-        public float Y { get { return position.Y; } set { position.Y = value; } }
         public Vector2 Scale { get { return scale; } set { scale = value; } }
         public Vector2 Center { get { return center; } set { center = value; } }
         public float Rotation { get { return rotation; } set { rotation = ((value % 360f) + 360f) % 360f; } }
         public Color Color { get { return color; } set { color = value; } }
         public BlendMode BlendMode { get { return blendMode; } set { blendMode = value; } }
 
-        public void Move(Vector2 offset) { position = position + offset; }
-        public void Rotate(float angle) { Rotation = rotation + angle; }
-
         /// <summary>SFML 1.6: point in local coordinates -> global (centre, scale, rotation, then position).</summary>
-        public Vector2 TransformToGlobal(Vector2 point)
+        protected Vector2 TransformToGlobal(Vector2 point)
         {
             double angle = rotation * Math.PI / 180.0;
             float cos = (float)Math.Cos(angle), sin = (float)Math.Sin(angle);

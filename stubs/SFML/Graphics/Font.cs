@@ -32,7 +32,7 @@ namespace SFML.Graphics
 
         public uint CharacterSize { get { return characterSize; } }
 
-        public static Font DefaultFont { get { return defaultFont ?? (defaultFont = new Font()); } }
+        internal static Font DefaultFont { get { return defaultFont ?? (defaultFont = new Font()); } }
 
         public void Dispose() { }
     }

@@ -16,18 +16,6 @@ namespace SFML.Graphics
         private int textureContext = -1;
         private bool dirty = true;
 
-        public Image(uint width, uint height) : this(width, height, new Color(0, 0, 0, 255)) { }
-
-        public Image(uint width, uint height, Color color)
-        {
-            this.width = width; this.height = height;
-            pixels = new byte[width * height * 4];
-            for (int i = 0; i < pixels.Length; i += 4)
-            {
-                pixels[i] = color.R; pixels[i + 1] = color.G; pixels[i + 2] = color.B; pixels[i + 3] = color.A;
-            }
-        }
-
         public Image(string filename)
         {
             try
@@ -64,12 +52,6 @@ namespace SFML.Graphics
         public byte[] Pixels { get { return (byte[])pixels.Clone(); } }
 
         public bool Smooth { get { return smooth; } set { smooth = value; dirty = true; } }
-
-        public Color GetPixel(uint x, uint y)
-        {
-            long i = (y * width + x) * 4;
-            return new Color(pixels[i], pixels[i + 1], pixels[i + 2], pixels[i + 3]);
-        }
 
         /// <summary>Makes this image the current GL texture, uploading it to the current context if needed.</summary>
         public void Bind()

@@ -11,9 +11,7 @@ namespace SFML.Graphics
         public int Width { get { return Right - Left; } }
         public int Height { get { return Bottom - Top; } }
 
-        public bool Contains(int x, int y) { return x >= Left && x < Right && y >= Top && y < Bottom; }
 
-        public override string ToString() { return "[IntRect] Left(" + Left + ") Top(" + Top + ") Right(" + Right + ") Bottom(" + Bottom + ")"; }
     }
 
     public struct FloatRect
@@ -25,8 +23,6 @@ namespace SFML.Graphics
         public float Width { get { return Right - Left; } }
         public float Height { get { return Bottom - Top; } }
 
-        public bool Contains(float x, float y) { return x >= Left && x < Right && y >= Top && y < Bottom; }
 
-        public override string ToString() { return "[FloatRect] Left(" + Left + ") Top(" + Top + ") Right(" + Right + ") Bottom(" + Bottom + ")"; }
     }
 }

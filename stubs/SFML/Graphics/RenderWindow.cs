@@ -7,10 +7,7 @@ namespace SFML.Graphics
 {
     public class RenderWindow : SFML.Window.Window
     {
-        public RenderWindow(VideoMode mode, string title) : base(mode, title) { }
         public RenderWindow(VideoMode mode, string title, Styles style) : base(mode, title, style) { }
-
-        public void Clear() { Clear(Color.Black); }
 
         public void Clear(Color color)
         {

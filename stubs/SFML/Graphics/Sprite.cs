@@ -14,11 +14,6 @@ namespace SFML.Graphics
             Image = image;
         }
 
-        public Sprite(Image image, Vector2 position) : this(image)
-        {
-            Position = position;
-        }
-
         public Image Image
         {
             get { return image; }
@@ -33,9 +28,7 @@ namespace SFML.Graphics
 
         public IntRect SubRect { get { return subRect; } set { subRect = value; } }
 
-        public bool FlipX { get; set; }
-        public bool FlipY { get; set; }
-
+        /// <summary>Shown width (sub-rectangle times scale); setting it scales the sprite, as in SFML 1.6.</summary>
         public float Width
         {
             get { return subRect.Width * System.Math.Abs(Scale.X); }
@@ -47,9 +40,5 @@ namespace SFML.Graphics
             get { return subRect.Height * System.Math.Abs(Scale.Y); }
             set { if (subRect.Height != 0) Scale = new Vector2(Scale.X, value / subRect.Height); }
         }
-
-        public void Resize(float width, float height) { Width = width; Height = height; }
-
-        public Vector2 Size { get { return new Vector2(Width, Height); } }
     }
 }

@@ -1,32 +1,24 @@
 // Stand-in for SFML.Net 1.6 SFML.Graphics.String2D: keeps its text, font, size and transform and measures the
 // text with a plain fixed-proportion glyph advance (no glyphs are rasterised; drawing it is a no-op).
-using System;
 
 namespace SFML.Graphics
 {
     public class String2D : Drawable
     {
-        [Flags]
-        public enum Styles { Regular = 0, Bold = 1, Italic = 2, Underlined = 4 }
-
         private const float AdvanceRatio = 0.55f;   // average glyph advance, in character sizes
         private const float SpaceRatio = 0.3f;
 
-        public String2D() : this(string.Empty) { }
-        public String2D(string text) : this(text, Font.DefaultFont) { }
-        public String2D(string text, Font font) : this(text, font, 30) { }
-
-        public String2D(string text, Font font, float size)
+        public String2D()
         {
-            Text = text;
-            Font = font;
-            Size = size;
+            Text = string.Empty;
+            Font = Font.DefaultFont;
         }
 
         public string Text { get; set; }
         public Font Font { get; set; }
-        public float Size { get; set; }
-        public Styles Style { get; set; }
+
+        /// <summary>Character size in pixels (SFML 1.6's default: 30).</summary>
+        private float Size { get { return 30f; } }
 
         private float Advance(char c)
         {

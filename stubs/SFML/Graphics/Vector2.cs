@@ -13,7 +13,5 @@ namespace SFML.Graphics
         public static Vector2 operator *(Vector2 v, float x) { return new Vector2(v.X * x, v.Y * x); }
         public static Vector2 operator *(float x, Vector2 v) { return new Vector2(v.X * x, v.Y * x); }
         public static Vector2 operator /(Vector2 v, float x) { return new Vector2(v.X / x, v.Y / x); }
-
-        public override string ToString() { return "[Vector2] X(" + X + ") Y(" + Y + ")"; }
     }
 }

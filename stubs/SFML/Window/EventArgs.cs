@@ -7,9 +7,7 @@ namespace SFML.Window
     {
         public KeyCode Code;
         public bool Alt, Control, Shift;
-        public KeyEventArgs(KeyCode code, bool alt, bool control, bool shift) { Code = code; Alt = alt; Control = control; Shift = shift; }
-        public override string ToString() { return "[KeyEventArgs] Code(" + Code + ") Alt(" + Alt + ") Control(" + Control + ") Shift(" + Shift + ")"; }
-    }
+        public KeyEventArgs(KeyCode code, bool alt, bool control, bool shift) { Code = code; Alt = alt; Control = control; Shift = shift; }    }
 
     public class TextEventArgs : EventArgs
     {

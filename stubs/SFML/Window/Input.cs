@@ -1,5 +1,5 @@
 // Stand-in for SFML.Net 1.6 SFML.Window.Input: the real-time input state of a window, kept up to date from the
-// window's events as SFML 1.6 does (keys, mouse buttons, mouse position; no joystick is attached here).
+// window's events as SFML 1.6 does (keys, mouse buttons, mouse position).
 namespace SFML.Window
 {
     public class Input
@@ -20,12 +20,8 @@ namespace SFML.Window
             return b >= 0 && b < mouseButtons.Length && mouseButtons[b];
         }
 
-        public bool IsJoystickButtonDown(uint joyId, uint button) { return false; }
-
         public int GetMouseX() { return mouseX; }
         public int GetMouseY() { return mouseY; }
-
-        public float GetJoystickAxis(uint joyId, JoyAxis axis) { return 0f; }
 
         internal void SetKey(KeyCode key, bool down)
         {

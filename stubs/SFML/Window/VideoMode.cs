@@ -14,7 +14,6 @@ namespace SFML.Window
     {
         public uint Width, Height, BitsPerPixel;
 
-        public VideoMode(uint width, uint height) : this(width, height, 32) { }
         public VideoMode(uint width, uint height, uint bpp) { Width = width; Height = height; BitsPerPixel = bpp; }
 
         private static List<VideoMode> modes;
@@ -64,7 +63,5 @@ namespace SFML.Window
                 return new VideoMode((uint)device.Width, (uint)device.Height, (uint)bpp);
             }
         }
-
-        public override string ToString() { return "[VideoMode] Width(" + Width + ") Height(" + Height + ") BitsPerPixel(" + BitsPerPixel + ")"; }
     }
 }

@@ -42,8 +42,6 @@ namespace SFML.Window
         }
         private static bool initialized;
 
-        public Window(VideoMode mode, string title) : this(mode, title, Styles.Titlebar | Styles.Resize | Styles.Close) { }
-
         public Window(VideoMode mode, string title, Styles style)
         {
             InitToolkit();
@@ -75,8 +73,6 @@ namespace SFML.Window
             window.Resize += OnResize;
             window.FocusedChanged += OnFocusedChanged;
             window.Closing += OnClosing;
-            window.MouseEnter += (s, e) => { if (MouseEntered != null) MouseEntered(this, EventArgs.Empty); };
-            window.MouseLeave += (s, e) => { if (MouseLeft != null) MouseLeft(this, EventArgs.Empty); };
 
             window.Visible = true;
             GL.Viewport(0, 0, window.Width, window.Height);
@@ -96,11 +92,8 @@ namespace SFML.Window
         public event EventHandler<MouseButtonEventArgs> MouseButtonPressed;
         public event EventHandler<MouseButtonEventArgs> MouseButtonReleased;
         public event EventHandler<MouseMoveEventArgs> MouseMoved;
-        public event EventHandler MouseEntered;
-        public event EventHandler MouseLeft;
 #pragma warning disable 67 // no joystick is attached here
         public event EventHandler<JoyButtonEventArgs> JoyButtonPressed;
-        public event EventHandler<JoyButtonEventArgs> JoyButtonReleased;
         public event EventHandler<JoyMoveEventArgs> JoyMoved;
 #pragma warning restore 67
 
@@ -157,8 +150,6 @@ namespace SFML.Window
 
         public void SetPosition(int left, int top) { if (window != null) window.Location = new System.Drawing.Point(left, top); }
 
-        public void SetSize(uint width, uint height) { if (window != null) window.ClientSize = new System.Drawing.Size((int)width, (int)height); }
-
         /// <summary>Sets the window icon from RGBA pixels.</summary>
         public void SetIcon(uint width, uint height, byte[] pixels)
         {
@@ -177,14 +168,6 @@ namespace SFML.Window
                 }
             }
             catch (Exception) { }
-        }
-
-        public bool SetActive(bool active)
-        {
-            if (context == null) return false;
-            context.MakeCurrent(active ? window.WindowInfo : null);
-            currentContextId = active ? contextId : -1;
-            return true;
         }
 
         public virtual void Dispose() { Close(); }
