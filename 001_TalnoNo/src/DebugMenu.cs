@@ -123,6 +123,7 @@ namespace TalnoNo
 		
 		void OnMP( object sender, EventArgs e )
 		{
+			ScreenManager.AddScreen( new MultiplayerMenu() );
 		}
 		
 		void OnViewStats( object sender, EventArgs e )

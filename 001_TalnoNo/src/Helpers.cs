@@ -767,7 +767,9 @@ namespace TalnoNo
         }
 
         /// <summary>
-        /// Sends the feedback mail in the background; false when it cannot be started.
+        /// Sends the feedback mail in the background; false when it cannot be started. The mail
+        /// server is the studio's unless the exe's .config names another
+        /// (system.net/mailSettings/smtp/network host and port).
         /// </summary>
         public static bool SendEmail(string subject, string message, AsyncCompletedEventHandler onSent)
         {
@@ -775,7 +777,9 @@ namespace TalnoNo
                 return false;
             try
             {
-                System.Net.Mail.SmtpClient client = new System.Net.Mail.SmtpClient("mail.studio.example");
+                System.Net.Mail.SmtpClient client = new System.Net.Mail.SmtpClient();
+                if (string.IsNullOrEmpty(client.Host))
+                    client.Host = "mail.studio.example";
                 client.SendCompleted += (s, e) => onSent(s, e);
                 client.SendAsync("game@studio.example", "feedback@studio.example", subject, message, null);
                 return true;

@@ -110,6 +110,34 @@ namespace TalnoNo
             return Load<ProfileData>(GetLatest(files.ToArray()));
         }
 
+        /// <summary>
+        /// Names of the profiles that have a profile file, sorted.
+        /// </summary>
+        public static string[] GetProfileNames()
+        {
+            string dir = Path.Combine(GetSettingsDirectory(), PROFILEDIR);
+            List<string> names = new List<string>();
+            if (Directory.Exists(dir))
+                foreach (string profileDir in Directory.GetDirectories(dir))
+                    if (File.Exists(Path.Combine(profileDir, PROFILEFILE)))
+                        names.Add(Path.GetFileName(profileDir));
+            names.Sort(StringComparer.OrdinalIgnoreCase);
+            return names.ToArray();
+        }
+
+        public static ProfileData LoadProfile(string profileName)
+        {
+            return Load<ProfileData>(Path.Combine(GetProfileDirectory(profileName), PROFILEFILE));
+        }
+
+        /// <summary>
+        /// Deletes the profile with its campaign saves.
+        /// </summary>
+        public static bool DeleteProfile(string profileName)
+        {
+            return DeleteFolder(GetProfileDirectory(profileName));
+        }
+
         private static string GetLatest(string[] files)
         {
             string latest = null;
