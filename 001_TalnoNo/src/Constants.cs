@@ -290,6 +290,8 @@ namespace TalnoNo
                 Color c = (Color)value;
                 return string.Format("{0},{1},{2},{3}", c.R, c.G, c.B, c.A);
             }
+            if (value is float)
+                return ((float)value).ToString("R", CultureInfo.InvariantCulture);
             return Convert.ToString(value, CultureInfo.InvariantCulture);
         }
     }

@@ -21,6 +21,7 @@ namespace TalnoNo.Tests
             Assert.Equal(uiColor.G, Constants.UICOLOR.G);
             Assert.Equal(new[] { 1, 2 }, Constants.NEWOUTBREAKLEVELS[1]);
             Assert.Equal(1.25f, Constants.XPBONUSAMOUNTS[1]);
+            Assert.Equal((float)System.Math.PI / 180f, Constants.DEG2RAD);
 
             string author, name, description;
             Assert.True(Helpers.LoadModDataFile(StorageManager.GetModFullPath("example_mod"), out author, out name, out description));
