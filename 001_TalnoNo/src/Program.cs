@@ -10,7 +10,10 @@ namespace TalnoNo
             ScreenManager screenManager = new ScreenManager(args);
             screenManager.AddScreen(new LoadScreen());
             while (screenManager.App.IsOpened())
+            {
                 screenManager.Update(screenManager.App.GetFrameTime());
+                Steam.RunCallbacks();
+            }
         }
     }
 }
