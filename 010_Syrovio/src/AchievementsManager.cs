@@ -129,10 +129,15 @@ namespace Syrovio
 
         public void Load()
         {
+            LoadFromTxtFile();
+            achievementsReady = true;
         }
 
         public void Save()
         {
+            BackgroundWorker worker = new BackgroundWorker();
+            worker.DoWork += SaveBackgroundWorker;
+            worker.RunWorkerAsync();
         }
 
 
@@ -168,6 +173,7 @@ namespace Syrovio
 
             string localAppFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
             string localAppFilenamePathFull = Path.Combine(localAppFolderPath, AchievementsFilename);
+            Directory.CreateDirectory(Path.GetDirectoryName(localAppFilenamePathFull));
 
             GenericIO<List<AchievementType>>.Save(achievedTypes, localAppFilenamePathFull, new Type[] { });
         }
@@ -218,6 +224,7 @@ namespace Syrovio
 
         public void OnAchievementAchieved(BaseAchievement achievement)
         {
+            Save();
         }
     }
 }

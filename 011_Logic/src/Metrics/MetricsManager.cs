@@ -114,7 +114,7 @@ namespace Logic.Metrics
             // Argument 6 is the user name and 0 to 5 are the time parts; 2024-03-05 09:07:02 gives
             // "Metrics_name_20240305_090702.txt". Two calls within the same second for one user
             // name produce the same file name.
-            string filename = String.Format("AlviTra\\Metrics\\Metrics_{6}_{0:0000}{1:00}{2:00}_{3:00}{4:00}{5:00}.txt", 
+            string filename = String.Format("AlviTra/Metrics/Metrics_{6}_{0:0000}{1:00}{2:00}_{3:00}{4:00}{5:00}.txt", 
                                             time.Year, time.Month, time.Day,
                                             time.Hour, time.Minute, time.Second, Environment.UserName);
             // The relative path from the format string is combined with the application data
