@@ -81,7 +81,8 @@ namespace StandInServer
                     HttpResponse response;
                     try { response = handler(request); }
                     catch (Exception e) { response = HttpResponse.Text(500, e.Message); }
-                    Console.WriteLine("{0} {1} -> {2}", request.Method, request.Url, response.Status);
+                    Console.WriteLine("{0} {1} -> {2}{3}", request.Method, request.Url, response.Status,
+                        response.Status == 200 ? "" : " " + Encoding.UTF8.GetString(response.Body));
                     Write(stream, request, response);
                 }
                 catch (Exception e)
