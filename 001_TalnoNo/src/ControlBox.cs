@@ -207,14 +207,20 @@ namespace TalnoNo
                 int cursorX, cursorY;
                 GetCursorTile(inputManager, p, world, out cursorX, out cursorY);
                 int clickedButton = -1;
+                int clickedDistance = int.MaxValue;
                 // The selection is read once so a squad selected in this frame takes input from
-                // the next click on.
+                // the next click on. Where button frames overlap, the nearest button takes the
+                // click.
                 int active = selected[p];
                 for (int i = 0; i < modes.Length; i++)
                 {
                     bool handled = modes[i].UpdateBaseInput(elapsedTime, i == active, inputManager, cursorX, cursorY, world, p);
-                    if (handled && inputManager.OnSelectPress(p))
+                    int distance = Math.Abs(inputManager.GetMousePos(p).X - modes[i].PositionX);
+                    if (handled && inputManager.OnSelectPress(p) && distance < clickedDistance)
+                    {
                         clickedButton = i;
+                        clickedDistance = distance;
+                    }
                 }
                 if (clickedButton >= 0)
                     SelectMode(p, clickedButton);

@@ -45,6 +45,7 @@ namespace TalnoNo
         private float loadTimer;
         private float rotorAngle;
         private bool isDone;
+        private bool isFrozen;
 
         public Helicopter()
         {
@@ -117,9 +118,13 @@ namespace TalnoNo
                 StartLeaving();
         }
 
+        /// <summary>
+        /// The mission is over: the helicopter stays where it is and takes nobody else.
+        /// </summary>
         public void VictoryCleanup()
         {
             isDone = true;
+            isFrozen = true;
         }
 
         public void OnLostFocus()
@@ -137,6 +142,7 @@ namespace TalnoNo
             isAirborne = true;
             isEntering = true;
             isDone = false;
+            isFrozen = false;
         }
 
         void StartLeaving()
@@ -151,6 +157,8 @@ namespace TalnoNo
         public void Update(float elapsedTime, float gameTime, World world, int x, int y, CityScape.CityScapeState cityState, GameMessageManager gameMessageManager, float timeScale)
         {
             rotorAngle += elapsedTime * 20f;
+            if (isFrozen)
+                return;
             beaconX = x;
             beaconY = y;
             float speed = player != null && player.ActiveCard != null ? player.ActiveCard.HeliSpeed : 1f;
