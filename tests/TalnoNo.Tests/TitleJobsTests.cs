@@ -1,0 +1,264 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Xunit;
+
+namespace TalnoNo.Tests
+{
+    /// <summary>
+    /// The title screen's jobs through the screens the title screen opens, with a fresh settings
+    /// folder and a profile made the way a first run makes it.
+    /// </summary>
+    public class TitleJobsTests : Settings
+    {
+        internal static ScreenManager StartToTitle()
+        {
+            string settings = NewSettingsFolder();
+            Constants.profileData = null;
+            Constants.loadedModName = null;
+            Constants.optionsData = new OptionsData();
+            ScreenManager screenManager = new ScreenManager(new[] { "-width", "1024", "-height", "768", "-fullscreen", "0", "-telemetry", "0", "-social", "0" });
+            screenManager.AddScreen(new LoadScreen());
+            RunUntil(screenManager, () => screenManager.GetTopscreenName() == "NewGameScreen");
+            Top<NewGameScreen>(screenManager).menubuttons[0].DoClick();
+            RunUntil(screenManager, () => screenManager.GetTopscreenName() == "TitleScreen");
+            return screenManager;
+        }
+
+        internal static void RunUntil(ScreenManager screenManager, Func<bool> done)
+        {
+            for (int i = 0; i < 1500 && !done(); i++)
+            {
+                screenManager.Update(1 / 60f);
+                Steam.RunCallbacks();
+                if (i > 60)
+                    System.Threading.Thread.Sleep(5);
+            }
+            Assert.True(done());
+        }
+
+        internal static void Run(ScreenManager screenManager, int frames)
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                screenManager.Update(1 / 60f);
+                Steam.RunCallbacks();
+            }
+        }
+
+        internal static List<Screen> Screens(ScreenManager screenManager)
+        {
+            return (List<Screen>)typeof(ScreenManager).GetField("screens", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screenManager);
+        }
+
+        internal static T Top<T>(ScreenManager screenManager) where T : Screen
+        {
+            List<Screen> screens = Screens(screenManager);
+            return (T)screens[screens.Count - 1];
+        }
+
+        internal static T Open<T>(ScreenManager screenManager, T screen) where T : Screen
+        {
+            screenManager.AddScreen(screen);
+            Run(screenManager, 30);
+            return screen;
+        }
+
+        internal static T Get<T>(object o, string field)
+        {
+            return (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+        }
+
+        internal static void Set(object o, string field, object value)
+        {
+            o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(o, value);
+        }
+
+        internal static object Call(object o, string method, params object[] args)
+        {
+            return o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args);
+        }
+
+        internal static string PopupTitle(ScreenManager screenManager)
+        {
+            Popup popup = Screens(screenManager).OfType<Popup>().LastOrDefault(p => p.State != ScreenState.Deactivated && p.State != ScreenState.TransitionOff);
+            return popup == null ? null : Get<string>(popup, "displayTitle");
+        }
+
+        [Fact]
+        public void OptionsAndPlayers_SavedAndReadBack()
+        {
+            ScreenManager sm = StartToTitle();
+            bool colorblind = Constants.optionsData.colorblind;
+            OptionsMenu options = Open(sm, new OptionsMenu());
+            MenuButton[] buttons = Get<MenuButton[]>(options, "menuButtons");
+            ((CheckboxButton)buttons[6]).SetCheck(!colorblind);
+            buttons[6].DoClick(); // colour-blind
+            ((SliderButton)buttons[1]).SetSliderTransition(25, 100);
+            buttons[1].DoClick(); // music volume
+            buttons[9].DoClick(); // add/remove players
+            Run(sm, 30);
+            ControlSetup controls = Top<ControlSetup>(sm);
+            controls.menubuttons[0].DoClick(); // add player
+            controls.menubuttons[0].DoClick();
+            controls.menubuttons[0].DoClick(); // past MAXPLAYERS: refused
+            MenuButton[,] mapping = Get<MenuButton[,]>(controls, "mapButtons");
+            mapping[1, 0].DoClick(); // player 3's select: next button
+            controls.menubuttons[2].DoClick(); // done
+            buttons[10].DoClick(); // done
+            sm.App.Close();
+
+            OptionsData saved = StorageManager.LoadOptions();
+            Assert.Equal(!colorblind, saved.colorblind);
+            Assert.Equal(25, saved.musicVolume);
+            Assert.Equal(Constants.MAXPLAYERS, saved.playerCount);
+            Assert.Equal(new OptionsData().p2_select + 1, saved.p2_select);
+            Assert.Equal(new OptionsData().p1_select, saved.p1_select);
+        }
+
+        [Fact]
+        public void FileManager_ListsRenamesAndDeletesSaves()
+        {
+            ScreenManager sm = StartToTitle();
+            foreach (string name in new[] { "alpha", "beta" })
+                StorageManager.SaveCampaignData(new CampaignData { savefile = name, player = new Player(new bool[Constants.MAXMODIFIERS]) }, Constants.profileData.name);
+            FileManager files = Open(sm, new FileManager(null));
+            FileButton[] rows = Get<FileButton[]>(files, "fileButtons");
+            Assert.Equal(new[] { "alpha", "beta" }, rows.Select(r => r.name).OrderBy(n => n).ToArray());
+
+            int alpha = Array.FindIndex(rows, r => r.name == "alpha");
+            Set(files, "selectedFile", alpha);
+            Call(files, "OnRenameFile", files, new GenericArgs { string01 = "beta" }); // taken: refused
+            Assert.Equal("FILE ERROR", PopupTitle(sm));
+            Call(files, "OnRenameFile", files, new GenericArgs { string01 = "gamma" });
+            string dir = Path.GetDirectoryName(rows[alpha].fullpath);
+            Assert.True(File.Exists(Path.Combine(dir, "gamma" + StorageManager.SAVESUFFIX)));
+            Assert.False(File.Exists(Path.Combine(dir, "alpha" + StorageManager.SAVESUFFIX)));
+            Assert.Equal("gamma", rows[alpha].name);
+
+            Call(files, "OnClickDelete", null, EventArgs.Empty);
+            Assert.Equal(new[] { "beta" }, StorageManager.GetCleanCampaignNames(StorageManager.GetCampaignArray(Constants.profileData.name), Constants.profileData.name));
+            Assert.Single(Get<FileButton[]>(files, "fileButtons"));
+            sm.App.Close();
+        }
+
+        [Fact]
+        public void ProfileManager_MakesChoosesAndDeletesProfiles()
+        {
+            ScreenManager sm = StartToTitle();
+            string first = Constants.profileData.name;
+            bool done = false;
+            ProfileManager profiles = Open(sm, new ProfileManager((s, e) => done = true));
+
+            Call(profiles, "OnNewProfileName", null, new GenericArgs { string01 = " Second/ " });
+            Assert.Equal("Second", Constants.profileData.name);
+            Call(profiles, "OnNewProfileName", null, new GenericArgs { string01 = "second" }); // same name, other case
+            Assert.Equal("PROFILE EXISTS", PopupTitle(sm));
+
+            string[] names = StorageManager.GetProfileNames();
+            Set(profiles, "selectedIndex", Array.IndexOf(names, "Second"));
+            Call(profiles, "OnClickDelete", null, EventArgs.Empty); // the one in use
+            Assert.Equal("PROFILE IN USE", PopupTitle(sm));
+
+            Set(profiles, "selectedIndex", Array.IndexOf(names, first));
+            Call(profiles, "OnClickChoose", null, EventArgs.Empty);
+            Assert.Equal(first, Constants.profileData.name);
+            Assert.True(done);
+            Assert.Equal(first, StorageManager.LoadLatestProfile().name);
+
+            profiles = Open(sm, new ProfileManager(null));
+            Set(profiles, "selectedIndex", Array.IndexOf(StorageManager.GetProfileNames(), "Second"));
+            Call(profiles, "OnConfirmDelete", null, EventArgs.Empty);
+            Assert.Equal(new[] { first }, StorageManager.GetProfileNames());
+            sm.App.Close();
+        }
+
+        [Fact]
+        public void Mods_NewActivateDiffAndDelete()
+        {
+            ScreenManager sm = StartToTitle();
+            int tileSize = Constants.TILESIZE;
+            ModManager mods = Open(sm, new ModManager());
+            Call(mods, "OnSelectModName", null, new GenericArgs { string01 = " big tiles! " });
+            string folder = StorageManager.GetModFullPath("big_tiles");
+            string manifest = File.ReadAllText(Path.Combine(folder, StorageManager.MODFILE));
+            Assert.StartsWith("NAME big_tiles\nAUTHOR " + Constants.profileData.name, manifest);
+            File.WriteAllText(Path.Combine(folder, StorageManager.MODFILE), manifest.Replace("\nTILESIZE " + tileSize + "\n", "\nTILESIZE " + (tileSize + 8) + "\n") + "\nONLYINMOD 1\n");
+            mods.ExitScreen();
+            Run(sm, 30);
+
+            mods = Open(sm, new ModManager());
+            ModEntry[] entries = Get<ModEntry[]>(mods, "modEntries");
+            Assert.Equal(new[] { "big_tiles", "example_mod" }, entries.Select(m => m.name).ToArray());
+            Set(mods, "selectedIndex", 0);
+            Call(mods, "OnClickDone", null, EventArgs.Empty); // activate
+            Assert.Equal(tileSize + 8, Constants.TILESIZE);
+            Assert.Equal("big_tiles", Constants.loadedModName);
+
+            // The diff lists only the values the mod changes from the example mod.
+            DiffViewer diff = Open(sm, new DiffViewer(Constants.loadedModName));
+            RunUntil(sm, () => Get<object>(diff, "displayValues") != null);
+            // The diff lists the values the mod changes from the example mod; keys only the mod has are left out.
+            var values = ((System.Collections.IList)Get<object>(diff, "displayValues")).Cast<object>().ToList();
+            Assert.Equal(new[] { "AUTHOR", "NAME", "TILESIZE" }, values.Select(v => Get<string>(v, "key")).OrderBy(k => k).ToArray());
+            diff.ExitScreen();
+
+            mods = Open(sm, new ModManager());
+            Set(mods, "selectedIndex", 0);
+            Call(mods, "OnClickDelete", null, EventArgs.Empty);
+            Run(sm, 30);
+            Call(Screens(sm).OfType<YesNoPopup>().Last(), "OnOK", null, EventArgs.Empty); // yes
+            Assert.False(Directory.Exists(folder));
+            sm.App.Close();
+        }
+
+        [Fact]
+        public void ExtrasCreditsMoreGamesAndShowDemo_OpenTheirScreens()
+        {
+            ScreenManager sm = StartToTitle();
+            ExtrasScreen extras = Open(sm, new ExtrasScreen());
+            extras.menubuttons[0].DoClick();
+            Assert.IsType<VersionHistoryScreen>(Screens(sm).Last());
+            extras.menubuttons[1].DoClick();
+            Assert.IsType<DevnotesScreen>(Screens(sm).Last());
+
+            Credits credits = Open(sm, new Credits());
+            for (int i = 0; i < 200 && Screens(sm).Contains(credits); i++)
+                sm.Update(0.25f); // the lines scroll by, then the credits close themselves
+            Assert.DoesNotContain(credits, Screens(sm));
+
+            // ShowDemo on: the title's demo button leads through PAXLoading into a fresh campaign.
+            Constants.optionsData.IsPaxDemo = true;
+            sm.KillAllScreens();
+            TitleScreen title = Open(sm, new TitleScreen());
+            Get<MenuButton>(title, "paxButton").DoClick();
+            RunUntil(sm, () => sm.GetTopscreenName() == "GeoScape");
+            Constants.optionsData.IsPaxDemo = false;
+            sm.App.Close();
+        }
+
+        [Fact]
+        public void MultiplayerBeta_CreatesAndLeavesALobby_ThenFindsNone()
+        {
+            ScreenManager sm = StartToTitle();
+            Open(sm, new DebugMenu());
+            MenuButton multiplayer = Get<MenuButton[]>(Top<DebugMenu>(sm), "buttons").Single(b => b.name == "Multiplayer Beta");
+            multiplayer.DoClick();
+            Run(sm, 30);
+            MultiplayerMenu menu = Top<MultiplayerMenu>(sm);
+            Get<MenuButton[]>(menu, "buttons")[1].DoClick(); // create lobby
+            RunUntil(sm, () => sm.GetTopscreenName() == "LobbyScreen");
+            LobbyScreen lobby = Top<LobbyScreen>(sm);
+            Assert.Equal(1, Steam.GetLobbyCount(lobby.LobbyID));
+            Get<MenuButton[]>(lobby, "buttons")[1].DoClick(); // exit lobby
+            Assert.Equal(0, Steam.GetLobbyCount(lobby.LobbyID));
+
+            menu = Open(sm, new MultiplayerMenu());
+            Get<MenuButton[]>(menu, "buttons")[0].DoClick(); // find
+            RunUntil(sm, () => PopupTitle(sm) == "NO GAMES FOUND");
+            sm.App.Close();
+        }
+    }
+}
