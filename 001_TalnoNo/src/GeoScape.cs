@@ -178,6 +178,8 @@ namespace TalnoNo
             {
                 territories[i] = new Territory(capitals[i], i);
                 territories[i].Initialize(regions, i);
+                // Nobody's yet (a new Territory's owner is the enum's first value).
+                territories[i].SetOwner(Faction.none);
             }
             int[][] neighbors = FindNeighbors(regions, territories.Length);
             for (int i = 0; i < territories.Length; i++)

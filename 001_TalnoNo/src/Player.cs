@@ -228,6 +228,7 @@ namespace TalnoNo
             missionCount = (int)info.GetValue("missionCount", typeof(int));
             name = (string)info.GetValue("name", typeof(string));
             scientists = (int)info.GetValue("scientists", typeof(int));
+            supplies = startSupply = targetSupply = displaySupplies = (int)info.GetValue("supplies", typeof(int));
 
             // The list always starts out non-null here, even when the saved pool was empty.
             goodiePool = new List<Goodie>();
@@ -352,6 +353,7 @@ namespace TalnoNo
             info.AddValue("missionCount", missionCount);
             info.AddValue("name", name);
             info.AddValue("scientists", scientists);
+            info.AddValue("supplies", supplies);
 
             string[] tempGoodies;
             // A null pool is written as an empty array, so a reload yields an empty list instead

@@ -1,0 +1,341 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using SFML.Graphics;
+using SFML.Window;
+using Xunit;
+
+namespace TalnoNo.Tests
+{
+    /// <summary>
+    /// The campaign map through the game's own screens, with input fed to the InputManager as the
+    /// window's events would feed it.
+    /// </summary>
+    public class CampaignTests : Settings
+    {
+        static readonly string[] args = { "-width", "800", "-height", "600", "-fullscreen", "0", "-telemetry", "0", "-social", "0", "-framerate", "1000" };
+        const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        static ScreenManager shared;
+        readonly ScreenManager game;
+
+        /// <summary>
+        /// One game for all these tests, started once up to the title screen with a new profile.
+        /// </summary>
+        public CampaignTests()
+        {
+            if (shared == null || Assets.screenManager != shared || !shared.App.IsOpened())
+            {
+                NewSettingsFolder();
+                Constants.profileData = null;
+                shared = new ScreenManager(args);
+                shared.AddScreen(new LoadScreen());
+                for (int i = 0; i < 1500 && shared.GetTopscreenName() != "NewGameScreen"; i++)
+                    shared.Update(1 / 30f);
+            }
+            game = shared;
+            if (game.GetTopscreenName() == "NewGameScreen")
+                Top<NewGameScreen>().menubuttons[0].DoClick();
+            game.KillAllScreens();
+            Frames(2);
+            Assert.NotNull(Constants.profileData);
+        }
+
+        T Top<T>() where T : Screen
+        {
+            List<Screen> screens = (List<Screen>)typeof(ScreenManager).GetField("screens", Private).GetValue(game);
+            return (T)screens[screens.Count - 1];
+        }
+
+        void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+                game.Update(1 / 30f);
+        }
+
+        /// <summary>
+        /// Runs frames until the condition holds (at most a simulated minute).
+        /// </summary>
+        void RunUntil(Func<bool> condition)
+        {
+            for (int i = 0; i < 3600 && !condition(); i++)
+                game.Update(1 / 30f);
+            Assert.True(condition(), "top screen: " + game.GetTopscreenName());
+        }
+
+        void Raise(string handler, EventArgs e)
+        {
+            typeof(InputManager).GetMethod(handler, Private).Invoke(game.inputmanager, new object[] { null, e });
+        }
+
+        void Key(KeyCode code)
+        {
+            Raise("OnKeyPressed", new KeyEventArgs(code, false, false, false));
+            Frames(1);
+            Raise("OnKeyReleased", new KeyEventArgs(code, false, false, false));
+            Frames(1);
+        }
+
+        void Click(int x, int y)
+        {
+            Raise("OnMouseMoved", new MouseMoveEventArgs(x, y));
+            Frames(2);
+            Raise("OnMouseButtonPressed", new MouseButtonEventArgs(MouseButton.Left, x, y));
+            Frames(2);
+            Raise("OnMouseButtonReleased", new MouseButtonEventArgs(MouseButton.Left, x, y));
+            Frames(2);
+        }
+
+        GeoScape NewCampaign()
+        {
+            game.AddScreen(new GeoScape(null, Constants.DEFAULTVICTORYPOINTS, new bool[Constants.MAXMODIFIERS]));
+            Frames(40);
+            return Top<GeoScape>();
+        }
+
+        static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, Private).GetValue(owner);
+        }
+
+        [Fact]
+        public void SelectorStartsCampaign_MapHasRegionsNeighboursAndOneHumanBase()
+        {
+            game.AddScreen(new CampaignSelector());
+            Frames(30);
+            CampaignSelector selector = Top<CampaignSelector>();
+            selector.menubuttons.First(b => b.name == "Long").DoClick();
+            selector.menubuttons.First(b => b.name == "Start campaign").DoClick();
+            Frames(30);
+
+            GeoScape geo = Top<GeoScape>();
+            Assert.Equal(2 * Constants.DEFAULTVICTORYPOINTS, geo.player1.MaxVictoryPoints);
+            Assert.IsType<CardMode>(geo.CurrentMode);
+            Assert.Equal(GeoScape.TERRITORYCOUNT, geo.Territories.Length);
+            Assert.Single(geo.Territories, t => t.Owner == Faction.human);
+            Territory home = geo.Territories.Single(t => t.IsHumanBase);
+            Assert.Equal(Faction.human, home.Owner);
+            Assert.All(geo.Territories.Where(t => t != home), t => Assert.Equal(Faction.none, t.Owner));
+
+            for (int i = 0; i < geo.Territories.Length; i++)
+            {
+                Territory t = geo.Territories[i];
+                Assert.Equal(i, geo.Regions[t.CapitalPosition.X, t.CapitalPosition.Y]);
+                Assert.NotEmpty(t.Neighbors);
+                foreach (int n in t.Neighbors)
+                    Assert.Contains(i, geo.Territories[n].Neighbors);
+            }
+        }
+
+        [Fact]
+        public void FirstMonthByInput_EndsInZeppelinOrders_AssaultIsSavedAndContinuedAfterRestart()
+        {
+            GeoScape geo = NewCampaign();
+            Territory home = geo.Territories.Single(t => t.IsHumanBase);
+
+            for (int i = 0; i < 30 && geo.CurrentMode is CardMode; i++)
+            {
+                Key(KeyCode.Return);
+                Frames(20);
+            }
+            RunUntil(() => game.GetTopscreenName() == "MercsScreen");
+            Assert.Equal(home.Population / 10, geo.player1.Supplies);
+            Territory outbreak = geo.Territories.Single(t => t.ZombieLevel > 0);
+            Assert.Equal(1, outbreak.ZombieLevel);
+
+            Frames(30);
+            Vector2 center = Helpers.GetScreenCenter();
+            Click((int)center.X + 400, (int)center.Y + 300); // MercsScreen's done
+            RunUntil(() => geo.CurrentMode is ZeppelinMode && game.GetTopscreenName() == "GeoScape");
+            Frames(90);
+
+            int target = Array.IndexOf(geo.Territories, outbreak);
+            Vector2 city = Helpers.GetCoordsFromWorld(outbreak.CapitalPosition.X * Constants.TILESIZE, outbreak.CapitalPosition.Y * Constants.TILESIZE);
+            Click((int)city.X, (int)city.Y);
+            Assert.Equal(target, geo.currentAssaultTerritory);
+            string save = StorageManager.LoadLatestCampaignData(Constants.profileData.name);
+            Assert.NotNull(save);
+
+            game.KillAllScreens();
+            Frames(1);
+            StorageManager.ContinueCampaign(save);
+            Frames(2);
+            GeoScape loaded = Top<GeoScape>();
+            Assert.NotSame(geo, loaded);
+            Assert.IsType<ZeppelinMode>(loaded.CurrentMode);
+            Assert.Equal(target, loaded.currentAssaultTerritory);
+            Assert.False(loaded.player1.Zeppelins[0].IsInOrderMode);
+            Assert.Equal(geo.player1.Supplies, loaded.player1.Supplies);
+        }
+
+        [Fact]
+        public void SaveAndLoad_KeepMapAndPlayer_RebuildLabsFromSeeds()
+        {
+            GeoScape geo = NewCampaign();
+            geo.Territories[1].IncreaseZombieLevel(3);
+            geo.Territories[2].HumanCapture();
+            geo.player1.AddSupplies(77);
+            geo.player1.AddHumanScore(12);
+            geo.TimeAdvance();
+            geo.currentAssaultTerritory = 1;
+            geo.AutosaveGame(null, null);
+
+            string save = StorageManager.LoadLatestCampaignData(Constants.profileData.name);
+            GeoScape loaded = new GeoScape(StorageManager.LoadCampaignData(save), 0, null);
+
+            Assert.Equal(geo.Regions.Cast<int>(), loaded.Regions.Cast<int>());
+            for (int i = 0; i < geo.Territories.Length; i++)
+            {
+                Territory a = geo.Territories[i], b = loaded.Territories[i];
+                Assert.Equal(a.Name, b.Name);
+                Assert.Equal(a.Owner, b.Owner);
+                Assert.Equal(a.ZombieLevel, b.ZombieLevel);
+                Assert.Equal(a.Population, b.Population);
+                Assert.Equal(a.Neighbors, b.Neighbors);
+                Assert.Equal(a.LabLocations == null, b.LabLocations == null);
+                Assert.Equal(a.ResearchFactor, b.ResearchFactor);
+                Assert.Equal(a.ArtyLocations == null, b.ArtyLocations == null);
+                Assert.Equal(a.LandColor.R, b.LandColor.R);
+            }
+            Assert.Equal(77, loaded.player1.Supplies);
+            Assert.Equal(12, loaded.player1.HumanScore);
+            Assert.Equal(1, loaded.DateMonth);
+            Assert.Equal(1, loaded.currentAssaultTerritory);
+            Assert.Equal(geo.player1.ActiveCard.GetType(), loaded.player1.ActiveCard.GetType());
+        }
+
+        [Fact]
+        public void FullTerritorySpreadsOneLevelToItsPopulatedUnclaimedNeighbours()
+        {
+            GeoScape geo = NewCampaign();
+            Territory home = geo.Territories.Single(t => t.IsHumanBase);
+            int full = Array.FindIndex(geo.Territories, t => !t.IsHumanBase && t.Neighbors.Contains(Array.IndexOf(geo.Territories, home)));
+            foreach (Territory t in geo.Territories)
+                if (t.ZombieLevel > 0 && t.ZombieLevel < Constants.GAME_MAXZOMBIELEVEL)
+                    t.SetZombieLevel(0);
+            geo.Territories[full].IncreaseZombieLevel(Constants.GAME_MAXZOMBIELEVEL);
+            int[] before = geo.Territories.Select(t => t.ZombieLevel).ToArray();
+
+            bool done = false;
+            new ZombieMode(geo, (s, e) => done = true).Activate(0, new GenericArgs());
+
+            Assert.True(done);
+            int[] neighbours = geo.Territories[full].Neighbors;
+            int raised = 0;
+            for (int i = 0; i < geo.Territories.Length; i++)
+            {
+                int change = geo.Territories[i].ZombieLevel - before[i];
+                if (change == 0)
+                    continue;
+                Assert.Equal(1, change);
+                Assert.Contains(i, neighbours);
+                Assert.NotEqual(Faction.human, geo.Territories[i].Owner);
+                raised++;
+            }
+            Assert.Equal(Math.Min(Constants.GAME_ASSAULTSPREAD, neighbours.Count(n => geo.Territories[n].Owner != Faction.human && geo.Territories[n].Population > 0)), raised);
+            Assert.Equal(0, home.ZombieLevel);
+        }
+
+        [Fact]
+        public void ResearchFromALabFinishesTheProject_UpgradesAndUnlocksTheNext()
+        {
+            GeoScape geo = NewCampaign();
+            Territory lab = geo.Territories.First(t => t.LabLocations != null);
+            lab.HumanCapture();
+            lab.SetResearchFactor(3f);
+
+            ResearchMode research = new ResearchMode(geo, (s, e) => { });
+            typeof(ResearchMode).GetField("selectedItem", Private).SetValue(research, 1); // RI_SiegeArtillery
+            research.Activate(0, new GenericArgs());
+            for (int i = 0; i < 600 && Field<object>(research, "researchModeState").ToString() != "orders"; i++)
+            {
+                research.UpdateBaseInput(1 / 60f, true, game.inputmanager, 0, 0, null, 0);
+                game.Update(1 / 30f);
+            }
+
+            Assert.Equal(1, geo.player1.UpgradeArray(UpgradeType.barrageLevel));
+            Assert.Contains(UpgradeType.barrageLevel, geo.player1.newUpgradeAlert);
+            Assert.Equal(-1, Field<int>(research, "selectedItem"));
+            List<ResearchItem> researchable = Field<List<ResearchItem>>(research, "researchableItems");
+            Assert.Contains(researchable, r => r is RI_SuperArtillery);
+            Assert.DoesNotContain(researchable, r => r is RI_SiegeArtillery);
+            Assert.Contains(Field<List<ResearchItem>>(research, "researchPool"), r => r is RI_ScorchedEarth);
+            Assert.Contains("Siege artillery", geo.player1.CampaignLog);
+        }
+
+        [Fact]
+        public void MonthEndScoring_CountsTerritories_ReachesResearchMilestone_ThenNextMonth()
+        {
+            GeoScape geo = NewCampaign();
+            foreach (Territory t in geo.Territories)
+                t.SetZombieLevel(0);
+            Territory[] captured = geo.Territories.Where(t => !t.IsHumanBase).Take(3).ToArray();
+            foreach (Territory t in captured)
+                t.HumanCapture();
+            geo.Territories.Last(t => t.Owner == Faction.none).IncreaseZombieLevel(2);
+            geo.player1.IncreaseMissionCount();
+
+            typeof(GeoScape).GetMethod("OnZeppelinModeDone", Private).Invoke(geo, new object[] { null, null });
+            Assert.IsType<TerritoryScoring>(geo.CurrentMode);
+            for (int i = 0; i < 40 && !(geo.CurrentMode is CardMode); i++)
+            {
+                Frames(30);
+                Key(KeyCode.Return);
+            }
+
+            Assert.IsType<CardMode>(geo.CurrentMode);
+            Assert.Equal(4 * Constants.HUMAN_TERRITORYSCORE, geo.player1.HumanScore);
+            Assert.Equal((int)(2 * Constants.GAME_ZOMBIETERRITORY_MULTIPLIER), geo.player1.ZombieScore);
+            Assert.True(geo.player1.MilestoneFlag(MilestoneTypes.VM_Research));
+            Assert.Contains("END OF JANUARY", geo.player1.CampaignLog);
+            Assert.Equal(1, geo.DateMonth);
+        }
+
+        [Fact]
+        public void Cards_VirulentOutbreaksAtFullStrength_LlamaCardOpensLlamaPhaseOnlyWithMilestone()
+        {
+            GeoScape geo = NewCampaign();
+            geo.player1.SetActiveCard(new EV_Virulent());
+            ZombieMode zombies = new ZombieMode(geo, (s, e) => { });
+            zombies.Activate(0, new GenericArgs { int01 = 2 });
+            Assert.All(Field<int[]>(zombies, "newOutbreakLevels"), level => Assert.Equal(Constants.GAME_MAXZOMBIELEVEL, level));
+
+            int llamaDone = 0;
+            geo.player1.SetActiveCard(new EV_LlamaBomb());
+            new LLamaMode(geo, (s, e) => llamaDone++).Activate(0, new GenericArgs());
+            Assert.Equal(1, llamaDone);
+
+            geo.player1.SetMilestone(MilestoneTypes.VM_LlamaBomb, true);
+            new LLamaMode(geo, (s, e) => llamaDone++).Activate(0, new GenericArgs());
+            Assert.Equal(1, llamaDone);
+            Assert.Equal("Popup", game.GetTopscreenName());
+
+            geo.player1.SetActiveCard(new EV_Salad());
+            new LLamaMode(geo, (s, e) => llamaDone++).Activate(0, new GenericArgs());
+            Assert.Equal(2, llamaDone);
+        }
+
+        [Fact]
+        public void BackFromACapturedCity_TheNextMercWaitsThereForHire()
+        {
+            GeoScape geo = NewCampaign();
+            int target = Array.FindIndex(geo.Territories, t => !t.IsHumanBase);
+            geo.currentAssaultTerritory = target;
+            geo.SetDormant(true);
+            game.AddScreen(new Popup("MISSION", "stands in for the city"));
+            Frames(5);
+            Assert.Null(geo.Territories[target].goodie1);
+
+            geo.Territories[target].HumanCapture();
+            game.KillTopScreen();
+            Frames(5);
+
+            Goodie goodie = geo.Territories[target].goodie1;
+            Assert.NotNull(goodie);
+            Assert.Equal(target, goodie.originTerritory);
+            Assert.Equal(Faction.human, geo.Territories[target].Owner);
+        }
+    }
+}
