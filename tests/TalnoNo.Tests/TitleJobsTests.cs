@@ -206,6 +206,11 @@ namespace TalnoNo.Tests
             diff.ExitScreen();
 
             mods = Open(sm, new ModManager());
+            Assert.Equal(0, Get<int>(mods, "activeIndex"));
+            Set(mods, "selectedIndex", 0);
+            Call(mods, "HandleDoubleClick"); // double click on the active mod unloads it
+            Assert.Equal(tileSize, Constants.TILESIZE);
+            Assert.Null(Constants.loadedModName);
             Set(mods, "selectedIndex", 0);
             Call(mods, "OnClickDelete", null, EventArgs.Empty);
             Run(sm, 30);
