@@ -34,7 +34,9 @@ namespace TalnoNo
         public static int MAXUPGRADES = Enum.GetValues(typeof(UpgradeType)).Length;
         public static int MAXTUTORIALS = 8;
         public static int MAXPERSONSPERTILE = 4;
-        public static int DEFAULTVICTORYPOINTS = 100;
+        // The campaign length a Player starts with (its maxVictoryPoints); one mission alone
+        // scores about a hundred points. The MS_* milestones lie at the same shares of it.
+        public static int DEFAULTVICTORYPOINTS = 5000;
         public static int START_YEAR = 1962;
         public static int SUPPLYBAR_HEIGHT = 40;
         public static int BARHEIGHT = 80;
@@ -123,24 +125,24 @@ namespace TalnoNo
         public static int MERCS_OFFENSIVE_LANDMINE = 0;
         public static int MERCS_OFFENSIVE_NECTAR = 0;
         public static int MERCS_OFFENSIVE_SNIPERS = 1;
-        public static int MS_RESEARCH = 10;
-        public static int MS_RESEARCH_Z = 10;
-        public static int MS_BIGOUTBREAKS = 20;
-        public static int MS_BIGOUTBREAKS_H = 20;
-        public static int MS_LLAMAPURCHASEABLE = 30;
-        public static int MS_LLAMAPURCHASEABLE_Z = 30;
-        public static int MS_LLAMABOMB = 40;
-        public static int MS_LLAMABOMB_Z = 40;
-        public static int MS_ELEPHANTBIRD = 50;
-        public static int MS_ELEPHANTBIRD_Z = 50;
-        public static int MS_CABIN = 60;
-        public static int MS_CABIN_Z = 60;
-        public static int MS_SUPERZOMBIES = 70;
-        public static int MS_SUPERZOMBIES_H = 70;
-        public static int MS_EXPLOSIVEBUILDINGS = 80;
-        public static int MS_EXPLOSIVEBUILDINGS_H = 80;
-        public static int MS_CATBIRD = 90;
-        public static int MS_CATBIRD_Z = 90;
+        public static int MS_RESEARCH = 500;
+        public static int MS_RESEARCH_Z = 500;
+        public static int MS_BIGOUTBREAKS = 1000;
+        public static int MS_BIGOUTBREAKS_H = 1000;
+        public static int MS_LLAMAPURCHASEABLE = 1500;
+        public static int MS_LLAMAPURCHASEABLE_Z = 1500;
+        public static int MS_LLAMABOMB = 2000;
+        public static int MS_LLAMABOMB_Z = 2000;
+        public static int MS_ELEPHANTBIRD = 2500;
+        public static int MS_ELEPHANTBIRD_Z = 2500;
+        public static int MS_CABIN = 3000;
+        public static int MS_CABIN_Z = 3000;
+        public static int MS_SUPERZOMBIES = 3500;
+        public static int MS_SUPERZOMBIES_H = 3500;
+        public static int MS_EXPLOSIVEBUILDINGS = 4000;
+        public static int MS_EXPLOSIVEBUILDINGS_H = 4000;
+        public static int MS_CATBIRD = 4500;
+        public static int MS_CATBIRD_Z = 4500;
         public static string HELI_NAME = "";
 
         // Tables

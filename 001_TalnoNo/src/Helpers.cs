@@ -531,9 +531,14 @@ namespace TalnoNo
             return fields.Length > 0 ? fields[0] : null;
         }
 
+        /// <summary>
+        /// The zombie picture that sees a finished campaign off, over the credits.
+        /// </summary>
         public static void ShowAtomDevZombie()
         {
-            throw new NotImplementedException("Helpers.ShowAtomDevZombie: campaign ending");
+            ImagePopup popup = new ImagePopup("THE END", "Thanks for playing. From all of us, zombies included.");
+            popup.SetImage(Sprites.Photos.zed);
+            Assets.screenManager.AddScreen(popup);
         }
 
         #endregion

@@ -276,6 +276,7 @@ namespace TalnoNo.Tests
                 t.HumanCapture();
             geo.Territories.Last(t => t.Owner == Faction.none).IncreaseZombieLevel(2);
             geo.player1.IncreaseMissionCount();
+            geo.player1.AddHumanScore(Constants.MS_RESEARCH - 1);
 
             typeof(GeoScape).GetMethod("OnZeppelinModeDone", Private).Invoke(geo, new object[] { null, null });
             Assert.IsType<TerritoryScoring>(geo.CurrentMode);
@@ -286,7 +287,7 @@ namespace TalnoNo.Tests
             }
 
             Assert.IsType<CardMode>(geo.CurrentMode);
-            Assert.Equal(4 * Constants.HUMAN_TERRITORYSCORE, geo.player1.HumanScore);
+            Assert.Equal(Constants.MS_RESEARCH - 1 + 4 * Constants.HUMAN_TERRITORYSCORE, geo.player1.HumanScore);
             Assert.Equal((int)(2 * Constants.GAME_ZOMBIETERRITORY_MULTIPLIER), geo.player1.ZombieScore);
             Assert.True(geo.player1.MilestoneFlag(MilestoneTypes.VM_Research));
             Assert.Contains("END OF JANUARY", geo.player1.CampaignLog);
