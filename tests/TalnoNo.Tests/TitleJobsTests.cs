@@ -119,6 +119,30 @@ namespace TalnoNo.Tests
         }
 
         [Fact]
+        public void Resolution_FromTheListAndCustom()
+        {
+            ScreenManager sm = StartToTitle();
+            ResolutionMenu menu = Open(sm, new ResolutionMenu());
+            MenuButton mode = Get<MenuButton[]>(menu, "menuButtons").First(b => b.parameter1 > 0 && b.parameter1 != 1024);
+            mode.DoClick();
+            Assert.Equal(mode.parameter1, Constants.optionsData.VideoWidth);
+            Assert.Equal(mode.parameter2, Constants.optionsData.VideoHeight);
+            Assert.Equal((uint)mode.parameter2, sm.App.Height);
+
+            CustomResolution custom = Open(sm, new CustomResolution());
+            Get<TextBox>(custom, "widthbox").SetFinalString(" 900 ");
+            Get<TextBox>(custom, "heightbox").SetFinalString("");
+            Get<MenuButton[]>(custom, "menuButtons")[1].DoClick(); // apply: a field is empty
+            Assert.Equal("EMPTY FIELDS", PopupTitle(sm));
+            Get<TextBox>(custom, "heightbox").SetFinalString("700");
+            Get<MenuButton[]>(custom, "menuButtons")[1].DoClick();
+            Assert.Equal(700u, sm.App.Height);
+            OptionsData saved = StorageManager.LoadOptions();
+            Assert.Equal(new[] { 900, 700 }, new[] { saved.VideoWidth, saved.VideoHeight });
+            sm.App.Close();
+        }
+
+        [Fact]
         public void FileManager_ListsRenamesAndDeletesSaves()
         {
             ScreenManager sm = StartToTitle();
