@@ -42,6 +42,11 @@ namespace AlviTra.Tests
             Directory.SetCurrentDirectory(folder);
             try
             {
+                // Syrovio.UnloadContent ends ParallelUtils' worker threads: after an earlier session
+                // in this process they are started again, as the program's one start does.
+                FieldInfo workers = typeof(Shared.Utils.ParallelUtils).GetField("workers", BindingFlags.Static | BindingFlags.NonPublic);
+                if (((System.Threading.Thread[])workers.GetValue(null))[0] == null)
+                    typeof(Shared.Utils.ParallelUtils).TypeInitializer.Invoke(null, null);
                 Graphics.GraphicsSettings.LoadGraphicsSettings();
                 using (PlayedGame game = new PlayedGame(this))
                 {
