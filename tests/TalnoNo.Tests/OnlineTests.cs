@@ -21,7 +21,7 @@ namespace TalnoNo.Tests
             readonly Process process;
             readonly List<string> log = new List<string>();
             public readonly string Data = Path.Combine(Path.GetTempPath(), "talnono-server-" + Guid.NewGuid().ToString("N"));
-            public readonly int Port;
+            public readonly int Port, SmtpPort;
 
             public StandIn(string version)
             {
@@ -32,6 +32,7 @@ namespace TalnoNo.Tests
                 process = Process.Start(start);
                 string first = process.StandardOutput.ReadLine(); // "http <port> smtp <port> data ..."
                 Port = int.Parse(first.Split(' ')[1]);
+                SmtpPort = int.Parse(first.Split(' ')[3]);
                 new Thread(() => { string line; while ((line = process.StandardOutput.ReadLine()) != null) lock (log) log.Add(line); }) { IsBackground = true }.Start();
                 WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", Port);
             }
@@ -188,6 +189,50 @@ namespace TalnoNo.Tests
                 Assert.Equal(new[] { "Invalid email address", "Check your Email!", "Already Subscribed!" }, titles);
                 Assert.Equal("fan@mail.example\n", File.ReadAllText(Directory.GetFiles(Path.Combine(server.Data, "newsletter")).Single()));
                 sm.App.Close();
+            }
+        }
+
+        /// <summary>
+        /// Makes the test process read its .config from the given file, as TalnoNo.exe reads its own
+        /// (Mono keeps the file name in the domain's setup and the parsed file in ConfigurationManager).
+        /// </summary>
+        static void UseConfigFile(string path)
+        {
+            AppDomainSetup setup = (AppDomainSetup)typeof(AppDomain).GetMethod("get_SetupInformationNoCopy", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(AppDomain.CurrentDomain, null);
+            setup.ConfigurationFile = path;
+            Type manager = Type.GetType("System.Configuration.ConfigurationManager, System.Configuration, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
+            Type system = manager.Assembly.GetType("System.Configuration.ClientConfigurationSystem");
+            manager.GetField("configSystem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, Activator.CreateInstance(system, true));
+        }
+
+        [Fact]
+        public void BugReport_MailReachesTheServerNamedInTheConfig()
+        {
+            using (StandIn server = new StandIn("1.0"))
+            {
+                string original = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
+                string config = Path.Combine(server.Data, "TalnoNo.exe.config");
+                string shipped = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(OnlineTests).Assembly.Location), "../../../../../stubs/Server/TalnoNo.exe.config"));
+                File.WriteAllText(config, File.ReadAllText(shipped).Replace("port=\"2525\"", "port=\"" + server.SmtpPort + "\""));
+                UseConfigFile(config);
+                try
+                {
+                    ScreenManager sm = StartToTitle();
+                    ReportaBug report = Open(sm, new ReportaBug());
+                    Call(report, "OnClickSubmit", null, EventArgs.Empty); // nothing typed
+                    Assert.Equal("MISSING MESSAGE", PopupTitle(sm));
+                    Get<TextBox>(report, "textBox").SetFinalString("The llama is stuck.");
+                    Call(report, "OnClickSubmit", null, EventArgs.Empty);
+                    RunUntil(sm, () => PopupTitle(sm) == "MESSAGE SENT");
+                    string mail = File.ReadAllText(Directory.GetFiles(Path.Combine(server.Data, "mail")).Single());
+                    Assert.Contains("Subject: [" + Resources.gameTitle + " feedback]", mail);
+                    Assert.Contains("The llama is stuck.", mail);
+                    sm.App.Close();
+                }
+                finally
+                {
+                    UseConfigFile(original);
+                }
             }
         }
 
