@@ -238,6 +238,14 @@ namespace AlviTra.Tests
             Tap("lose to menu", () => Game.InGameUI.LoseScreen.Active, Keys.Escape);
             At("after loss", () => Frontend != null && Frontend.CurrentScreen != null, () => See("screen after loss", Frontend.CurrentScreen.GetType()));
 
+            // A level left through the pause menu's second entry, back to the map.
+            Tap("replay from the map", () => OnScreen<MapSelectScreen>(), Keys.Enter);
+            Tap("replay start", () => InGame(InGameUI.State.WaitingToStart), Keys.Enter);
+            Tap("pause again", () => Playing, Keys.Escape);
+            Tap("back to map focus", () => InGame(InGameUI.State.Paused), Keys.Down);
+            Tap("back to map", () => true, Keys.Enter);
+            At("left through pause", () => OnScreen<MapSelectScreen>(), () => See("pause quit", Frontend.SetupInfo.GameFinishedInfo.FinishReason));
+
             // Time trial of Level 1 on Hard.
             At("hard", () => OnScreen<MapSelectScreen>(), () => { Frontend.SetupInfo.User.Options.Difficulty = GameDifficulty.Hard; Tap(Keys.Escape); });
             Tap("to menu", () => OnScreen<LevelSelectScreen>(), Keys.Escape);
@@ -324,6 +332,7 @@ namespace AlviTra.Tests
             Assert.Equal(new[] { InGameUI.State.FirstTimeHelpScreen, InGameUI.State.HelpScreen, InGameUI.State.WaitingToStart },
                          Seen<List<InGameUI.State>>("level 1 screens").ToArray());
             Assert.True(Seen<bool>("paused") && Seen<bool>("resumed"));
+            Assert.Equal(GameFinishReason.QuitThroughMenu, Seen<GameFinishReason>("pause quit"));
             Assert.True(Seen<bool>("adventure win screen"));
             Assert.Equal(GameFinishReason.PlayerWins, Seen<GameFinishReason>("adventure finish"));
 
