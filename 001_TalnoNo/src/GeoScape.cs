@@ -586,7 +586,8 @@ namespace TalnoNo
 
         /// <summary>
         /// Dormant while a mission runs: no drawing, no input. Waking up after the mission zooms
-        /// back out, and a captured city offers the next mercenary.
+        /// back out; a captured city offers the next mercenary and its artillery site joins the
+        /// artillery squad (as the engineering zeppelin's capture does).
         /// </summary>
         public void SetDormant(bool value)
         {
@@ -599,7 +600,10 @@ namespace TalnoNo
             ScreenManager.audiomanager.PlayMusic(MusicTypes.geoscape);
             camera1.ChoreoMoveTo(Width / 2 * Constants.TILESIZE, Height / 2 * Constants.TILESIZE, 0.7f, 1f, false);
             if (currentAssaultTerritory >= 0 && currentAssaultTerritory < territories.Length && territories[currentAssaultTerritory].Owner == Faction.human)
+            {
                 GiveGoodie(currentAssaultTerritory);
+                player.SetMaxBombs(this);
+            }
         }
 
         public void SetModName(string modName)

@@ -180,7 +180,13 @@ namespace TalnoNo.Tests
             geo.player1.AddHumanScore(12);
             geo.TimeAdvance();
             geo.currentAssaultTerritory = 1;
-            geo.AutosaveGame(null, null);
+            Frames(30);
+            Key(KeyCode.Escape); // the top bar's menu
+            Frames(20);
+            PauseMenu menu = Top<PauseMenu>();
+            MenuButton saveButton = menu.menubuttons.First(b => b.name == "Save campaign");
+            Click(saveButton.PositionX, saveButton.PositionY);
+            Assert.Equal("Popup", game.GetTopscreenName());
 
             string save = StorageManager.LoadLatestCampaignData(Constants.profileData.name);
             GeoScape loaded = new GeoScape(StorageManager.LoadCampaignData(save), 0, null);
@@ -204,6 +210,28 @@ namespace TalnoNo.Tests
             Assert.Equal(1, loaded.DateMonth);
             Assert.Equal(1, loaded.currentAssaultTerritory);
             Assert.Equal(geo.player1.ActiveCard.GetType(), loaded.player1.ActiveCard.GetType());
+        }
+
+        [Fact]
+        public void ResearchStore_BuysWithScientists_SuperweaponsLockedUntilTheirMilestone()
+        {
+            GeoScape geo = NewCampaign();
+            geo.player1.AddScientists(7);
+            StoreScreen store = new StoreScreen(geo.player1);
+            Purchaseable[] items = Field<Purchaseable[]>(store, "purchaseables");
+
+            items.OfType<PU_Barrage>().Single().OnBuy(null, null);
+            Assert.Equal(1, geo.player1.UpgradeArray(UpgradeType.barrageLevel));
+            Assert.Equal(2, geo.player1.Scientists);
+            items.OfType<PU_Barrage>().Single().OnBuy(null, null); // costs 10 now: refused
+            Assert.Equal(1, geo.player1.UpgradeArray(UpgradeType.barrageLevel));
+            Assert.Equal(2, geo.player1.Scientists);
+
+            MethodInfo isLocked = typeof(Purchaseable).GetMethod("IsLocked", Private);
+            Purchaseable catbird = items.OfType<PU_Catbird>().Single();
+            Assert.True((bool)isLocked.Invoke(catbird, null));
+            geo.player1.SetMilestone(MilestoneTypes.VM_Catbird, true);
+            Assert.False((bool)isLocked.Invoke(catbird, null));
         }
 
         [Fact]
