@@ -483,7 +483,7 @@ namespace TalnoNo
         {
             TimeSpan time = TimeSpan.FromSeconds(Math.Max(0, completionTime));
             string text = string.Format("{0} {1}: {2} ({3}). {4}. Rescued {5} of {6} civilians, {7} scientists. Time {8}:{9:00}.",
-                Helpers.GetMonthName(ownerGeoscape.DateMonth), ownerGeoscape.DateYear, territory.Name,
+                Helpers.GetMonthName(ownerGeoscape.DateMonth), ownerGeoscape.DateYear + Constants.START_YEAR, territory.Name,
                 missiontype == MissionType.scorchedEarth ? "assault" : "evacuation",
                 victory ? "Success, " + medal + " medal" : "Failure",
                 peopleRescued, maxPopulation, scientistsRescued, (int)time.TotalMinutes, time.Seconds);
