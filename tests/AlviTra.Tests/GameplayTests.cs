@@ -294,8 +294,10 @@ namespace AlviTra.Tests
                 step.Do();
             }
 
-            if (timeScale != 1f)
-                typeof(GameTime).GetProperty("ElapsedGameTime").SetValue(gameTime, TimeSpan.FromTicks((long)(gameTime.ElapsedGameTime.Ticks * timeScale)));
+            // A slow frame on a busy machine would move the player past the point a step waits
+            // for: a frame counts at most 1/30 s (times the scale that runs the clock out).
+            long ticks = Math.Min(gameTime.ElapsedGameTime.Ticks, TimeSpan.TicksPerSecond / 30);
+            typeof(GameTime).GetProperty("ElapsedGameTime").SetValue(gameTime, TimeSpan.FromTicks((long)(ticks * timeScale)));
             base.Update(gameTime);
 
             if ((DateTime.Now - started).TotalSeconds > 240)
