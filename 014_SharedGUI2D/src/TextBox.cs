@@ -30,8 +30,7 @@ namespace Shared.GUI2D
         public event OnButtonPressed MessageBoxTextChangedEvent;
 
         /// <summary>
-        /// Native Win32 key translation used by getAsciiCharacter, so text entry relies on user32
-        /// being present.
+        /// Native Win32 key translation.
         /// </summary>
         [DllImport("user32.dll", EntryPoint = "ToAscii")]
         public static extern unsafe int ToAscii(

@@ -412,7 +412,7 @@ namespace SyrovioFrontend
         public void OnGamePadGoBackEvent(object sender, 
                                          GamePadEventArgs args)
         {
-            // Compares the active input type with the pad's player index, so only the controller
+            // Compares the active input type with the pad's input type, so only the controller
             // that opened the screen can leave it.
             if (activeInputType != args.inputType)
                 return;

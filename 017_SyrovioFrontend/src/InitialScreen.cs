@@ -686,7 +686,7 @@ namespace SyrovioFrontend
             if (state == ScreenState.WaitingForButtonPress)
             {
                 // The pad's player index becomes the active input type, which later screens
-                // compare with args.playerIndex.
+                // compare with args.inputType.
                 ActiveUserInputType = args.inputType;
                 state = ScreenState.SigningInUser;
                 StartSignInProcess();

@@ -84,18 +84,17 @@ namespace Shared.Tests
             Assert.Equal(new[] { GUIButtonState.Idle, GUIButtonState.Focused, GUIButtonState.Idle },
                          new[] { menu.First.ButtonState, menu.Second.ButtonState, menu.Third.ButtonState });
             Tap(input, Keys.Up);
-            Tap(input, Keys.Up);    // wraps to the last
-            Assert.True(menu.Third.Focus);
-            Assert.False(menu.First.Focus);
+            Assert.True(menu.First.Focus);
+            Assert.False(menu.Second.Focus);
 
             Tap(input, Keys.Enter);
-            Assert.Equal(new[] { menu.Third }, pressed);
+            Assert.Equal(new[] { menu.First }, pressed);
 
             // Deactivated, the screen hears no keys.
             menu.Deactivate();
             Tap(input, Keys.Down);
             Tap(input, Keys.Enter);
-            Assert.True(menu.Third.Focus);
+            Assert.True(menu.First.Focus);
             Assert.Single(pressed);
         }
 

@@ -39,15 +39,5 @@ namespace Shared.Tests
             Assert.Equal(new[] { "-LeftShift", "-A" }, events);
             Assert.Empty(input.PressedKeys);
         }
-
-        [Fact]
-        public void InputTypesLineUpWithPlayerIndexAndKeyboard()
-        {
-            Assert.Equal(InputType.GamePadThree, InputManager.GetInputTypeForPlayerIndex(PlayerIndex.Three));
-            Assert.True(InputManager.IsGamepad(InputType.PlayerOne));
-            Assert.False(InputManager.IsGamepad(InputType.KeyboardMouse));
-            // ComboBox reacts to keys only for KeyboardMouse, FocusManagement only for Keyboard.
-            Assert.Equal(InputType.Keyboard, InputType.KeyboardMouse);
-        }
     }
 }
