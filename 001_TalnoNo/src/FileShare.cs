@@ -446,8 +446,8 @@ namespace TalnoNo
 			try
 			{
 				client = new WebClient();
-				client.DownloadStringAsync(myUri);
 				client.DownloadStringCompleted += new DownloadStringCompletedEventHandler(DownloadFileInfoDone);
+				client.DownloadStringAsync(myUri);
 			}
 			catch (Exception e)
 			{
@@ -487,8 +487,8 @@ namespace TalnoNo
 			try
 			{
 				client = new WebClient();
-				client.DownloadStringAsync(myUri);
 				client.DownloadStringCompleted += new DownloadStringCompletedEventHandler(GetRatingsComplete);
+				client.DownloadStringAsync(myUri);
 			}
 			catch
 			{

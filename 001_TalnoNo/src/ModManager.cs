@@ -1009,10 +1009,9 @@ namespace TalnoNo
 			webclient = new WebClient();
 			const string files = "http://modserver.example/atomzombiesmasher/getratings.php";
 			Uri fileListUri = new Uri(files);
-			// The completion handler is attached after the async call has started; an earlier
-			// request is cancelled but its handler stays attached.
-			webclient.DownloadStringAsync(fileListUri);
+			// An earlier request is cancelled but its handler stays attached.
 			webclient.DownloadStringCompleted += GetFileListingComplete;
+			webclient.DownloadStringAsync(fileListUri);
 		}
 
 		/// <summary>
@@ -1054,8 +1053,8 @@ namespace TalnoNo
 				// This local client shadows the webclient field, so StartGettingRatings and Exited
 				// never cancel it.
 				WebClient webclient = new WebClient();
-				webclient.DownloadStringAsync(modListUri);
 				webclient.DownloadStringCompleted += GetOnlineListingComplete;
+				webclient.DownloadStringAsync(modListUri);
 			}
 			catch { }
 		}

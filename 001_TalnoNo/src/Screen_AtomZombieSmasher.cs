@@ -222,9 +222,9 @@ namespace TalnoNo
 
                 string patchFullPath = System.IO.Path.Combine(StorageManager.GetSettingsDirectory(), patcherFileName);
                 Uri uri = new Uri(patcherFullPath);
-                downloadClient.DownloadFileAsync(uri, patchFullPath);
                 downloadClient.DownloadFileCompleted += client_DownloadFileCompleted;
                 downloadClient.DownloadProgressChanged += client_DownloadFileProgress;
+                downloadClient.DownloadFileAsync(uri, patchFullPath);
             }
             catch
             {

@@ -103,11 +103,9 @@ namespace TalnoNo
 				return;
 
 			string link = "http://blendogames.example/atomzombiesmasher/motd.txt";
-			// The handler is attached after the async call starts; it is still normally in place
-			// because the completion is raised later through the synchronization context.
 			WebClient client = new WebClient();
-			client.DownloadStringAsync(new Uri(link));
 			client.DownloadStringCompleted += new DownloadStringCompletedEventHandler(DownloadMOTDDone);
+			client.DownloadStringAsync(new Uri(link));
 		}
 
 		/// <summary>
@@ -154,8 +152,8 @@ namespace TalnoNo
 
 			string link = "http://twitter.com/statuses/user_timeline/blendogames.xml";
 			WebClient client = new WebClient();
-			client.DownloadStringAsync(new Uri(link));
 			client.DownloadStringCompleted += new DownloadStringCompletedEventHandler(DownloadTwitterDone);
+			client.DownloadStringAsync(new Uri(link));
 		}
 
 		/// <summary>
@@ -241,8 +239,8 @@ namespace TalnoNo
 
 			string link = "http://blendogames.example/atomzombiesmasher/fb.php";
 			WebClient client = new WebClient();
-			client.DownloadStringAsync(new Uri(link));
 			client.DownloadStringCompleted += new DownloadStringCompletedEventHandler(DownloadFBDone);
+			client.DownloadStringAsync(new Uri(link));
 		}
 
 		/// <summary>
