@@ -235,6 +235,55 @@ namespace TalnoNo.Tests
         }
 
         [Fact]
+        public void MercsByInput_HiringPaysNamesTheSquadAndClearsTheOffer()
+        {
+            GeoScape geo = NewCampaign();
+            Territory captured = geo.Territories.First(t => !t.IsHumanBase);
+            captured.HumanCapture();
+            captured.SetGoodie(new GdInfantry());
+            geo.player1.AddSupplies(200);
+            bool done = false;
+            game.AddScreen(new MercsScreen(geo, (s, e) => done = true));
+            Frames(30);
+
+            Vector2 center = Helpers.GetScreenCenter();
+            Click((int)center.X - 470 + 150, (int)center.Y - 200 + 64 + 30); // second row: Infantry (after Evac Heli)
+            Click((int)center.X + 165, (int)center.Y + 190);                  // hire
+            RunUntil(() => game.GetTopscreenName() == "NameSelector");
+            Frames(30);
+            Click((int)center.X, (int)center.Y + 100);                        // the first name offered
+            Frames(30);
+
+            ControlMode infantry = geo.player1.controlmodes.Single(m => m is InfantryMode);
+            Assert.False(string.IsNullOrEmpty(infantry.SquadName));
+            Assert.Equal(200 - new GdInfantry().Cost, geo.player1.Supplies);
+            Assert.Null(captured.goodie1);
+            Click((int)center.X + 400, (int)center.Y + 300);                  // done
+            Assert.True(done);
+        }
+
+        [Fact]
+        public void VictoryMilestoneEndsTheCampaign_ProfileMarked_TitleCreditsAndLogFollow()
+        {
+            GeoScape geo = NewCampaign();
+            geo.player1.AddHumanScore(geo.player1.MaxVictoryPoints);
+            game.AddScreen(new VictoryTrack(null, geo.player1, new[] { new Vector2(100, 100) }, new[] { 1 }, new[] { 0 }));
+            for (int i = 0; i < 20 && game.GetTopscreenName() != "LogScreen"; i++)
+            {
+                Frames(30);
+                Key(KeyCode.Return);
+            }
+
+            Assert.Equal("LogScreen", game.GetTopscreenName());
+            Assert.True(Constants.profileData.hasCompletedCampaign);
+            Assert.Contains("CAMPAIGN VICTORY!", geo.player1.CampaignLog);
+            List<Screen> screens = (List<Screen>)typeof(ScreenManager).GetField("screens", Private).GetValue(game);
+            Assert.Contains(screens, s => s is TitleScreen);
+            Assert.Contains(screens, s => s is Credits);
+            Assert.DoesNotContain(screens, s => s is GeoScape);
+        }
+
+        [Fact]
         public void FullTerritorySpreadsOneLevelToItsPopulatedUnclaimedNeighbours()
         {
             GeoScape geo = NewCampaign();
