@@ -354,6 +354,9 @@ namespace TalnoNo
             if (mode is GeoControlMode)
                 ((GeoControlMode)mode).ClearDarkTiles();
             ShowResearchLlamaButton(mode == zeppelinMode);
+            // The event card takes Esc and Enter itself; the top bar (whose Esc opens the menu)
+            // steps aside meanwhile.
+            filterwindow.HideFilterWindow(mode == cardMode);
             mode.Activate(0, e ?? new GenericArgs());
         }
 
