@@ -16,8 +16,9 @@ namespace AlviTra.Tests
     /// <summary>
     /// Plays from the start as a user would, with key presses only, on a fresh user folder: the
     /// adventure game's Level 1 to a win (a locked chapter refused on the way, the help screens,
-    /// a pause), Level 2 to a loss (killed on the drawn thread, then twice on touch), and the
-    /// time trial of Level 1 on Hard to a win and, replayed, to a loss when the time runs out.
+    /// a pause), Level 2 to a loss (killed on the drawn thread, then twice on touch), a level left
+    /// through the pause menu, and the time trial of Level 1 on Hard to a win and, replayed, to a
+    /// loss when the time runs out.
     /// Enemies are held still (BaseEnemy.SpeedFactor) while the player draws, so the runs repeat.
     /// </summary>
     public class GameplaySession : IDisposable
