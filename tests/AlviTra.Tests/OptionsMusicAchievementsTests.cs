@@ -329,9 +329,8 @@ namespace AlviTra.Tests
         [Fact]
         public void HowToPlayPagesThroughTheHelpOfEveryLevelMarkedToShow()
         {
-            Assert.NotEmpty(session.HelpPagesInLevelData);
-            Assert.Equal(session.HelpPagesInLevelData[0], session.HelpPagesShown[0]);
-            Assert.Equal(session.HelpPagesInLevelData[Math.Min(1, session.HelpPagesInLevelData.Count - 1)], session.HelpPagesShown[1]);
+            // Level 1 and Level 10 are marked to show: Enter pages from the first to the second.
+            Assert.Equal(session.HelpPagesInLevelData.GetRange(0, 2), session.HelpPagesShown);
             Assert.Contains(typeof(CreditsScreen), session.Screens);
         }
 
