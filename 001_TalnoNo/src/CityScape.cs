@@ -521,6 +521,8 @@ namespace TalnoNo
                 territory.SetPopulation(Math.Max(0, territory.Population - peopleRescued));
             }
             player.IncreaseMissionCount();
+            for (int i = 0; i < controlBox.Modes.Length; i++)
+                controlBox.Modes[i].OnClearSavePositions();
             victoryScreen.Hide();
             cityTimer.DoVictoryCleanup();
             ExitScreen();

@@ -13,6 +13,7 @@ namespace TalnoNo
     {
         const int BUTTONSPACING = 112;
         const float BARTIME = 0.5f;
+        const int MAPHOVERDISTANCE = 24;
 
         private CityScape ownerCity;
         private float barTransition;
@@ -182,11 +183,36 @@ namespace TalnoNo
         public void Update(float elapsedTime, float gameTime, World world)
         {
             barTransition = Helpers.Clamp(barTransition + Helpers.GetDelta(elapsedTime, BARTIME));
+            int mapHovered = GetMapHoveredMode(0);
             for (int i = 0; i < modes.Length; i++)
             {
                 modes[i].Update(elapsedTime, gameTime, world);
-                modes[i].hoverTransition = Helpers.Clamp(modes[i].hoverTransition + (modes[i].IsHovering ? 1 : -1) * Helpers.GetDelta(elapsedTime, 0.2f));
+                bool hovered = modes[i].IsHovering || i == mapHovered;
+                modes[i].hoverTransition = Helpers.Clamp(modes[i].hoverTransition + (hovered ? 1 : -1) * Helpers.GetDelta(elapsedTime, 0.2f));
             }
+        }
+
+        /// <summary>
+        /// The placed squad nearest the player's cursor on the map, within MAPHOVERDISTANCE
+        /// pixels; -1 for none (or with the cursor on the bar).
+        /// </summary>
+        public int GetMapHoveredMode(int playerIndex)
+        {
+            if (Helpers.MouseOnControlBar(playerIndex))
+                return -1;
+            Point mouse = Assets.screenManager.inputmanager.GetMousePos(playerIndex);
+            int best = -1;
+            int bestDistance = MAPHOVERDISTANCE * MAPHOVERDISTANCE;
+            for (int i = 0; i < modes.Length; i++)
+            {
+                int distance = modes[i].GetDistanceTo(mouse.X, mouse.Y);
+                if (distance < bestDistance)
+                {
+                    best = i;
+                    bestDistance = distance;
+                }
+            }
+            return best;
         }
 
         /// <summary>
@@ -222,11 +248,28 @@ namespace TalnoNo
                         clickedDistance = distance;
                     }
                 }
+                // A click on a placed squad on the map selects it, when none is selected.
+                if (clickedButton < 0 && active < 0 && inputManager.OnSelectPress(p))
+                    clickedButton = GetMapHoveredMode(p);
                 if (clickedButton >= 0)
                     SelectMode(p, clickedButton);
             }
 
-            if (inputManager.PressEsc || inputManager.MouseRightClick && ownerCity.cityState == CityScape.CityScapeState.planning)
+            if (inputManager.MouseRightClick && ownerCity.cityState == CityScape.CityScapeState.planning)
+            {
+                // A right-click on a squad's button takes its placed units back; elsewhere it
+                // drops the selection.
+                ControlMode cleared = null;
+                for (int i = 0; i < modes.Length; i++)
+                {
+                    if (modes[i].IsHovering && (cleared == null || Math.Abs(inputManager.MousePos.X - modes[i].PositionX) < Math.Abs(inputManager.MousePos.X - cleared.PositionX)))
+                        cleared = modes[i];
+                }
+                CancelSelection(0);
+                if (cleared != null)
+                    cleared.ClearMode();
+            }
+            else if (inputManager.PressEsc)
                 CancelSelection(0);
         }
 
@@ -270,6 +313,8 @@ namespace TalnoNo
                 modes[i].Draw(elapsedTime);
             for (int i = 0; i < modes.Length; i++)
                 modes[i].DrawBarButton(offset, i);
+            for (int i = 0; i < modes.Length; i++)
+                modes[i].DrawNameBadge(0);
         }
 
         public void DrawMouseCursor(float elapsedTime)

@@ -82,6 +82,16 @@ namespace TalnoNo.Tests
             Frames(2);
         }
 
+        void RightClick(int x, int y)
+        {
+            Raise("OnMouseMoved", new MouseMoveEventArgs(x, y));
+            Frames(2);
+            Raise("OnMouseButtonPressed", new MouseButtonEventArgs(MouseButton.Right, x, y));
+            Frames(1);
+            Raise("OnMouseButtonReleased", new MouseButtonEventArgs(MouseButton.Right, x, y));
+            Frames(2);
+        }
+
         /// <summary>
         /// Clicks the city tile where the last frame's camera shows it.
         /// </summary>
@@ -470,6 +480,13 @@ namespace TalnoNo.Tests
             ClickTile(street);
             Assert.False(world.PositionIsFree(street));
             Assert.Single(walls.Barricades);
+            // A right-click on the squad's button takes the wall back; then it is built again.
+            RightClick(walls.PositionX, walls.PositionY);
+            Assert.True(world.PositionIsFree(street));
+            Assert.Empty(walls.Barricades);
+            Click(walls.PositionX, walls.PositionY);
+            ClickTile(street);
+            Assert.False(world.PositionIsFree(street));
             Click(infantry.PositionX, infantry.PositionY);
             ClickTile(street);
             Assert.Null(infantry.StartTile);
@@ -477,9 +494,14 @@ namespace TalnoNo.Tests
             ClickTile(post);
             Assert.Equal(post.X, infantry.StartTile.X);
 
+            world.persons.Add(new Person(post.X, post.Y));
             city.StartAction();
             Frames(2);
             Assert.Contains(infantry.Soldiers, world.persons);
+            // In action a click on the soldiers selects them.
+            Assert.False(infantry.IsActive);
+            ClickTile(post);
+            Assert.True(infantry.IsActive);
             Person zed = Zombie(world, street.X + 1, street.Y);
             SetField(zed, "repathTimer", 1000f);
             for (int i = 0; i < 60 * 5 && !zed.IsDead; i++)
