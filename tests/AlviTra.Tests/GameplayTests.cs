@@ -30,36 +30,15 @@ namespace AlviTra.Tests
 
         public GameplaySession()
         {
-            string folder = Path.GetDirectoryName(typeof(GameplaySession).Assembly.Location) + Path.DirectorySeparatorChar;
-            AppDomainSetup setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy",
-                BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AppDomain.CurrentDomain);
-            string runnerBase = setup.ApplicationBase;
-            string runnerDirectory = Directory.GetCurrentDirectory();
-            string oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
             ConfigFolder = Path.Combine(Path.GetTempPath(), "alvitra-gameplay-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(ConfigFolder);
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", ConfigFolder);
-            setup.ApplicationBase = folder;
-            Directory.SetCurrentDirectory(folder);
-            try
+            ProgramFolder.Run(ConfigFolder, () =>
             {
-                // Syrovio.UnloadContent ends ParallelUtils' worker threads: after an earlier session
-                // in this process they are started again, as the program's one start does.
-                FieldInfo workers = typeof(Shared.Utils.ParallelUtils).GetField("workers", BindingFlags.Static | BindingFlags.NonPublic);
-                if (((System.Threading.Thread[])workers.GetValue(null))[0] == null)
-                    typeof(Shared.Utils.ParallelUtils).TypeInitializer.Invoke(null, null);
-                Graphics.GraphicsSettings.LoadGraphicsSettings();
                 using (PlayedGame game = new PlayedGame(this))
                 {
                     game.Run();
                 }
-            }
-            finally
-            {
-                setup.ApplicationBase = runnerBase;
-                Directory.SetCurrentDirectory(runnerDirectory);
-                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfig);
-            }
+            });
         }
 
         public string LevelsInfo { get { return Path.Combine(ConfigFolder, "AlviTra", "LevelsInfo.xml"); } }

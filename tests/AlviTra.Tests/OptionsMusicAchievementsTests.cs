@@ -98,61 +98,35 @@ namespace AlviTra.Tests
 
         public OptionsSession()
         {
-            string folder = Path.GetDirectoryName(typeof(OptionsSession).Assembly.Location) + Path.DirectorySeparatorChar;
-            AppDomainSetup setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy",
-                BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AppDomain.CurrentDomain);
-            string runnerBase = setup.ApplicationBase, runnerDirectory = Directory.GetCurrentDirectory();
-            string config = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
             IWebProxy proxy = WebRequest.DefaultWebProxy;
-            setup.ApplicationBase = folder;
-            Directory.SetCurrentDirectory(folder);
-            // Mono's application-data folder: a new user's, with no AlviTra folder yet.
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", ConfigFolder);
             WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + Metrics.Port);
             // A selector destroyed by an earlier game in this process stays subscribed to the player
             // (MusicSelector's own note) and fails once on the next stop: let that happen here.
             try { MediaPlayer.Stop(); } catch (NullReferenceException) { }
-            StartWorkerThreads();
             try
             {
-                Graphics.GraphicsSettings.LoadGraphicsSettings();
-                using (OptionsGame game = new OptionsGame(this))
-                    game.Run();
-                Metrics.Received.WaitOne(10000);
-                AchievementsFile = Path.Combine(ConfigFolder, "AlviTra", "Achievements.xml");
-                for (int i = 0; i < 100 && !(File.Exists(AchievementsFile) && File.ReadAllText(AchievementsFile).Contains("ScreenCleared")); ++i)
-                    Thread.Sleep(50);
-                // The next start: a new manager reads the saved achievements.
-                AchievementsManager.Create();
-                AchievedAfterRestart = AchievementsManager.Instance.AchievementsReady && AchievementsManager.Instance[AchievementType.ScreenCleared].IsAchieved;
-                AchievementsManager.Destroy();
+                // Mono's application-data folder: a new user's, with no AlviTra folder yet.
+                ProgramFolder.Run(ConfigFolder, () =>
+                {
+                    using (OptionsGame game = new OptionsGame(this))
+                        game.Run();
+                    Metrics.Received.WaitOne(10000);
+                    AchievementsFile = Path.Combine(ConfigFolder, "AlviTra", "Achievements.xml");
+                    for (int i = 0; i < 100 && !(File.Exists(AchievementsFile) && File.ReadAllText(AchievementsFile).Contains("ScreenCleared")); ++i)
+                        Thread.Sleep(50);
+                    // The next start: a new manager reads the saved achievements.
+                    AchievementsManager.Create();
+                    AchievedAfterRestart = AchievementsManager.Instance.AchievementsReady && AchievementsManager.Instance[AchievementType.ScreenCleared].IsAchieved;
+                    AchievementsManager.Destroy();
+                });
             }
             finally
             {
-                StartWorkerThreads();
                 Graphics.GraphicsSettings.ScreenResolutionX = 1280;
                 Graphics.GraphicsSettings.ScreenResolutionY = 720;
                 Graphics.GraphicsSettings.GraphicsDetailLevel = Graphics.GraphicsDetail.High;
                 WebRequest.DefaultWebProxy = proxy;
-                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
-                setup.ApplicationBase = runnerBase;
-                Directory.SetCurrentDirectory(runnerDirectory);
             }
-        }
-
-        /// <summary>
-        /// The worker threads start once per process and a game's end removes them: start them
-        /// again for a game run before or after this one in the test process (as background
-        /// threads, so the runner can end while they are there).
-        /// </summary>
-        static void StartWorkerThreads()
-        {
-            FieldInfo field = typeof(ParallelUtils).GetField("workers", BindingFlags.Static | BindingFlags.NonPublic);
-            if (((Thread[])field.GetValue(null))[0] != null)
-                return;
-            typeof(ParallelUtils).TypeInitializer.Invoke(null, null);
-            foreach (Thread worker in (Thread[])field.GetValue(null))
-                worker.IsBackground = true;
         }
 
         public void Dispose()

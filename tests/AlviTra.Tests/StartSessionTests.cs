@@ -31,33 +31,22 @@ namespace AlviTra.Tests
 
         public StartSession()
         {
-            // As Program.Main: the program's folder is the working folder. The game also reads its data
-            // under StorageContainer.TitleLocation, the application base, which in the runner's process
-            // is the runner's folder: it points at the test folder while the game runs (Mono).
-            string folder = Path.GetDirectoryName(typeof(StartSession).Assembly.Location) + Path.DirectorySeparatorChar;
-            AppDomainSetup setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy",
-                BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AppDomain.CurrentDomain);
-            string runnerBase = setup.ApplicationBase;
-            string runnerDirectory = Directory.GetCurrentDirectory();
-            setup.ApplicationBase = folder;
-            Directory.SetCurrentDirectory(folder);
-            try
+            ProgramFolder.Run(configFolder, () =>
             {
-                Graphics.GraphicsSettings.LoadGraphicsSettings();
                 using (ScriptedGame game = new ScriptedGame(this))
                 {
                     game.Run();
                 }
                 RunReturned = true;
-            }
-            finally
-            {
-                setup.ApplicationBase = runnerBase;
-                Directory.SetCurrentDirectory(runnerDirectory);
-            }
+            });
         }
 
-        public void Dispose() { }
+        readonly string configFolder = Path.Combine(Path.GetTempPath(), "alvitra-start-" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose()
+        {
+            try { Directory.Delete(configFolder, true); } catch (IOException) { }
+        }
     }
 
     class ScriptedGame : Syrovio.Syrovio
