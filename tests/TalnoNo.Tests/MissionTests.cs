@@ -620,6 +620,18 @@ namespace TalnoNo.Tests
             Assert.Equal(arrival.MaxLevel, arrival.CurrentLevel);
             Assert.Equal(5 - arrival.MaxLevel, heli.AvailableUpgradePoints);
             Assert.True(arrival.GetCurrentValue() < Constants.STAT_HELI_ARRIVALTIME);
+
+            // On the upgrade screen a click on a stat's row buys its next level.
+            GeoScape geo = NewCampaign();
+            ControlMode squad = geo.player1.controlmodes[0];
+            squad.AddAvailableUpgradePoints(1);
+            game.AddScreen(new UpgradeScreen(geo.player1, 0));
+            Frames(60);
+            Upgradeable load = squad.Upgradeables[1];
+            Vector2 row = Field<Vector2>(load, "uiPosition") + new Vector2(Field<float>(load, "drawOffset"), 0);
+            Click((int)row.X + 20, (int)row.Y);
+            Assert.Equal(1, load.CurrentLevel);
+            Assert.Equal(0, squad.AvailableUpgradePoints);
         }
     }
 }
