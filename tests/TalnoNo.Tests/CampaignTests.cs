@@ -180,8 +180,10 @@ namespace TalnoNo.Tests
             geo.player1.AddHumanScore(12);
             geo.TimeAdvance();
             geo.currentAssaultTerritory = 1;
+            typeof(GeoScape).GetMethod("OnMercsModeDone", Private).Invoke(geo, new object[] { null, null });
+            Assert.IsType<ZeppelinMode>(geo.CurrentMode);
             Frames(30);
-            Key(KeyCode.Escape); // the top bar's menu
+            Key(KeyCode.Escape); // the top bar's menu (the event card keeps Esc for itself)
             Frames(20);
             PauseMenu menu = Top<PauseMenu>();
             MenuButton saveButton = menu.menubuttons.First(b => b.name == "Save campaign");
