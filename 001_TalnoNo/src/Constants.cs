@@ -129,10 +129,12 @@ namespace TalnoNo
         public static int MS_RESEARCH_Z = 500;
         public static int MS_BIGOUTBREAKS = 1000;
         public static int MS_BIGOUTBREAKS_H = 1000;
-        public static int MS_LLAMAPURCHASEABLE = 1500;
-        public static int MS_LLAMAPURCHASEABLE_Z = 1500;
-        public static int MS_LLAMABOMB = 2000;
-        public static int MS_LLAMABOMB_Z = 2000;
+        // Llamas on demand come after the llama bomb itself: the llama phase runs only once
+        // VM_LlamaBomb is set, so bombs bought before it would be lost.
+        public static int MS_LLAMAPURCHASEABLE = 2000;
+        public static int MS_LLAMAPURCHASEABLE_Z = 2000;
+        public static int MS_LLAMABOMB = 1500;
+        public static int MS_LLAMABOMB_Z = 1500;
         public static int MS_ELEPHANTBIRD = 2500;
         public static int MS_ELEPHANTBIRD_Z = 2500;
         public static int MS_CABIN = 3000;

@@ -286,6 +286,28 @@ namespace TalnoNo.Tests
         }
 
         [Fact]
+        public void LlamasBoughtFromTheTopBar_CostScientists_InterruptTheZeppelinOrders()
+        {
+            GeoScape geo = NewCampaign();
+            geo.player1.SetMilestone(MilestoneTypes.VM_LlamaBomb, true);
+            geo.player1.SetMilestone(MilestoneTypes.VM_LlamaPurchaseable, true);
+            geo.player1.AddScientists(Constants.LLAMA_COST + 2);
+            typeof(GeoScape).GetMethod("OnMercsModeDone", Private).Invoke(geo, new object[] { null, null });
+            Assert.IsType<ZeppelinMode>(geo.CurrentMode);
+            FilterWindow bar = Field<FilterWindow>(geo, "filterwindow");
+            Assert.True(bar.llamaButtonAvailable);
+
+            typeof(FilterWindow).GetMethod("OnClickLlama", Private).Invoke(bar, new object[] { null, null }); // "Yes" of its confirmation
+            Assert.Equal(2, geo.player1.Scientists);
+            Assert.IsType<LLamaMode>(geo.CurrentMode);
+            Assert.False(bar.llamaButtonAvailable);
+
+            typeof(LLamaMode).GetMethod("onClickDone", Private).Invoke(geo.CurrentMode, new object[] { null, null });
+            Assert.IsType<ZeppelinMode>(geo.CurrentMode);
+            Assert.True(geo.player1.Zeppelins[0].IsInOrderMode);
+        }
+
+        [Fact]
         public void FullTerritorySpreadsOneLevelToItsPopulatedUnclaimedNeighbours()
         {
             GeoScape geo = NewCampaign();
