@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using System.Reflection;
 using Logic;
 using Logic.Enemies;
@@ -32,6 +33,8 @@ namespace AlviTra.Tests
         {
             ConfigFolder = Path.Combine(Path.GetTempPath(), "alvitra-gameplay-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(ConfigFolder);
+            // Each finished game uploads its metrics: here to a loopback port where nothing listens.
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", 1);
             ProgramFolder.Run(ConfigFolder, () =>
             {
                 using (PlayedGame game = new PlayedGame(this))

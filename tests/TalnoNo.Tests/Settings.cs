@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -14,6 +15,8 @@ namespace TalnoNo.Tests
     {
         static Settings()
         {
+            // The studio's hosts are reached only through the server stand-in (OnlineTests): nothing listens here.
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", 1);
             NewSettingsFolder();
             Environment.CurrentDirectory = Path.GetDirectoryName(typeof(ScreenManager).Assembly.Location);
         }
