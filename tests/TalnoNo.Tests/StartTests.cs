@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using SFML.Window;
 using Xunit;
 
 namespace TalnoNo.Tests
@@ -55,8 +56,14 @@ namespace TalnoNo.Tests
             Assert.Equal(Environment.UserName, Constants.profileData.name);
 
             MenuButton[] buttons = (MenuButton[])typeof(TitleScreen).GetField("menuButtons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Top<TitleScreen>(second));
-            Assert.Equal("Quit", buttons[buttons.Length - 1].name);
-            buttons[buttons.Length - 1].DoClick();
+            MenuButton quit = buttons[buttons.Length - 1];
+            Assert.Equal("Quit", quit.name);
+            TitleJobsTests.Run(second, 30); // the title screen takes input once it is in
+            TitleJobsTests.Raise(second, "OnMouseMoved", new MouseMoveEventArgs(quit.PositionX, quit.PositionY));
+            TitleJobsTests.Run(second, 1);
+            Assert.True(quit.IsHovering);
+            TitleJobsTests.Raise(second, "OnMouseButtonPressed", new MouseButtonEventArgs(MouseButton.Left, quit.PositionX, quit.PositionY));
+            TitleJobsTests.Run(second, 1);
             Assert.False(second.App.IsOpened());
         }
 

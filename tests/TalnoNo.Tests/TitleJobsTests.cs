@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using SFML.Window;
 using Xunit;
 
 namespace TalnoNo.Tests
@@ -81,10 +82,67 @@ namespace TalnoNo.Tests
             return o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args);
         }
 
+        /// <summary>
+        /// Hands an input event to the InputManager's handler, as the window's event would.
+        /// </summary>
+        internal static void Raise(ScreenManager screenManager, string handler, EventArgs e)
+        {
+            typeof(InputManager).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(screenManager.inputmanager, new object[] { null, e });
+        }
+
+        /// <summary>
+        /// Presses the keys together for a frame, then lets them go.
+        /// </summary>
+        internal static void Keys(ScreenManager screenManager, params KeyCode[] codes)
+        {
+            foreach (KeyCode code in codes)
+                Raise(screenManager, "OnKeyPressed", new KeyEventArgs(code, false, false, false));
+            Run(screenManager, 1);
+            foreach (KeyCode code in codes)
+                Raise(screenManager, "OnKeyReleased", new KeyEventArgs(code, false, false, false));
+            Run(screenManager, 1);
+        }
+
         internal static string PopupTitle(ScreenManager screenManager)
         {
             Popup popup = Screens(screenManager).OfType<Popup>().LastOrDefault(p => p.State != ScreenState.Deactivated && p.State != ScreenState.TransitionOff);
             return popup == null ? null : Get<string>(popup, "displayTitle");
+        }
+
+        [Fact]
+        public void GlobalKeys_DebugMenuManifestReloadShowDemoAndFullscreen()
+        {
+            ScreenManager sm = StartToTitle();
+            Keys(sm, KeyCode.LControl, KeyCode.F11);
+            Assert.Equal("DebugMenu", sm.GetTopscreenName());
+
+            // F12 reads the loaded mod's manifest again.
+            int tileSize = Constants.TILESIZE;
+            string manifest = Path.Combine(StorageManager.GetModFullPath("example_mod"), StorageManager.MODFILE);
+            string original = File.ReadAllText(manifest);
+            Constants.loadedModName = "example_mod";
+            File.WriteAllText(manifest, original.Replace("\nTILESIZE " + tileSize + "\n", "\nTILESIZE " + (tileSize + 8) + "\n"));
+            Keys(sm, KeyCode.F12);
+            Assert.Equal(tileSize + 8, Constants.TILESIZE);
+            File.WriteAllText(manifest, original);
+            Keys(sm, KeyCode.F12);
+            Assert.Equal(tileSize, Constants.TILESIZE);
+            Constants.loadedModName = null;
+
+            // Tab held 1.5 s starts the kiosk mode.
+            Raise(sm, "OnKeyPressed", new KeyEventArgs(KeyCode.Tab, false, false, false));
+            Run(sm, 80);
+            Assert.Equal("DebugMenu", sm.GetTopscreenName());
+            RunUntil(sm, () => sm.GetTopscreenName() == "PAXLoading");
+            Raise(sm, "OnKeyReleased", new KeyEventArgs(KeyCode.Tab, false, false, false));
+
+            // Alt+Enter builds the window again in the other mode.
+            object window = sm.App;
+            Keys(sm, KeyCode.LAlt, KeyCode.Return);
+            Assert.True(Constants.optionsData.fullscreen);
+            Assert.NotSame(window, sm.App);
+            Assert.True(sm.App.IsOpened());
+            sm.App.Close();
         }
 
         [Fact]
