@@ -155,10 +155,12 @@ namespace TalnoNo
                 SetupTerritory(territories[i]);
             }
 
-            if (!string.IsNullOrEmpty(modName) && modName != Constants.loadedModName && Constants.GetManifestDictionary(modName))
+            // A campaign played with a mod goes on with it (loaded as ModManager does).
+            if (!string.IsNullOrEmpty(modName) && modName != Constants.loadedModName && Constants.GetManifestDictionary(StorageManager.GetModFullPath(modName)))
             {
-                Constants.loadedModName = modName;
                 Constants.InitializeVariables();
+                Constants.loadedModName = modName;
+                Constants.loadedModPath = StorageManager.GetModFullPath(modName);
             }
         }
 

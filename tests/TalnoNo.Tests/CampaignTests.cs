@@ -171,7 +171,7 @@ namespace TalnoNo.Tests
         }
 
         [Fact]
-        public void SaveAndLoad_KeepMapAndPlayer_RebuildLabsFromSeeds()
+        public void SaveAndLoad_KeepMapAndPlayer_RebuildLabsFromSeeds_ReloadTheMod()
         {
             GeoScape geo = NewCampaign();
             geo.Territories[1].IncreaseZombieLevel(3);
@@ -191,7 +191,13 @@ namespace TalnoNo.Tests
             Assert.Equal("Popup", game.GetTopscreenName());
 
             string save = StorageManager.LoadLatestCampaignData(Constants.profileData.name);
-            GeoScape loaded = new GeoScape(StorageManager.LoadCampaignData(save), 0, null);
+            CampaignData data = StorageManager.LoadCampaignData(save);
+            data.modName = "example_mod";
+            GeoScape loaded = new GeoScape(data, 0, null);
+            Assert.Equal("example_mod", Constants.loadedModName);
+            Constants.GetManifestDictionary(null);
+            Constants.InitializeVariables();
+            Constants.loadedModName = Constants.loadedModPath = null;
 
             Assert.Equal(geo.Regions.Cast<int>(), loaded.Regions.Cast<int>());
             for (int i = 0; i < geo.Territories.Length; i++)
