@@ -275,6 +275,8 @@ namespace TalnoNo.Tests
             ModEntry[] entries = Get<ModEntry[]>(mods, "modEntries");
             Assert.Equal(new[] { "big_tiles", "example_mod" }, entries.Select(m => m.name).ToArray());
             Set(mods, "selectedIndex", 0);
+            Keys(sm, KeyCode.E); // edit: no program opens a .txt file here
+            Assert.Equal("ERROR", PopupTitle(sm));
             Call(mods, "OnClickDone", null, EventArgs.Empty); // activate
             Assert.Equal(tileSize + 8, Constants.TILESIZE);
             Assert.Equal("big_tiles", Constants.loadedModName);
@@ -302,7 +304,7 @@ namespace TalnoNo.Tests
         }
 
         [Fact]
-        public void ExtrasCreditsMoreGamesAndShowDemo_OpenTheirScreens()
+        public void ExtrasMoreGamesCreditsAndShowDemo_OpenTheirScreens()
         {
             ScreenManager sm = StartToTitle();
             ExtrasScreen extras = Open(sm, new ExtrasScreen());
@@ -310,6 +312,10 @@ namespace TalnoNo.Tests
             Assert.IsType<VersionHistoryScreen>(Screens(sm).Last());
             extras.menubuttons[1].DoClick();
             Assert.IsType<DevnotesScreen>(Screens(sm).Last());
+
+            MoreGamesScreen moreGames = Open(sm, new MoreGamesScreen());
+            moreGames.menubuttons[0].DoClick(); // no browser here: the address in a popup
+            Assert.Equal(Resources.TeltavelSite, PopupTitle(sm));
 
             Credits credits = Open(sm, new Credits());
             for (int i = 0; i < 200 && Screens(sm).Contains(credits); i++)
@@ -327,7 +333,53 @@ namespace TalnoNo.Tests
         }
 
         [Fact]
-        public void MultiplayerBeta_CreatesAndLeavesALobby_ThenFindsNone()
+        public void DebugMenuTools_OpenThroughItsButtons()
+        {
+            ScreenManager sm = StartToTitle();
+            DebugMenu debug = Open(sm, new DebugMenu());
+            Func<string, MenuButton> button = name => Get<MenuButton[]>(debug, "buttons").Single(b => b.name == name);
+
+            button("comic file listing").DoClick();
+            Assert.Contains("intro.txt", Get<string[]>(debug, "comicfilenames"));
+            button("TeltavelComic").DoClick();
+            NameCustomizer comicName = Top<NameCustomizer>(sm);
+            Get<TextBox>(comicName, "textBox").SetFinalString("intro");
+            Call(comicName, "OnOK", null, EventArgs.Empty);
+            Assert.Equal(ScreenState.TransitionOn, Assert.IsType<ComicScreen>(Screens(sm).Last()).State);
+            button("font viewer").DoClick();
+            Assert.IsType<FontViewer>(Screens(sm).Last());
+            button("input test").DoClick();
+            Assert.IsType<InputViewer>(Screens(sm).Last());
+            button("imagepopup test").DoClick();
+            Assert.Equal("TERRITORY CAPTURED!", PopupTitle(sm));
+            button("zedpedia test").DoClick();
+            Zedpedia zedpedia = Assert.IsType<Zedpedia>(Screens(sm).Last());
+            Assert.Equal(Directory.GetFiles(Path.Combine("content", "zedpedia"), "*.zep").Length, Get<ZedpediaEntry[]>(zedpedia, "entries").Length);
+
+            int tileSize = Constants.TILESIZE;
+            Constants.TILESIZE = tileSize + 8;
+            button("reload Manifest file").DoClick(); // no mod loaded: the defaults
+            Assert.Equal(tileSize, Constants.TILESIZE);
+
+            // The culler deletes the files in ./modculler that change at most one value of the example mod.
+            string example = File.ReadAllText(Path.Combine(StorageManager.GetModFullPath("example_mod"), StorageManager.MODFILE));
+            Directory.CreateDirectory("modculler");
+            File.WriteAllText(Path.Combine("modculler", "one.txt"), example.Replace("NAME example_mod", "NAME one"));
+            File.WriteAllText(Path.Combine("modculler", "two.txt"), example.Replace("NAME example_mod", "NAME two").Replace("\nTILESIZE " + tileSize + "\n", "\nTILESIZE 24\n"));
+            button("Mod culler").DoClick();
+            Assert.Equal(new[] { "two.txt" }, Directory.GetFiles("modculler").Select(Path.GetFileName).ToArray());
+            Directory.Delete("modculler", true);
+
+            button("Toggle ShowDemo mode").DoClick();
+            Assert.True(Constants.optionsData.IsPaxDemo);
+            Run(sm, 2);
+            Assert.Equal("TitleScreen", sm.GetTopscreenName());
+            Constants.optionsData.IsPaxDemo = false;
+            sm.App.Close();
+        }
+
+        [Fact]
+        public void MultiplayerBeta_CreatesJoinsAndLeavesALobby_ThenFindsNone()
         {
             ScreenManager sm = StartToTitle();
             Open(sm, new DebugMenu());
@@ -338,6 +390,19 @@ namespace TalnoNo.Tests
             Get<MenuButton[]>(menu, "buttons")[1].DoClick(); // create lobby
             RunUntil(sm, () => sm.GetTopscreenName() == "LobbyScreen");
             LobbyScreen lobby = Top<LobbyScreen>(sm);
+            Assert.Equal(1, Steam.GetLobbyCount(lobby.LobbyID));
+            Get<MenuButton[]>(lobby, "buttons")[0].DoClick(); // invite page: no overlay here, nothing opens
+            Run(sm, 1);
+            Assert.Same(lobby, Top<LobbyScreen>(sm));
+            MenuButton member = Get<MenuButton[]>(lobby, "friendButtons").Single();
+            Assert.Equal(Environment.UserName, member.name);
+            member.DoClick(); // the member's page: no overlay here
+            Assert.Equal("PROFILE ERROR", PopupTitle(sm));
+
+            menu = Open(sm, new MultiplayerMenu());
+            Get<MenuButton[]>(menu, "buttons")[0].DoClick(); // find: joins the lobby made above
+            RunUntil(sm, () => sm.GetTopscreenName() == "LobbyScreen" && Top<LobbyScreen>(sm) != lobby);
+            lobby = Top<LobbyScreen>(sm);
             Assert.Equal(1, Steam.GetLobbyCount(lobby.LobbyID));
             Get<MenuButton[]>(lobby, "buttons")[1].DoClick(); // exit lobby
             Assert.Equal(0, Steam.GetLobbyCount(lobby.LobbyID));
