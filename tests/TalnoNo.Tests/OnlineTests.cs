@@ -227,6 +227,14 @@ namespace TalnoNo.Tests
                     string mail = File.ReadAllText(Directory.GetFiles(Path.Combine(server.Data, "mail")).Single());
                     Assert.Contains("Subject: [" + Resources.gameTitle + " feedback]", mail);
                     Assert.Contains("The llama is stuck.", mail);
+
+                    // Nothing answers on the mail port: the report's own error.
+                    File.WriteAllText(config, File.ReadAllText(config).Replace("port=\"" + server.SmtpPort + "\"", "port=\"1\""));
+                    UseConfigFile(config);
+                    report = Open(sm, new ReportaBug());
+                    Get<TextBox>(report, "textBox").SetFinalString("Still stuck.");
+                    Call(report, "OnClickSubmit", null, EventArgs.Empty);
+                    RunUntil(sm, () => PopupTitle(sm) == "CONNECTION ERROR");
                     sm.App.Close();
                 }
                 finally
@@ -237,14 +245,30 @@ namespace TalnoNo.Tests
         }
 
         [Fact]
-        public void Offline_EachFeatureShowsItsOwnError()
+        public void Offline_EachFeatureShowsItsOwnErrorOrGoesOnWithout()
         {
             ScreenManager sm = StartToTitle();
             WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", 1); // nothing listens there
             sm.AddScreen(new UpdateScreen());
             RunUntil(sm, () => sm.GetTopscreenName() == "TitleScreen");
 
+            // The file share's list and ratings, a mod's rating and the social ticker fail quietly, as their code does.
+            FileShare share = Open(sm, new FileShare(new string[0], null));
+            RunUntil(sm, () => Get<bool>(share, "canSort"));
+            Assert.Null(Get<ModEntry[]>(share, "modEntries"));
+            share.ExitScreen();
             ModManager mods = Open(sm, new ModManager());
+            Set(mods, "selectedIndex", 0);
+            Call(mods, "OnUpRate", null, EventArgs.Empty);
+            Assert.Equal(0, Get<ModEntry[]>(mods, "modEntries")[0].ratingsUp);
+            Constants.doSocial = true;
+            SocialButton[] ticker = Get<SocialButton[]>(new SocialManager(), "socialbuttons");
+            Constants.doSocial = false;
+            Run(sm, 30);
+            Assert.All(ticker, button => Assert.Null(Get<string>(button, "text_raw")));
+            Assert.Equal("http://blendogames.example", ticker[2].url);
+            Assert.Null(PopupTitle(sm));
+
             Call(mods, "OnSelectModName", null, new GenericArgs { string01 = "lonely_mod" });
             mods.ExitScreen();
             UploadManager upload = Open(sm, new UploadManager(null));
