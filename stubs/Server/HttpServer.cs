@@ -51,11 +51,6 @@ namespace StandInServer
             new Thread(AcceptLoop) { IsBackground = true, Name = "http" }.Start();
         }
 
-        public void Stop()
-        {
-            listener.Stop();
-        }
-
         private void AcceptLoop()
         {
             while (true)

@@ -24,11 +24,6 @@ namespace StandInServer
             new Thread(AcceptLoop) { IsBackground = true, Name = "smtp" }.Start();
         }
 
-        public void Stop()
-        {
-            listener.Stop();
-        }
-
         private void AcceptLoop()
         {
             while (true)

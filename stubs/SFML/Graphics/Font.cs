@@ -1,5 +1,5 @@
 // Stand-in for SFML.Net 1.6 SFML.Graphics.Font: checks that the font file can be read (LoadingFailedException
-// otherwise, as SFML) and keeps its character size; glyphs are not rasterised (drawing is a no-op).
+// otherwise, as SFML); glyphs are not rasterised (drawing is a no-op).
 using System;
 using System.IO;
 
@@ -7,10 +7,9 @@ namespace SFML.Graphics
 {
     public class Font : IDisposable
     {
-        private readonly uint characterSize;
         private static Font defaultFont;
 
-        private Font() { characterSize = 30; }
+        private Font() { }
 
         public Font(string filename) : this(filename, 30) { }
 
@@ -27,10 +26,7 @@ namespace SFML.Graphics
                 Console.Error.WriteLine("Failed to load font \"" + filename + "\"");
                 throw new LoadingFailedException("font", filename);
             }
-            characterSize = charSize;
         }
-
-        public uint CharacterSize { get { return characterSize; } }
 
         internal static Font DefaultFont { get { return defaultFont ?? (defaultFont = new Font()); } }
 

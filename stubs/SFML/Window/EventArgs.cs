@@ -1,4 +1,4 @@
-// Stand-in for SFML.Net 1.6 SFML.Window event arguments (key, text, mouse, wheel, size, joystick).
+// Stand-in for SFML.Net 1.6 SFML.Window event arguments (key, text, mouse, wheel, joystick).
 using System;
 
 namespace SFML.Window
@@ -32,12 +32,6 @@ namespace SFML.Window
     {
         public int Delta;
         public MouseWheelEventArgs(int delta) { Delta = delta; }
-    }
-
-    public class SizeEventArgs : EventArgs
-    {
-        public uint Width, Height;
-        public SizeEventArgs(uint width, uint height) { Width = width; Height = height; }
     }
 
     public class JoyButtonEventArgs : EventArgs

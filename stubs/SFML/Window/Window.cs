@@ -1,5 +1,5 @@
 // Stand-in for SFML.Net 1.6 SFML.Window.Window: an OpenTK 2.0 native window with an OpenGL context (runs under
-// Xvfb). DispatchEvents turns the window's real keyboard, text, mouse, size, focus and close events into
+// Xvfb). DispatchEvents turns the window's real keyboard, text, mouse, focus and close events into
 // SFML 1.6's events and keeps Input up to date; Display swaps the buffers and keeps the frame-rate limit and
 // frame time.
 using System;
@@ -82,7 +82,6 @@ namespace SFML.Window
 
         // Events, as in SFML.Net 1.6.
         public event EventHandler Closed;
-        public event EventHandler<SizeEventArgs> Resized;
         public event EventHandler LostFocus;
         public event EventHandler GainedFocus;
         public event EventHandler<TextEventArgs> TextEntered;
@@ -245,8 +244,6 @@ namespace SFML.Window
         {
             MouseButton b = ToSfml(e.Button);
             if (b == MouseButton.ButtonCount) return;
-            input.SetMouseButton(b, true);
-            input.SetMousePosition(e.X, e.Y);
             if (MouseButtonPressed != null) MouseButtonPressed(this, new MouseButtonEventArgs(b, e.X, e.Y));
         }
 
@@ -254,14 +251,11 @@ namespace SFML.Window
         {
             MouseButton b = ToSfml(e.Button);
             if (b == MouseButton.ButtonCount) return;
-            input.SetMouseButton(b, false);
-            input.SetMousePosition(e.X, e.Y);
             if (MouseButtonReleased != null) MouseButtonReleased(this, new MouseButtonEventArgs(b, e.X, e.Y));
         }
 
         private void OnMouseMove(object sender, TK.MouseMoveEventArgs e)
         {
-            input.SetMousePosition(e.X, e.Y);
             if (MouseMoved != null) MouseMoved(this, new MouseMoveEventArgs(e.X, e.Y));
         }
 
@@ -276,7 +270,6 @@ namespace SFML.Window
         {
             if (window == null) return;
             GL.Viewport(0, 0, window.Width, window.Height);
-            if (Resized != null) Resized(this, new SizeEventArgs((uint)window.Width, (uint)window.Height));
         }
 
         private void OnFocusedChanged(object sender, EventArgs e)
