@@ -3,10 +3,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 
 namespace StandInServer
 {
@@ -36,33 +34,17 @@ namespace StandInServer
         }
     }
 
-    public class HttpServer
+    public class HttpServer : LoopbackServer
     {
-        private readonly TcpListener listener;
         private readonly Func<HttpRequest, HttpResponse> handler;
 
-        public int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
-
-        public HttpServer(int port, Sites sites)
+        public HttpServer(int port, Sites sites) : base(port)
         {
             handler = sites.Handle;
-            listener = new TcpListener(IPAddress.Loopback, port);
-            listener.Start();
-            new Thread(AcceptLoop) { IsBackground = true, Name = "http" }.Start();
+            Start("http");
         }
 
-        private void AcceptLoop()
-        {
-            while (true)
-            {
-                TcpClient client;
-                try { client = listener.AcceptTcpClient(); }
-                catch { return; }
-                new Thread(() => Serve(client)) { IsBackground = true }.Start();
-            }
-        }
-
-        private void Serve(TcpClient client)
+        protected override void Serve(TcpClient client)
         {
             using (client)
             {

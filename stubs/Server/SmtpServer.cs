@@ -2,40 +2,22 @@
 // 127.0.0.1 that stores each message it accepts as mail/<time>_mail.eml in the data folder.
 using System;
 using System.IO;
-using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 
 namespace StandInServer
 {
-    public class SmtpServer
+    public class SmtpServer : LoopbackServer
     {
-        private readonly TcpListener listener;
         private readonly Store store;
 
-        public int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
-
-        public SmtpServer(int port, Store store)
+        public SmtpServer(int port, Store store) : base(port)
         {
             this.store = store;
-            listener = new TcpListener(IPAddress.Loopback, port);
-            listener.Start();
-            new Thread(AcceptLoop) { IsBackground = true, Name = "smtp" }.Start();
+            Start("smtp");
         }
 
-        private void AcceptLoop()
-        {
-            while (true)
-            {
-                TcpClient client;
-                try { client = listener.AcceptTcpClient(); }
-                catch { return; }
-                new Thread(() => Serve(client)) { IsBackground = true }.Start();
-            }
-        }
-
-        private void Serve(TcpClient client)
+        protected override void Serve(TcpClient client)
         {
             using (client)
             {
