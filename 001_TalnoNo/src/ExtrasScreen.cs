@@ -7,14 +7,13 @@ namespace TalnoNo
     /// Extras from the title screen: the version history and the developer's notes (both read
     /// from the studio's server), and Back.
     /// </summary>
-    class ExtrasScreen : MenuScreen
+    class ExtrasScreen : PanelScreen
     {
         const int WINDOWWIDTH = 460;
         const int WINDOWHEIGHT = 300;
 
         public ExtrasScreen()
         {
-            transitionOffTime = 0.1f;
             MenuButton versionButton = new MenuButton(0, 0, 360, 50, OnClickVersionHistory);
             versionButton.name = "Version history";
             versionButton.SetTooltip("What changed in", "each version.");
@@ -25,7 +24,6 @@ namespace TalnoNo
             backButton.name = "Back";
             backButton.SetTooltip("[Esc]");
             menuButtons = new MenuButton[] { versionButton, devnotesButton, backButton };
-            Assets.screenManager.audiomanager.PlaySound("whoosh");
             PositionMenuItems();
         }
 
@@ -46,29 +44,60 @@ namespace TalnoNo
             ScreenManager.AddScreen(new DevnotesScreen());
         }
 
-        void OnClickBack(object sender, EventArgs e)
+        public override void Draw(float elapsedTime)
+        {
+            DrawButtonsAndTooltips(elapsedTime, DrawPanel("EXTRAS", WINDOWWIDTH, WINDOWHEIGHT));
+        }
+    }
+
+    /// <summary>
+    /// A paper panel over the title screen (extras, more games, profiles): it slides in from the
+    /// right over a fade and closes with a whoosh on Back or Esc.
+    /// </summary>
+    class PanelScreen : MenuScreen
+    {
+        public PanelScreen()
+        {
+            transitionOffTime = 0.1f;
+            Assets.screenManager.audiomanager.PlaySound("whoosh");
+        }
+
+        protected void OnClickBack(object sender, EventArgs e)
+        {
+            ExitScreen();
+        }
+
+        public override void ExitScreen()
         {
             ScreenManager.audiomanager.PlaySound("whoosh");
-            ExitScreen();
+            base.ExitScreen();
         }
 
         public override void UpdateInput(float elapsedTime, InputManager inputManager)
         {
             if (inputManager.PressEsc)
             {
-                OnClickBack(null, null);
+                ExitScreen();
                 return;
             }
             base.UpdateInput(elapsedTime, inputManager);
         }
 
-        public override void Draw(float elapsedTime)
+        /// <summary>
+        /// Draws the fade, the panel and its title; returns the panel's slide offset.
+        /// </summary>
+        protected Vector2 DrawPanel(string title, int width, int height)
         {
             ScreenManager.drawmanager.DrawFade(Helpers.Lerp(new Color(0, 0, 0, 0), new Color(0, 0, 0, 192), Transition));
             Vector2 center = Helpers.GetScreenCenter();
-            Vector2 offset = new Vector2(Helpers.PopLerp(Constants.optionsData.VideoWidth - (center.X - WINDOWWIDTH / 2), -30, 0, Transition), 0);
-            ScreenManager.drawmanager.DrawPaper(center.X - WINDOWWIDTH / 2 + offset.X, center.Y - WINDOWHEIGHT / 2 - 20, WINDOWWIDTH, WINDOWHEIGHT, Constants.PAPERCOLOR);
-            ScreenManager.drawmanager.DrawString(Assets.Fonts.din036, "EXTRAS", center + offset + new Vector2(0, -WINDOWHEIGHT / 2 + 10), new Color(0, 0, 0, 72), 0, TextAlign.CenterCenter, 1.2f);
+            Vector2 offset = new Vector2(Helpers.PopLerp(Constants.optionsData.VideoWidth - (center.X - width / 2), -30, 0, Transition), 0);
+            ScreenManager.drawmanager.DrawPaper(center.X - width / 2 + offset.X, center.Y - height / 2, width, height, Constants.PAPERCOLOR);
+            ScreenManager.drawmanager.DrawString(Assets.Fonts.din036, title, center + offset + new Vector2(0, -height / 2 + 30), new Color(0, 0, 0, 72), 0, TextAlign.CenterCenter, 1.2f);
+            return offset;
+        }
+
+        protected void DrawButtonsAndTooltips(float elapsedTime, Vector2 offset)
+        {
             DrawButtons(elapsedTime, offset);
             if (ScreenManager.IsTopScreen(this))
                 for (int i = 0; i < menuButtons.Length; i++)

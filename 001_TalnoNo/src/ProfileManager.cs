@@ -9,7 +9,7 @@ namespace TalnoNo
     /// its campaign saves). The chosen profile becomes Constants.profileData and is saved, so the
     /// next start loads it. onDone runs when the screen closes.
     /// </summary>
-    class ProfileManager : MenuScreen
+    class ProfileManager : PanelScreen
     {
         const int WINDOWWIDTH = 500;
         const int WINDOWHEIGHT = 600;
@@ -26,7 +26,6 @@ namespace TalnoNo
         public ProfileManager(EventHandler<EventArgs> onDone)
         {
             this.onDone = onDone;
-            transitionOffTime = 0.1f;
             MenuButton newButton = new MenuButton(0, 0, 200, 44, OnClickNew);
             newButton.name = "New profile";
             MenuButton chooseButton = new MenuButton(0, 0, 200, 44, OnClickChoose);
@@ -35,11 +34,10 @@ namespace TalnoNo
             MenuButton deleteButton = new MenuButton(0, 0, 200, 44, OnClickDelete);
             deleteButton.name = "Delete";
             deleteButton.SetTooltip("Delete the selected profile", "and its saves. [Del]");
-            MenuButton doneButton = new MenuButton(0, 0, 200, 44, OnClickDone);
+            MenuButton doneButton = new MenuButton(0, 0, 200, 44, OnClickBack);
             doneButton.name = "Done";
             doneButton.SetTooltip("[Esc]");
             menuButtons = new MenuButton[] { newButton, chooseButton, deleteButton, doneButton };
-            Assets.screenManager.audiomanager.PlaySound("whoosh");
             RefreshList();
         }
 
@@ -135,7 +133,7 @@ namespace TalnoNo
             // Saving it makes it the latest profile, which the next start loads.
             StorageManager.SaveProfile(profile);
             ScreenManager.audiomanager.PlaySound("signature");
-            OnClickDone(null, null);
+            ExitScreen();
         }
 
         void OnClickDelete(object sender, EventArgs e)
@@ -166,14 +164,8 @@ namespace TalnoNo
             RefreshList();
         }
 
-        void OnClickDone(object sender, EventArgs e)
-        {
-            ExitScreen();
-        }
-
         public override void ExitScreen()
         {
-            ScreenManager.audiomanager.PlaySound("whoosh");
             base.ExitScreen();
             if (onDone != null)
                 onDone(this, EventArgs.Empty);
@@ -182,11 +174,6 @@ namespace TalnoNo
         public override void UpdateInput(float elapsedTime, InputManager inputManager)
         {
             clickTimer = Helpers.Transition(elapsedTime, clickTimer, Constants.DOUBLECLICKTIMER);
-            if (inputManager.PressEsc)
-            {
-                OnClickDone(null, null);
-                return;
-            }
             if (inputManager.PressEnter)
                 OnClickChoose(null, null);
             if (inputManager.PressDelete)
@@ -202,11 +189,7 @@ namespace TalnoNo
 
         public override void Draw(float elapsedTime)
         {
-            ScreenManager.drawmanager.DrawFade(Helpers.Lerp(new Color(0, 0, 0, 0), new Color(0, 0, 0, 192), Transition));
-            Vector2 center = Helpers.GetScreenCenter();
-            Vector2 offset = new Vector2(Helpers.PopLerp(Constants.optionsData.VideoWidth - (center.X - WINDOWWIDTH / 2), -30, 0, Transition), 0);
-            ScreenManager.drawmanager.DrawPaper(center.X - WINDOWWIDTH / 2 + offset.X, center.Y - WINDOWHEIGHT / 2, WINDOWWIDTH, WINDOWHEIGHT, Constants.PAPERCOLOR);
-            ScreenManager.drawmanager.DrawString(Assets.Fonts.din036, "PROFILES", center + offset + new Vector2(0, -WINDOWHEIGHT / 2 + 30), new Color(0, 0, 0, 72), 0, TextAlign.CenterCenter, 1.2f);
+            Vector2 offset = DrawPanel("PROFILES", WINDOWWIDTH, WINDOWHEIGHT);
             for (int i = 0; i < rows.Length; i++)
             {
                 if (i == selectedIndex)
@@ -217,10 +200,7 @@ namespace TalnoNo
                     label += "  (current)";
                 ScreenManager.drawmanager.DrawString(Assets.Fonts.share018, label, new Vector2(rows[i].PositionX, rows[i].PositionY) + offset, color, 0, TextAlign.CenterCenter, 0.7f);
             }
-            DrawButtons(elapsedTime, offset);
-            if (ScreenManager.IsTopScreen(this))
-                for (int i = 0; i < menuButtons.Length; i++)
-                    menuButtons[i].DrawTooltip();
+            DrawButtonsAndTooltips(elapsedTime, offset);
         }
     }
 }
