@@ -100,9 +100,6 @@ namespace AlviTra.Tests
         {
             IWebProxy proxy = WebRequest.DefaultWebProxy;
             WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + Metrics.Port);
-            // A selector destroyed by an earlier game in this process stays subscribed to the player
-            // (MusicSelector's own note) and fails once on the next stop: let that happen here.
-            try { MediaPlayer.Stop(); } catch (NullReferenceException) { }
             try
             {
                 // Mono's application-data folder: a new user's, with no AlviTra folder yet.
