@@ -1,9 +1,8 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using SFML.Window;
 using Xunit;
+using static TalnoNo.Tests.TitleJobsTests;
 
 namespace TalnoNo.Tests
 {
@@ -18,19 +17,6 @@ namespace TalnoNo.Tests
             return screenManager;
         }
 
-        static void RunUntil(ScreenManager screenManager, string screen)
-        {
-            for (int i = 0; i < 1500 && screenManager.GetTopscreenName() != screen; i++)
-                screenManager.Update(1 / 60f);
-            Assert.Equal(screen, screenManager.GetTopscreenName());
-        }
-
-        static T Top<T>(ScreenManager screenManager) where T : Screen
-        {
-            List<Screen> screens = (List<Screen>)typeof(ScreenManager).GetField("screens", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screenManager);
-            return (T)screens[screens.Count - 1];
-        }
-
         [Fact]
         public void FirstRunMakesProfileThenTitle_NextRunShowsTitle_QuitCloses()
         {
@@ -41,29 +27,29 @@ namespace TalnoNo.Tests
             Assert.Equal(600, Constants.optionsData.VideoHeight);
             Assert.False(Constants.optionsData.fullscreen);
             Assert.False(Constants.telemetry);
-            RunUntil(first, "NewGameScreen");
+            RunUntil(first, () => first.GetTopscreenName() == "NewGameScreen");
             Assert.True(File.Exists(Path.Combine(settings, "mods", "example_mod", StorageManager.MODFILE)));
 
             Top<NewGameScreen>(first).menubuttons[0].DoClick(); // "Main menu"
-            RunUntil(first, "TitleScreen");
+            RunUntil(first, () => first.GetTopscreenName() == "TitleScreen");
             Assert.Equal(Environment.UserName, StorageManager.LoadLatestProfile().name);
             Assert.True(StorageManager.OptionsFileExists());
             first.App.Close();
 
             Constants.profileData = null;
             ScreenManager second = Start();
-            RunUntil(second, "TitleScreen");
+            RunUntil(second, () => second.GetTopscreenName() == "TitleScreen");
             Assert.Equal(Environment.UserName, Constants.profileData.name);
 
-            MenuButton[] buttons = (MenuButton[])typeof(TitleScreen).GetField("menuButtons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Top<TitleScreen>(second));
+            MenuButton[] buttons = Get<MenuButton[]>(Top<TitleScreen>(second), "menuButtons");
             MenuButton quit = buttons[buttons.Length - 1];
             Assert.Equal("Quit", quit.name);
-            TitleJobsTests.Run(second, 30); // the title screen takes input once it is in
-            TitleJobsTests.Raise(second, "OnMouseMoved", new MouseMoveEventArgs(quit.PositionX, quit.PositionY));
-            TitleJobsTests.Run(second, 1);
+            Run(second, 30); // the title screen takes input once it is in
+            Raise(second, "OnMouseMoved", new MouseMoveEventArgs(quit.PositionX, quit.PositionY));
+            Run(second, 1);
             Assert.True(quit.IsHovering);
-            TitleJobsTests.Raise(second, "OnMouseButtonPressed", new MouseButtonEventArgs(MouseButton.Left, quit.PositionX, quit.PositionY));
-            TitleJobsTests.Run(second, 1);
+            Raise(second, "OnMouseButtonPressed", new MouseButtonEventArgs(MouseButton.Left, quit.PositionX, quit.PositionY));
+            Run(second, 1);
             Assert.False(second.App.IsOpened());
         }
 
