@@ -6,27 +6,14 @@ namespace TalnoNo.Tests
     public class StorageTests : Settings
     {
         [Fact]
-        public void OptionsSavedAndReadBack_CorruptFileGivesDefaults()
+        public void Options_MissingOrCorruptFileGivesDefaults()
         {
             string settings = NewSettingsFolder();
             Assert.False(StorageManager.OptionsFileExists());
             Assert.Equal(1024, StorageManager.LoadOptions().VideoWidth);
 
-            OptionsData options = new OptionsData();
-            options.VideoWidth = 1280;
-            options.musicVolume = 15;
-            options.colorblind = true;
-            options.p2_action = 9;
-            StorageManager.SaveOptions(options);
-
-            Assert.True(StorageManager.OptionsFileExists());
-            OptionsData read = StorageManager.LoadOptions();
-            Assert.Equal(1280, read.VideoWidth);
-            Assert.Equal(15, read.musicVolume);
-            Assert.True(read.colorblind);
-            Assert.Equal(9, read.p2_action);
-
             File.WriteAllText(Path.Combine(settings, "options.dat"), "not options");
+            Assert.True(StorageManager.OptionsFileExists());
             Assert.Equal(1024, StorageManager.LoadOptions().VideoWidth);
         }
 

@@ -281,7 +281,6 @@ namespace TalnoNo.Tests
             Assert.Equal(tileSize + 8, Constants.TILESIZE);
             Assert.Equal("big_tiles", Constants.loadedModName);
 
-            // The diff lists only the values the mod changes from the example mod.
             DiffViewer diff = Open(sm, new DiffViewer(Constants.loadedModName));
             RunUntil(sm, () => Get<object>(diff, "displayValues") != null);
             // The diff lists the values the mod changes from the example mod; keys only the mod has are left out.
