@@ -685,7 +685,7 @@ namespace SyrovioFrontend
 
             if (state == ScreenState.WaitingForButtonPress)
             {
-                // The pad's player index becomes the active input type, which later screens
+                // The pad's input type becomes the active input type, which later screens
                 // compare with args.inputType.
                 ActiveUserInputType = args.inputType;
                 state = ScreenState.SigningInUser;

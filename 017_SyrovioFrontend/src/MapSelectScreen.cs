@@ -317,7 +317,7 @@ namespace SyrovioFrontend
     private void GetRatingAndTopScore(LevelUserRecords records, out GameRating rating, out int topScore)
     {
       // Only Normal and TimeTrial are handled. CoOperative falls into the default branch, which
-      // reports rating F and score 0 in the label.
+      // reports rating D and score 0 in the label.
       switch (setupInfo.GameType)
       {
         case GameType.NormalGame:

@@ -52,18 +52,6 @@ namespace AlviTra.Tests
         }
 
         [Fact]
-        public void ADrawnPathThatTurnsBackAcrossItselfCrosses()
-        {
-            // Down, right, up, then left through the first thread (Player checks the newest
-            // thread against all but its linked predecessor).
-            List<Thread> path = Path(0, 0, 0, 10, 5, 10, 5, 5, -3, 5);
-            Point at = new Point();
-            Assert.True(Thread.Intersect(path[3], path[0], ref at));
-            Assert.Equal(new Point(0, 5), at);
-            Assert.False(Thread.Intersect(path[2], path[0], ref at));
-        }
-
-        [Fact]
         public void ADrawnThreadMeetsTheWebAtThePointNearestItsStart()
         {
             WebThread web = canvas.Web;

@@ -135,7 +135,7 @@ namespace Logic.Metrics
 
             pos         = MetricsHelper.Vector2FromString(toks[2]);
 
-            // Any text other than "NormalGame" loads as EclipseGame.
+            // Any text other than "NormalGame" loads as TimeTrial.
             gameMode    = (toks[3] == "NormalGame") ? GameType.NormalGame : GameType.TimeTrial;
             levelName   = toks[4];
             userName    = toks[5];
