@@ -17,9 +17,9 @@ namespace AlviTra.Tests
     /// <summary>
     /// Plays from the start as a user would, with key presses only, on a fresh user folder: the
     /// adventure game's Level 1 to a win (a locked chapter refused on the way, the help screens,
-    /// a pause), Level 2 to a loss (killed on the drawn thread, then twice on touch), a level left
-    /// through the pause menu, and the time trial of Level 1 on Hard to a win and, replayed, to a
-    /// loss when the time runs out.
+    /// a pause) and, replayed, to a win with a lower score, Level 2 to a loss (killed on the drawn
+    /// thread, then twice on touch), a level left through the pause menu, and the time trial of
+    /// Level 1 on Hard to a win and, replayed, to a loss when the time runs out.
     /// Enemies are held still (BaseEnemy.SpeedFactor) while the player draws, so the runs repeat.
     /// </summary>
     public class GameplaySession : IDisposable
@@ -187,8 +187,14 @@ namespace AlviTra.Tests
 
             PlayToWin("adventure");
 
-            // Enter skips the count, Enter again plays the next level.
+            // Enter skips the count; Space replays Level 1, won again after a life lost on the way,
+            // for a lower score; Enter then plays the next level.
             Tap("win count", () => true, Keys.Enter);
+            Tap("replay", () => Game.InGameUI.WinScreen.Active, Keys.Space);
+            Tap("replay start", () => InGame(InGameUI.State.WaitingToStart), Keys.Enter);
+            TouchKill("replay touch kill", 2);
+            PlayToWin("adventure replay");
+            Tap("replay win count", () => true, Keys.Enter);
             Tap("next level", () => Game.InGameUI.WinScreen.Active, Keys.Enter);
 
             // Level 2 to a loss: first on the drawn thread, then twice on touch.
@@ -277,9 +283,12 @@ namespace AlviTra.Tests
             }
 
             // A slow frame on a busy machine would move the player past the point a step waits
-            // for: a frame counts at most 1/30 s (times the scale that runs the clock out).
+            // for: a frame counts at most 1/30 s (times the scale that runs the clock out). While
+            // a killed player waits to respawn and under his shield, with the enemies held still and
+            // no key down, the clock runs ten times as fast.
             long ticks = Math.Min(gameTime.ElapsedGameTime.Ticks, TimeSpan.TicksPerSecond / 30);
-            typeof(GameTime).GetProperty("ElapsedGameTime").SetValue(gameTime, TimeSpan.FromTicks((long)(ticks * timeScale)));
+            bool respawning = InGame(InGameUI.State.Playing) && !Playing && Player.CurrentState != Player.State.WaitingEnemiesAppear;
+            typeof(GameTime).GetProperty("ElapsedGameTime").SetValue(gameTime, TimeSpan.FromTicks((long)(ticks * (respawning ? 10f : timeScale))));
             base.Update(gameTime);
 
             if ((DateTime.Now - started).TotalSeconds > 240)
@@ -343,6 +352,15 @@ namespace AlviTra.Tests
         }
 
         [Fact]
+        public void AWinWithALowerScoreKeepsTheLevelsRecord()
+        {
+            // The replay loses a life on the way: 7500 points fewer, and a slower win.
+            Assert.Equal(GameFinishReason.PlayerWins, Seen<GameFinishReason>("adventure replay finish"));
+            Assert.True(Seen<int>("adventure replay score") < Seen<int>("adventure score"));
+            Assert.Equal(Seen<string>("adventure records"), Seen<string>("adventure replay records"));
+        }
+
+        [Fact]
         public void CapturesKeepTheBiggerPartAndKillWhatIsInTheSmaller()
         {
             // 300 of 1000 columns, the enemy at (0,0) outside: it lives on.
@@ -367,7 +385,7 @@ namespace AlviTra.Tests
             Assert.Equal(GameFinishReason.PlayerLoses, Seen<GameFinishReason>("lose finish"));
             // A loss stores nothing.
             Assert.Contains("<LevelName>Level 2</LevelName>", Seen<string>("records after loss"));
-            Assert.Equal(Seen<string>("adventure records"), Seen<string>("records after loss"));
+            Assert.Equal(Seen<string>("adventure replay records"), Seen<string>("records after loss"));
             Assert.Equal(typeof(MapSelectScreen), Seen<Type>("screen after loss"));
         }
 
