@@ -19,7 +19,7 @@ namespace AlviTra.Tests
     /// adventure game's Level 1 to a win (a locked chapter refused on the way, the help screens,
     /// a pause) and, replayed, to a win with a lower score, Level 2 to a loss (killed on the drawn
     /// thread, then twice on touch), a level left through the pause menu, and the time trial of
-    /// Level 1 on Hard to a win and, replayed, to a loss when the time runs out.
+    /// Level 1 on Hard (chosen in Options) to a win and, replayed, to a loss when the time runs out.
     /// Enemies are held still (BaseEnemy.SpeedFactor) while the player draws, so the runs repeat.
     /// </summary>
     public class GameplaySession : IDisposable
@@ -235,8 +235,17 @@ namespace AlviTra.Tests
             At("left through pause", () => OnScreen<MapSelectScreen>(), () => See("pause quit", Frontend.SetupInfo.GameFinishedInfo.FinishReason));
 
             // Time trial of Level 1 on Hard.
-            At("hard", () => OnScreen<MapSelectScreen>(), () => { Frontend.SetupInfo.User.Options.Difficulty = GameDifficulty.Hard; Tap(Keys.Escape); });
+            Tap("to chapters", () => OnScreen<MapSelectScreen>(), Keys.Escape);
             Tap("to menu", () => OnScreen<LevelSelectScreen>(), Keys.Escape);
+            // Options: Hard is one step right of Medium on the fourth line; Esc saves and leaves.
+            Tap("options focus", () => OnScreen<MainMenuScreen>(), Keys.Down);
+            Tap("options focus 2", () => true, Keys.Down);
+            Tap("options", () => true, Keys.Enter);
+            Tap("difficulty focus", () => OnScreen<OptionsScreen>(), Keys.Down);
+            Tap("difficulty focus 2", () => true, Keys.Down);
+            Tap("difficulty focus 3", () => true, Keys.Down);
+            Tap("hard", () => true, Keys.Right);
+            Tap("options left", () => true, Keys.Escape);
             Tap("time trial focus", () => OnScreen<MainMenuScreen>(), Keys.Down);
             Tap("time trial", () => true, Keys.Enter);
             Tap("time trial chapter", () => OnScreen<LevelSelectScreen>(), Keys.Enter);
