@@ -73,7 +73,8 @@ namespace AlviTra.Tests
     /// One run of the game as Program.Main starts it, with a fresh settings folder, played with key
     /// taps: Options (every setting changed with the arrow keys, a new resolution, Menu on the
     /// graphics notice), the three How to Play pages, Credits, then level 1, whose song is ended
-    /// and which is won the way the canvas reports a covered area; back through the menus to the end.
+    /// and which is won the way the canvas reports a covered area; back to Options, whose graphics
+    /// notice ends the program with Quit.
     /// </summary>
     public class OptionsSession : IDisposable
     {
@@ -175,8 +176,10 @@ namespace AlviTra.Tests
             On<MapSelectScreen>(Keys.Escape);
             On<LevelSelectScreen>(Keys.Escape);
             Do<MainMenuScreen>(() => session.AchievedInMemory = AchievementsManager.Instance[AchievementType.ScreenCleared].IsAchieved);
-            On<MainMenuScreen>(Keys.Escape);
-            On<ConfirmExitScreen>(Keys.Enter);
+            // The resolution back to 1280x720, and Quit on the graphics notice ends the program.
+            On<MainMenuScreen>(Keys.Down, Keys.Down, Keys.Enter);
+            On<OptionsScreen>(Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Left, Keys.Escape);
+            On<GraphicsSettingsChangedMsgScreen>(Keys.Enter);
             On<GoodByeScreen>(Keys.Space);
         }
 
@@ -295,6 +298,11 @@ namespace AlviTra.Tests
             Assert.Equal(new object[] { 90f, 60f, TipsShowingOptions.Never, GameDifficulty.Hard },
                          new object[] { options.FXVolume, options.MusicVolume, options.TipsShowing, options.Difficulty });
             Assert.Equal(new[] { (int)Graphics.GraphicsDetail.Medium, 1280, 960 }, session.GraphicsReadBack);
+            // The notice's Menu goes back to the main menu, its Quit to the good-bye and the end.
+            Assert.Equal(new[] { typeof(GraphicsSettingsChangedMsgScreen), typeof(MainMenuScreen) },
+                         session.Screens.GetRange(session.Screens.IndexOf(typeof(GraphicsSettingsChangedMsgScreen)), 2));
+            Assert.Equal(new[] { typeof(GraphicsSettingsChangedMsgScreen), typeof(GoodByeScreen) },
+                         session.Screens.GetRange(session.Screens.Count - 2, 2));
         }
 
         [Fact]
