@@ -9,16 +9,13 @@ namespace TalnoNo
     /// squad's count; in action the squad's Detonate button (or a click while it is selected)
     /// sets them all off, wrecking what stands around them.
     /// </summary>
-    class DynamiteMode : ControlMode
+    class DynamiteMode : PlacementMode
     {
         const int DYNAMITEDAMAGE = 100;
-        private int maxDynamite;
-        private List<Point> charges = new List<Point>();
-        private List<Point> savedCharges;
 
         public void AddMaxDynamite(int amount)
         {
-            maxDynamite += amount;
+            maxCount += amount;
         }
 
         public DynamiteMode()
@@ -30,6 +27,9 @@ namespace TalnoNo
             modeType = ModeType.Fortification | ModeType.Useable;
             associatedGoodie = new GdDynamite();
             hovertipDescription = "Explosive unit. Left-click to set charges.\n\nDuring the action phase, press Detonate to blow them all.";
+            readyName = "Dynamite";
+            helpline = "Left-click to set a charge ({0} left)";
+            freeTilesOnly = false;
             InitializeHovertip();
             ActionButton button = new ActionButton(new string[] { "Detonate", "Blow all the charges." }, "D");
             button.Selected += new EventHandler<EventArgs>(OnDetonate);
@@ -40,35 +40,8 @@ namespace TalnoNo
             };
         }
 
-        public int MaxDynamite { get { return (int)(maxDynamite * upgradeables[0].GetCurrentValue()); } }
-        public List<Point> Charges { get { return charges; } }
-
-        public override void Reset()
-        {
-            base.Reset();
-            charges.Clear();
-        }
-
-        public override void OnSavePositions() { savedCharges = new List<Point>(charges); }
-        public override void OnRestorePositions() { if (savedCharges != null) charges = new List<Point>(savedCharges); }
-        public override void OnClearSavePositions() { savedCharges = null; }
-
-        public override Point[] GetOccupiedTiles() { return charges.ToArray(); }
-        public override bool isPlaced() { return charges.Count > 0; }
         public override int GetXP(GenericArgs e) { return missionKills; }
         public override string GetXPString() { return Resources.xpKills; }
-
-        public override string ReadyForAction()
-        {
-            if (!isAvailable || charges.Count > 0)
-                return null;
-            return "Dynamite";
-        }
-
-        public override bool isCurrentlyPlacing()
-        {
-            return IsActive && OwnerBox.OwnerCity.cityState == CityScape.CityScapeState.planning;
-        }
 
         void OnDetonate(object sender, EventArgs e)
         {
@@ -80,39 +53,18 @@ namespace TalnoNo
         /// </summary>
         public void Detonate(World world)
         {
-            if (charges.Count <= 0 || OwnerBox.OwnerCity.cityState != CityScape.CityScapeState.action)
+            if (points.Count <= 0 || OwnerBox.OwnerCity.cityState != CityScape.CityScapeState.action)
                 return;
-            for (int i = 0; i < charges.Count; i++)
+            for (int i = 0; i < points.Count; i++)
             {
-                Assets.screenManager.particlemanager.DoBombExplosion(charges[i].X * Constants.TILESIZE, charges[i].Y * Constants.TILESIZE, 4);
-                missionKills += world.Detonate(charges[i].X, charges[i].Y, Helpers.Get5x5Circle, DYNAMITEDAMAGE);
-                world.decalmanager.AddCrater(charges[i].X, charges[i].Y);
+                Assets.screenManager.particlemanager.DoBombExplosion(points[i].X * Constants.TILESIZE, points[i].Y * Constants.TILESIZE, 4);
+                missionKills += world.Detonate(points[i].X, points[i].Y, Helpers.Get5x5Circle, DYNAMITEDAMAGE);
+                world.decalmanager.AddCrater(points[i].X, points[i].Y);
             }
             Assets.screenManager.audiomanager.PlaySound("explosion");
-            charges.Clear();
+            points.Clear();
             if (actionButtons != null) actionButtons[0].SetActive(false);
             OwnerBox.DeselectAll(PlayerIndex);
-        }
-
-        protected override void UpdateInput(float elapsedTime, InputManager inputManager, int cursorX, int cursorY, World world)
-        {
-            HandleInput(elapsedTime, inputManager, cursorX, cursorY, world);
-        }
-
-        protected override void UpdateInputPlanning(float elapsedTime, InputManager inputManager, int cursorX, int cursorY, World world)
-        {
-            if (!inputManager.OnSelectPress(PlayerIndex) || Helpers.MouseOnControlBar(PlayerIndex) || OwnerBox.OwnerCity.filterwindow.isActive)
-                return;
-            bool[,] occupied = OwnerBox.GetOccupiedTiles(null);
-            if (occupied[cursorX, cursorY] || charges.Count >= MaxDynamite)
-            {
-                Assets.screenManager.audiomanager.PlaySound("clickerror");
-                return;
-            }
-            charges.Add(new Point(cursorX, cursorY));
-            Assets.screenManager.audiomanager.PlaySound("click");
-            if (charges.Count >= MaxDynamite)
-                OwnerBox.DeselectAll(PlayerIndex);
         }
 
         protected override void UpdateInputAction(float elapsedTime, InputManager inputManager, int cursorX, int cursorY, World world)
@@ -123,26 +75,15 @@ namespace TalnoNo
 
         public override void Draw3D()
         {
-            for (int i = 0; i < charges.Count; i++)
-                Assets.screenManager.drawmanager.DrawPerson(5, charges[i].X * Constants.TILESIZE, charges[i].Y * Constants.TILESIZE, 0, 3, modeColor.R, modeColor.G, modeColor.B);
+            for (int i = 0; i < points.Count; i++)
+                Assets.screenManager.drawmanager.DrawPerson(5, points[i].X * Constants.TILESIZE, points[i].Y * Constants.TILESIZE, 0, 3, modeColor.R, modeColor.G, modeColor.B);
         }
 
         public override void Draw(float elapsedTime)
         {
-            if (!IsActive || Helpers.MouseOnControlBar(PlayerIndex))
-                return;
-            if (OwnerBox.OwnerCity.cityState == CityScape.CityScapeState.planning)
-                Assets.screenManager.drawmanager.DrawHelpline(string.Format("Left-click to set a charge ({0} left)", MaxDynamite - charges.Count), ActivateTransition);
-            else if (charges.Count > 0)
+            base.Draw(elapsedTime);
+            if (IsActive && !Helpers.MouseOnControlBar(PlayerIndex) && OwnerBox.OwnerCity.cityState != CityScape.CityScapeState.planning && points.Count > 0)
                 Assets.screenManager.drawmanager.DrawHelpline("Left-click to detonate", ActivateTransition);
-        }
-
-        public override void DrawButtonIcon(float offset)
-        {
-            if (charges.Count > 0)
-                DrawButtonPlacedIcon(PositionX, PositionY, offset);
-            else
-                DrawButtonUnplacedIcon();
         }
     }
 }

@@ -408,16 +408,16 @@ namespace TalnoNo.Tests
 
             // A landmine goes off under the first Zed that steps on it.
             Point street = StreetTile(world, 8);
-            mines.Mines.Add(street);
+            mines.Points.Add(street);
             Person zed = Zombie(world, street.X, street.Y);
             city.UpdatePeople(Frame);
             mines.Update(Frame, Frame, world);
             Assert.True(zed.IsDead);
-            Assert.Empty(mines.Mines);
+            Assert.Empty(mines.Points);
             Assert.Equal(1, mines.MissionKills);
 
             // Dynamite blows on the order.
-            dynamite.Charges.Add(street);
+            dynamite.Points.Add(street);
             zed = Zombie(world, street.X + 1, street.Y);
             city.UpdatePeople(Frame);
             dynamite.Detonate(world);
@@ -479,11 +479,11 @@ namespace TalnoNo.Tests
             Click(walls.PositionX, walls.PositionY);
             ClickTile(street);
             Assert.False(world.PositionIsFree(street));
-            Assert.Single(walls.Barricades);
+            Assert.Single(walls.Points);
             // A right-click on the squad's button takes the wall back; then it is built again.
             RightClick(walls.PositionX, walls.PositionY);
             Assert.True(world.PositionIsFree(street));
-            Assert.Empty(walls.Barricades);
+            Assert.Empty(walls.Points);
             Click(walls.PositionX, walls.PositionY);
             ClickTile(street);
             Assert.False(world.PositionIsFree(street));
