@@ -245,6 +245,20 @@ namespace TalnoNo
         }
 
         /// <summary>
+        /// Squared screen distance from the mouse to where the mode stands in the world;
+        /// int.MaxValue while it stands nowhere.
+        /// </summary>
+        public static int GetScreenDistanceSquared(ControlMode mode, int mouseX, int mouseY)
+        {
+            float x, y, z;
+            mode.GetPosition(out x, out y, out z);
+            if (x < 0 || y < 0)
+                return int.MaxValue;
+            Vector2 screen = GetCoordsFromWorld(x, y, z, false);
+            return GetDistanceSquared(mouseX, mouseY, (int)screen.X, (int)screen.Y);
+        }
+
+        /// <summary>
         /// True when the points are at most distance apart on both axes.
         /// </summary>
         public static bool GetDistanceCheap(int x1, int y1, int x2, int y2, int distance)

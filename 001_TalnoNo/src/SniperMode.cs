@@ -156,15 +156,7 @@ namespace TalnoNo
             x = sniper.PosX; y = sniper.PosY; z = 1;
         }
 
-        public override int GetDistanceTo(int mouseX, int mouseY)
-        {
-            float x, y, z;
-            GetPosition(out x, out y, out z);
-            if (x < 0 || y < 0)
-                return int.MaxValue;
-            Vector2 screen = Helpers.GetCoordsFromWorld(x, y, z, false);
-            return Helpers.GetDistanceSquared(mouseX, mouseY, (int)screen.X, (int)screen.Y);
-        }
+        public override int GetDistanceTo(int mouseX, int mouseY) { return Helpers.GetScreenDistanceSquared(this, mouseX, mouseY); }
 
         public override void Draw3D()
         {
