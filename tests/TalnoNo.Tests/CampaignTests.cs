@@ -6,6 +6,7 @@ using System.Reflection;
 using SFML.Graphics;
 using SFML.Window;
 using Xunit;
+using static TalnoNo.Tests.TitleJobsTests;
 
 namespace TalnoNo.Tests
 {
@@ -65,26 +66,13 @@ namespace TalnoNo.Tests
             Assert.True(condition(), "top screen: " + game.GetTopscreenName());
         }
 
-        void Raise(string handler, EventArgs e)
-        {
-            typeof(InputManager).GetMethod(handler, Private).Invoke(game.inputmanager, new object[] { null, e });
-        }
-
-        void Key(KeyCode code)
-        {
-            Raise("OnKeyPressed", new KeyEventArgs(code, false, false, false));
-            Frames(1);
-            Raise("OnKeyReleased", new KeyEventArgs(code, false, false, false));
-            Frames(1);
-        }
-
         void Click(int x, int y)
         {
-            Raise("OnMouseMoved", new MouseMoveEventArgs(x, y));
+            Raise(game, "OnMouseMoved", new MouseMoveEventArgs(x, y));
             Frames(2);
-            Raise("OnMouseButtonPressed", new MouseButtonEventArgs(MouseButton.Left, x, y));
+            Raise(game, "OnMouseButtonPressed", new MouseButtonEventArgs(MouseButton.Left, x, y));
             Frames(2);
-            Raise("OnMouseButtonReleased", new MouseButtonEventArgs(MouseButton.Left, x, y));
+            Raise(game, "OnMouseButtonReleased", new MouseButtonEventArgs(MouseButton.Left, x, y));
             Frames(2);
         }
 
@@ -137,7 +125,7 @@ namespace TalnoNo.Tests
 
             for (int i = 0; i < 30 && geo.CurrentMode is CardMode; i++)
             {
-                Key(KeyCode.Return);
+                Keys(game, KeyCode.Return);
                 Frames(20);
             }
             RunUntil(() => game.GetTopscreenName() == "MercsScreen");
@@ -183,7 +171,7 @@ namespace TalnoNo.Tests
             typeof(GeoScape).GetMethod("OnMercsModeDone", Private).Invoke(geo, new object[] { null, null });
             Assert.IsType<ZeppelinMode>(geo.CurrentMode);
             Frames(30);
-            Key(KeyCode.Escape); // the top bar's menu (the event card keeps Esc for itself)
+            Keys(game, KeyCode.Escape); // the top bar's menu (the event card keeps Esc for itself)
             Frames(20);
             PauseMenu menu = Top<PauseMenu>();
             MenuButton saveButton = menu.menubuttons.First(b => b.name == "Save campaign");
@@ -279,7 +267,7 @@ namespace TalnoNo.Tests
             for (int i = 0; i < 20 && game.GetTopscreenName() != "LogScreen"; i++)
             {
                 Frames(30);
-                Key(KeyCode.Return);
+                Keys(game, KeyCode.Return);
             }
 
             Assert.Equal("LogScreen", game.GetTopscreenName());
@@ -390,7 +378,7 @@ namespace TalnoNo.Tests
             for (int i = 0; i < 40 && !(geo.CurrentMode is CardMode); i++)
             {
                 Frames(30);
-                Key(KeyCode.Return);
+                Keys(game, KeyCode.Return);
             }
 
             Assert.IsType<CardMode>(geo.CurrentMode);

@@ -5,6 +5,7 @@ using System.Reflection;
 using SFML.Graphics;
 using SFML.Window;
 using Xunit;
+using static TalnoNo.Tests.TitleJobsTests;
 
 namespace TalnoNo.Tests
 {
@@ -59,36 +60,13 @@ namespace TalnoNo.Tests
             Assert.True(condition(), "top screen: " + game.GetTopscreenName());
         }
 
-        void Raise(string handler, EventArgs e)
+        void Click(int x, int y, MouseButton button = MouseButton.Left)
         {
-            typeof(InputManager).GetMethod(handler, Private).Invoke(game.inputmanager, new object[] { null, e });
-        }
-
-        void Key(KeyCode code)
-        {
-            Raise("OnKeyPressed", new KeyEventArgs(code, false, false, false));
-            Frames(1);
-            Raise("OnKeyReleased", new KeyEventArgs(code, false, false, false));
-            Frames(1);
-        }
-
-        void Click(int x, int y)
-        {
-            Raise("OnMouseMoved", new MouseMoveEventArgs(x, y));
+            Raise(game, "OnMouseMoved", new MouseMoveEventArgs(x, y));
             Frames(2);
-            Raise("OnMouseButtonPressed", new MouseButtonEventArgs(MouseButton.Left, x, y));
+            Raise(game, "OnMouseButtonPressed", new MouseButtonEventArgs(button, x, y));
             Frames(1);
-            Raise("OnMouseButtonReleased", new MouseButtonEventArgs(MouseButton.Left, x, y));
-            Frames(2);
-        }
-
-        void RightClick(int x, int y)
-        {
-            Raise("OnMouseMoved", new MouseMoveEventArgs(x, y));
-            Frames(2);
-            Raise("OnMouseButtonPressed", new MouseButtonEventArgs(MouseButton.Right, x, y));
-            Frames(1);
-            Raise("OnMouseButtonReleased", new MouseButtonEventArgs(MouseButton.Right, x, y));
+            Raise(game, "OnMouseButtonReleased", new MouseButtonEventArgs(button, x, y));
             Frames(2);
         }
 
@@ -188,7 +166,7 @@ namespace TalnoNo.Tests
             Assert.Null(heli.ReadyForAction());
             Assert.Equal(lz.X, heli.GetOccupiedTiles()[0].X);
 
-            Key(KeyCode.Return);
+            Keys(game, KeyCode.Return);
             Assert.Equal(CityScape.CityScapeState.action, city.cityState);
             geo.player1.SetTimescale(Constants.TIMESCALE_MAX);
             city.citytimer.SetTime(12);
@@ -203,7 +181,7 @@ namespace TalnoNo.Tests
             {
                 Frames(12);
                 if (game.GetTopscreenName() != "AfteractionReport")
-                    Key(KeyCode.Return);
+                    Keys(game, KeyCode.Return);
             }
             Assert.Equal("AfteractionReport", game.GetTopscreenName());
             Frames(20);
@@ -481,7 +459,7 @@ namespace TalnoNo.Tests
             Assert.False(world.PositionIsFree(street));
             Assert.Single(walls.Points);
             // A right-click on the squad's button takes the wall back; then it is built again.
-            RightClick(walls.PositionX, walls.PositionY);
+            Click(walls.PositionX, walls.PositionY, MouseButton.Right);
             Assert.True(world.PositionIsFree(street));
             Assert.Empty(walls.Points);
             Click(walls.PositionX, walls.PositionY);
