@@ -27,27 +27,8 @@ namespace TalnoNo.Tests
         /// </summary>
         public CampaignTests()
         {
-            if (shared == null || Assets.screenManager != shared || !shared.App.IsOpened())
-            {
-                NewSettingsFolder();
-                Constants.profileData = null;
-                shared = new ScreenManager(args);
-                shared.AddScreen(new LoadScreen());
-                for (int i = 0; i < 1500 && shared.GetTopscreenName() != "NewGameScreen"; i++)
-                    shared.Update(1 / 30f);
-            }
-            game = shared;
-            if (game.GetTopscreenName() == "NewGameScreen")
-                Top<NewGameScreen>().menubuttons[0].DoClick();
-            game.KillAllScreens();
-            Frames(2);
+            game = StartOnce(ref shared, args, 1 / 30f);
             Assert.NotNull(Constants.profileData);
-        }
-
-        T Top<T>() where T : Screen
-        {
-            List<Screen> screens = (List<Screen>)typeof(ScreenManager).GetField("screens", Private).GetValue(game);
-            return (T)screens[screens.Count - 1];
         }
 
         void Frames(int count)
@@ -80,12 +61,7 @@ namespace TalnoNo.Tests
         {
             game.AddScreen(new GeoScape(null, Constants.DEFAULTVICTORYPOINTS, new bool[Constants.MAXMODIFIERS]));
             Frames(40);
-            return Top<GeoScape>();
-        }
-
-        static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, Private).GetValue(owner);
+            return Top<GeoScape>(game);
         }
 
         [Fact]
@@ -93,12 +69,12 @@ namespace TalnoNo.Tests
         {
             game.AddScreen(new CampaignSelector());
             Frames(30);
-            CampaignSelector selector = Top<CampaignSelector>();
+            CampaignSelector selector = Top<CampaignSelector>(game);
             selector.menubuttons.First(b => b.name == "Long").DoClick();
             selector.menubuttons.First(b => b.name == "Start campaign").DoClick();
             Frames(30);
 
-            GeoScape geo = Top<GeoScape>();
+            GeoScape geo = Top<GeoScape>(game);
             Assert.Equal(2 * Constants.DEFAULTVICTORYPOINTS, geo.player1.MaxVictoryPoints);
             Assert.IsType<CardMode>(geo.CurrentMode);
             Assert.Equal(GeoScape.TERRITORYCOUNT, geo.Territories.Length);
@@ -150,7 +126,7 @@ namespace TalnoNo.Tests
             Frames(1);
             StorageManager.ContinueCampaign(save);
             Frames(2);
-            GeoScape loaded = Top<GeoScape>();
+            GeoScape loaded = Top<GeoScape>(game);
             Assert.NotSame(geo, loaded);
             Assert.IsType<ZeppelinMode>(loaded.CurrentMode);
             Assert.Equal(target, loaded.currentAssaultTerritory);
@@ -173,7 +149,7 @@ namespace TalnoNo.Tests
             Frames(30);
             Keys(game, KeyCode.Escape); // the top bar's menu (the event card keeps Esc for itself)
             Frames(20);
-            PauseMenu menu = Top<PauseMenu>();
+            PauseMenu menu = Top<PauseMenu>(game);
             MenuButton saveButton = menu.menubuttons.First(b => b.name == "Save campaign");
             Click(saveButton.PositionX, saveButton.PositionY);
             Assert.Equal("Popup", game.GetTopscreenName());
@@ -214,7 +190,7 @@ namespace TalnoNo.Tests
             GeoScape geo = NewCampaign();
             geo.player1.AddScientists(7);
             StoreScreen store = new StoreScreen(geo.player1);
-            Purchaseable[] items = Field<Purchaseable[]>(store, "purchaseables");
+            Purchaseable[] items = Get<Purchaseable[]>(store, "purchaseables");
 
             items.OfType<PU_Barrage>().Single().OnBuy(null, null);
             Assert.Equal(1, geo.player1.UpgradeArray(UpgradeType.barrageLevel));
@@ -273,7 +249,7 @@ namespace TalnoNo.Tests
             Assert.Equal("LogScreen", game.GetTopscreenName());
             Assert.True(Constants.profileData.hasCompletedCampaign);
             Assert.Contains("CAMPAIGN VICTORY!", geo.player1.CampaignLog);
-            List<Screen> screens = (List<Screen>)typeof(ScreenManager).GetField("screens", Private).GetValue(game);
+            List<Screen> screens = Screens(game);
             Assert.Contains(screens, s => s is TitleScreen);
             Assert.Contains(screens, s => s is Credits);
             Assert.DoesNotContain(screens, s => s is GeoScape);
@@ -288,7 +264,7 @@ namespace TalnoNo.Tests
             geo.player1.AddScientists(Constants.LLAMA_COST + 2);
             typeof(GeoScape).GetMethod("OnMercsModeDone", Private).Invoke(geo, new object[] { null, null });
             Assert.IsType<ZeppelinMode>(geo.CurrentMode);
-            FilterWindow bar = Field<FilterWindow>(geo, "filterwindow");
+            FilterWindow bar = Get<FilterWindow>(geo, "filterwindow");
             Assert.True(bar.llamaButtonAvailable);
 
             typeof(FilterWindow).GetMethod("OnClickLlama", Private).Invoke(bar, new object[] { null, null }); // "Yes" of its confirmation
@@ -344,7 +320,7 @@ namespace TalnoNo.Tests
             ResearchMode research = new ResearchMode(geo, (s, e) => { });
             typeof(ResearchMode).GetField("selectedItem", Private).SetValue(research, 1); // RI_SiegeArtillery
             research.Activate(0, new GenericArgs());
-            for (int i = 0; i < 600 && Field<object>(research, "researchModeState").ToString() != "orders"; i++)
+            for (int i = 0; i < 600 && Get<object>(research, "researchModeState").ToString() != "orders"; i++)
             {
                 research.UpdateBaseInput(1 / 60f, true, game.inputmanager, 0, 0, null, 0);
                 game.Update(1 / 30f);
@@ -352,11 +328,11 @@ namespace TalnoNo.Tests
 
             Assert.Equal(1, geo.player1.UpgradeArray(UpgradeType.barrageLevel));
             Assert.Contains(UpgradeType.barrageLevel, geo.player1.newUpgradeAlert);
-            Assert.Equal(-1, Field<int>(research, "selectedItem"));
-            List<ResearchItem> researchable = Field<List<ResearchItem>>(research, "researchableItems");
+            Assert.Equal(-1, Get<int>(research, "selectedItem"));
+            List<ResearchItem> researchable = Get<List<ResearchItem>>(research, "researchableItems");
             Assert.Contains(researchable, r => r is RI_SuperArtillery);
             Assert.DoesNotContain(researchable, r => r is RI_SiegeArtillery);
-            Assert.Contains(Field<List<ResearchItem>>(research, "researchPool"), r => r is RI_ScorchedEarth);
+            Assert.Contains(Get<List<ResearchItem>>(research, "researchPool"), r => r is RI_ScorchedEarth);
             Assert.Contains("Siege artillery", geo.player1.CampaignLog);
         }
 
@@ -396,7 +372,7 @@ namespace TalnoNo.Tests
             geo.player1.SetActiveCard(new EV_Virulent());
             ZombieMode zombies = new ZombieMode(geo, (s, e) => { });
             zombies.Activate(0, new GenericArgs { int01 = 2 });
-            Assert.All(Field<int[]>(zombies, "newOutbreakLevels"), level => Assert.Equal(Constants.GAME_MAXZOMBIELEVEL, level));
+            Assert.All(Get<int[]>(zombies, "newOutbreakLevels"), level => Assert.Equal(Constants.GAME_MAXZOMBIELEVEL, level));
 
             int llamaDone = 0;
             geo.player1.SetActiveCard(new EV_LlamaBomb());

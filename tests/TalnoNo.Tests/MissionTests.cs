@@ -24,27 +24,8 @@ namespace TalnoNo.Tests
 
         public MissionTests()
         {
-            if (shared == null || Assets.screenManager != shared || !shared.App.IsOpened())
-            {
-                NewSettingsFolder();
-                Constants.profileData = null;
-                shared = new ScreenManager(args);
-                shared.AddScreen(new LoadScreen());
-                for (int i = 0; i < 1500 && shared.GetTopscreenName() != "NewGameScreen"; i++)
-                    shared.Update(Frame);
-            }
-            game = shared;
-            if (game.GetTopscreenName() == "NewGameScreen")
-                Top<NewGameScreen>().menubuttons[0].DoClick();
-            game.KillAllScreens();
-            Frames(2);
+            game = StartOnce(ref shared, args, Frame);
             Helpers.random = new Random(7);
-        }
-
-        T Top<T>() where T : Screen
-        {
-            List<Screen> screens = (List<Screen>)typeof(ScreenManager).GetField("screens", Private).GetValue(game);
-            return (T)screens[screens.Count - 1];
         }
 
         void Frames(int count)

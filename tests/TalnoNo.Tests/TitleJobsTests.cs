@@ -28,6 +28,29 @@ namespace TalnoNo.Tests
             return screenManager;
         }
 
+        /// <summary>
+        /// One game for all of a class's tests: started up to the title with a new profile the
+        /// first time (and again once it closed or another game took its place), then emptied.
+        /// </summary>
+        internal static ScreenManager StartOnce(ref ScreenManager shared, string[] args, float frame)
+        {
+            if (shared == null || Assets.screenManager != shared || !shared.App.IsOpened())
+            {
+                NewSettingsFolder();
+                Constants.profileData = null;
+                shared = new ScreenManager(args);
+                shared.AddScreen(new LoadScreen());
+                for (int i = 0; i < 1500 && shared.GetTopscreenName() != "NewGameScreen"; i++)
+                    shared.Update(frame);
+            }
+            if (shared.GetTopscreenName() == "NewGameScreen")
+                Top<NewGameScreen>(shared).menubuttons[0].DoClick();
+            shared.KillAllScreens();
+            for (int i = 0; i < 2; i++)
+                shared.Update(frame);
+            return shared;
+        }
+
         internal static void RunUntil(ScreenManager screenManager, Func<bool> done)
         {
             for (int i = 0; i < 1500 && !done(); i++)
