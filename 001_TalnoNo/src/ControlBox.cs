@@ -50,6 +50,8 @@ namespace TalnoNo
                     continue;
                 list.Add(playerModes[i]);
             }
+            if (geoscape != null && geoscape.player1.ActiveCard != null && geoscape.player1.ActiveCard.SuperArty)
+                list.Add(new SuperBombMode());
             modes = list.ToArray();
             for (int i = 0; i < modes.Length; i++)
             {

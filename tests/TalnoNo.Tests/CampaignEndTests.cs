@@ -1,0 +1,44 @@
+using System;
+using System.Linq;
+using Xunit;
+using static TalnoNo.Tests.TitleJobsTests;
+
+namespace TalnoNo.Tests
+{
+    /// <summary>
+    /// Where a month's mission and the campaign end: the ELEPHANTBIRD month, the debug menu's city
+    /// going back to its map, the campaign lost to the Zed.
+    /// </summary>
+    public class CampaignEndTests : Settings
+    {
+        static readonly string[] args = { "-width", "1280", "-height", "800", "-fullscreen", "0", "-telemetry", "0", "-social", "0", "-framerate", "1000" };
+
+        static ScreenManager shared;
+        readonly ScreenManager game;
+
+        public CampaignEndTests()
+        {
+            game = StartOnce(ref shared, args, 1 / 60f);
+            Helpers.random = new Random(7);
+        }
+
+        void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+                game.Update(1 / 60f);
+        }
+
+        [Fact]
+        public void SuperArtyMonth_TheCityBarHoldsTheElephantbirdCannonBesideTheHelicopter()
+        {
+            GeoScape geo = new GeoScape(null, Constants.DEFAULTVICTORYPOINTS, new bool[Constants.MAXMODIFIERS]);
+            geo.player1.SetActiveCard(new EV_SuperArty());
+            geo.player1.SetUnitAvailability();
+            CityScape city = new CityScape(geo, Array.FindIndex(geo.Territories, t => !t.IsHumanBase), MissionType.rescue, 99, 1);
+
+            Assert.Equal(2, city.controlbox.Modes.Length);
+            Assert.Contains(city.controlbox.Modes, m => m is HeliMode);
+            Assert.Equal(Constants.ELEPHANTBIRDAMOUNTS[0], Assert.IsType<SuperBombMode>(city.controlbox.Modes.Single(m => m is BombMode)).MaxBombs);
+        }
+    }
+}
