@@ -526,6 +526,9 @@ namespace TalnoNo
             victoryScreen.Hide();
             cityTimer.DoVictoryCleanup();
             ExitScreen();
+            // A city opened straight from the debug menu has its map off the stack: it goes there.
+            if (!ScreenManager.IsScreenInStack("GeoScape"))
+                ScreenManager.AddScreen(ownerGeoscape);
         }
 
         public void RestartMap()

@@ -40,5 +40,20 @@ namespace TalnoNo.Tests
             Assert.Contains(city.controlbox.Modes, m => m is HeliMode);
             Assert.Equal(Constants.ELEPHANTBIRDAMOUNTS[0], Assert.IsType<SuperBombMode>(city.controlbox.Modes.Single(m => m is BombMode)).MaxBombs);
         }
+
+        [Fact]
+        public void DebugMenusCity_OnReturn_OpensItsMap()
+        {
+            DebugMenu debug = Open(game, new DebugMenu());
+            Get<MenuButton[]>(debug, "buttons").Single(b => b.name == "new cityscape").DoClick();
+            Frames(30);
+            CityScape city = Top<CityScape>(game);
+
+            city.ReturnToGeoscape();
+            Frames(60);
+
+            Assert.Same(city.OwnerGeoscape, Top<GeoScape>(game));
+            Assert.Single(Screens(game));
+        }
     }
 }
