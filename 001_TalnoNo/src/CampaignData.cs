@@ -23,6 +23,7 @@ namespace TalnoNo
         
         public Player player;
         public int currentAssaultTerritory;
+        public int currentPhase;          // index of the month's phase running when saved (GeoScape's order)
 
         public CampaignData()
         {

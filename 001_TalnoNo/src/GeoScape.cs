@@ -59,6 +59,11 @@ namespace TalnoNo
         LLamaMode llamaMode;
         ZeppelinMode zeppelinMode;
         TerritoryScoring territoryScoring;
+        /// <summary>
+        /// The month's phases in turn; a save keeps the index of the one running.
+        /// </summary>
+        ControlMode[] phases;
+        int loadedPhase;
 
         public GeoScape(CampaignData data, int victoryPoints, bool[] modifiers)
         {
@@ -85,9 +90,9 @@ namespace TalnoNo
             llamaMode = new LLamaMode(this, OnLlamaModeDone);
             zeppelinMode = new ZeppelinMode(player, this, OnZeppelinModeDone);
             territoryScoring = new TerritoryScoring(this, OnScoringDone);
-            ControlMode[] modes = { cardMode, zombieMode, researchMode, supplyMode, mercsMode, llamaMode, zeppelinMode, territoryScoring };
-            for (int i = 0; i < modes.Length; i++)
-                modes[i].SetGeoscape(this);
+            phases = new ControlMode[] { cardMode, zombieMode, researchMode, supplyMode, mercsMode, llamaMode, zeppelinMode, territoryScoring };
+            for (int i = 0; i < phases.Length; i++)
+                phases[i].SetGeoscape(this);
         }
 
         public Territory[] Territories { get { return territories; } }
@@ -134,6 +139,7 @@ namespace TalnoNo
             dateMonth = data.dateMonth;
             dateYear = data.dateYear;
             currentAssaultTerritory = data.currentAssaultTerritory;
+            loadedPhase = data.currentPhase;
             savefile = data.savefile;
             modName = data.modName;
 
@@ -337,8 +343,13 @@ namespace TalnoNo
                 return;
             }
 
-            // A save is made at the zeppelin orders, and again once a city is chosen: a loaded
-            // campaign goes on from there, flying to the chosen city if there is one.
+            // A save is made at the zeppelin orders, once a city is chosen, and from the menu in
+            // any phase: a loaded campaign goes on in that phase, flying to the chosen city if there is one.
+            if (phases[loadedPhase] != zeppelinMode)
+            {
+                StartMode(phases[loadedPhase], new GenericArgs());
+                return;
+            }
             StartMode(zeppelinMode, new GenericArgs());
             if (currentAssaultTerritory >= 0 && currentAssaultTerritory < territories.Length && player.Zeppelins.Length > 0)
             {
@@ -631,6 +642,7 @@ namespace TalnoNo
             data.regions = regions;
             data.player = player;
             data.currentAssaultTerritory = currentAssaultTerritory;
+            data.currentPhase = Math.Max(0, Array.IndexOf(phases, currentMode));
             return data;
         }
 

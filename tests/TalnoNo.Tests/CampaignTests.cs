@@ -144,8 +144,12 @@ namespace TalnoNo.Tests
             geo.player1.AddHumanScore(12);
             geo.TimeAdvance();
             geo.currentAssaultTerritory = 1;
+            geo.player1.SetMilestone(MilestoneTypes.VM_LlamaBomb, true);
+            geo.player1.SetActiveCard(new EV_LlamaBomb());
             typeof(GeoScape).GetMethod("OnMercsModeDone", Private).Invoke(geo, new object[] { null, null });
-            Assert.IsType<ZeppelinMode>(geo.CurrentMode);
+            Assert.IsType<LLamaMode>(geo.CurrentMode);
+            Frames(30);
+            Keys(game, KeyCode.Return); // the llama phase's popup
             Frames(30);
             Keys(game, KeyCode.Escape); // the top bar's menu (the event card keeps Esc for itself)
             Frames(20);
@@ -182,6 +186,10 @@ namespace TalnoNo.Tests
             Assert.Equal(1, loaded.DateMonth);
             Assert.Equal(1, loaded.currentAssaultTerritory);
             Assert.Equal(geo.player1.ActiveCard.GetType(), loaded.player1.ActiveCard.GetType());
+            game.KillAllScreens();
+            game.AddScreen(loaded);
+            Frames(2);
+            Assert.IsType<LLamaMode>(loaded.CurrentMode); // the phase saved in
         }
 
         [Fact]
