@@ -111,9 +111,7 @@ namespace TalnoNo
         public int MaxPopulation { get { return maxPopulation; } }
         public int MaxScientists { get { return maxScientists; } }
         public int PeopleRescued { get { return peopleRescued; } }
-        public int ScientistsRescued { get { return scientistsRescued; } }
         public float LevelTimer { get { return levelTimer; } }
-        public int RescueThreshold { get { return rescueThreshold; } }
         public ControlBox controlbox { get { return controlBox; } }
         public SpawnManager spawnmanager { get { return spawnManager; } }
         public CityTimer citytimer { get { return cityTimer; } }

@@ -17,8 +17,6 @@ namespace TalnoNo
         {
         }
 
-        public int CraterCount { get { return craters.Count; } }
-
         public void AddCrater(int x, int y)
         {
             if (craters.Count >= MAXDECALS)

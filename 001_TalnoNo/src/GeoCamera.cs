@@ -28,9 +28,6 @@ namespace TalnoNo
         {
         }
 
-        public float X { get { return x; } }
-        public float Y { get { return y; } }
-        public float Zoom { get { return zoom; } }
         /// <summary>
         /// True while a scripted move runs.
         /// </summary>

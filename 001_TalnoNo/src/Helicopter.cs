@@ -52,7 +52,6 @@ namespace TalnoNo
         }
 
         public int PassengersLoaded { get { return passengersLoaded; } }
-        public int ScientistsLoaded { get { return scientistsLoaded; } }
         public bool IsAirborne { get { return isAirborne; } }
         public bool IsEntering { get { return isEntering; } }
         public HeliState State { get { return state; } }

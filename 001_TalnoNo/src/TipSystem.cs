@@ -32,9 +32,6 @@ namespace TalnoNo
             tipIndex = Helpers.random != null ? Helpers.random.Next(tips.Length) : 0;
         }
 
-        public bool IsActive { get { return isActive; } }
-        public string CurrentTip { get { return tips[tipIndex]; } }
-
         public void Activate(int x, int y, int width, int height, Cardinal direction)
         {
             this.x = x;

@@ -14,11 +14,6 @@ namespace TalnoNo
             cityscape = city;
         }
 
-        public bool IsActive
-        {
-            get { return isActive; }
-        }
-
         public void Activate(bool value)
         {
             isActive = value;
