@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using SFML.Graphics;
+using SFML.Window;
 using Xunit;
 using static TalnoNo.Tests.TitleJobsTests;
 
@@ -54,6 +56,26 @@ namespace TalnoNo.Tests
 
             Assert.Same(city.OwnerGeoscape, Top<GeoScape>(game));
             Assert.Single(Screens(game));
+        }
+
+        [Fact]
+        public void ZedScoreAtTheMaximum_EndsTheCampaignInDefeat_ProfileNotMarked()
+        {
+            GeoScape geo = new GeoScape(null, Constants.DEFAULTVICTORYPOINTS, new bool[Constants.MAXMODIFIERS]);
+            game.AddScreen(geo);
+            Frames(40);
+            geo.player1.AddZombieScore(geo.player1.MaxVictoryPoints);
+            game.AddScreen(new VictoryTrack(null, geo.player1, new[] { new Vector2(100, 100) }, new[] { 1 }, new[] { 1 }));
+            for (int i = 0; i < 20 && game.GetTopscreenName() != "LogScreen"; i++)
+            {
+                Frames(60);
+                Keys(game, KeyCode.Return);
+            }
+
+            Assert.Equal("LogScreen", game.GetTopscreenName());
+            Assert.Contains("CAMPAIGN DEFEAT!", geo.player1.CampaignLog);
+            Assert.False(Constants.profileData.hasCompletedCampaign);
+            Assert.DoesNotContain(Screens(game), s => s is GeoScape);
         }
     }
 }

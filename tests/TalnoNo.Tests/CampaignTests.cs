@@ -28,6 +28,7 @@ namespace TalnoNo.Tests
         public CampaignTests()
         {
             game = StartOnce(ref shared, args, 1 / 30f);
+            Helpers.random = new Random(7);
             Assert.NotNull(Constants.profileData);
         }
 
