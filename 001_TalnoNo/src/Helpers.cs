@@ -376,6 +376,9 @@ namespace TalnoNo
             OpenTK.Matrix4 modelview, projection;
             OpenTK.Graphics.OpenGL.GL.GetFloat(OpenTK.Graphics.OpenGL.GetPName.ModelviewMatrix, out modelview);
             OpenTK.Graphics.OpenGL.GL.GetFloat(OpenTK.Graphics.OpenGL.GetPName.ProjectionMatrix, out projection);
+            worldX = worldY = 0;
+            if ((modelview * projection).Determinant == 0)
+                return; // no GL context (the window was closed this frame): nothing to unproject, as gluUnProject fails
             OpenTK.Matrix4 inverse = OpenTK.Matrix4.Invert(modelview * projection);
             float nx = 2f * mouseX / Constants.optionsData.VideoWidth - 1, ny = 1 - 2f * mouseY / Constants.optionsData.VideoHeight;
             OpenTK.Vector4 near = OpenTK.Vector4.Transform(new OpenTK.Vector4(nx, ny, -1, 1), inverse);
