@@ -206,6 +206,9 @@ namespace TalnoNo
             }
             territories[baseIndex].SetHumanBase(true);
             territories[baseIndex].SetOwner(Faction.human);
+            // The base offers the first mercenary (the pool puts an offensive one first): with the
+            // helicopter alone no city could be cleared of Zed and captured.
+            GiveGoodie(baseIndex);
 
             for (int i = 0; i < territories.Length; i++)
                 SetupTerritory(territories[i]);

@@ -106,6 +106,7 @@ namespace TalnoNo.Tests
                 Frames(20);
             }
             RunUntil(() => game.GetTopscreenName() == "MercsScreen");
+            Assert.NotNull(home.goodie1); // the first mercenary waits at the base
             Assert.Equal(home.Population / 10, geo.player1.Supplies);
             Territory outbreak = geo.Territories.Single(t => t.ZombieLevel > 0);
             Assert.Equal(1, outbreak.ZombieLevel);
