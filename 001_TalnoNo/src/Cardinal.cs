@@ -1,13 +1,14 @@
 namespace TalnoNo
 {
     /// <summary>
-    /// Compass direction of a tile, roof or map edge.
+    /// Compass direction of a tile, roof or map edge; one bit each, so SpawnManager can combine map sides.
     /// </summary>
+    [System.Flags]
     public enum Cardinal
     {
-        north,
-        east,
-        south,
-        west
+        north = 1,
+        east = 2,
+        south = 4,
+        west = 8
     }
 }

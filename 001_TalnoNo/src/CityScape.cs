@@ -261,7 +261,7 @@ namespace TalnoNo
             building.roofColor = new Color((byte)(shade - 40), (byte)(shade - 40), (byte)(shade - 30));
             building.rooftexture = Sprites.woodFloor;
             building.WallTexture = Sprites.woodFloorHalf;
-            building.RoofDirection = (Cardinal)cityRandom.Next(4);
+            building.RoofDirection = (Cardinal)(1 << cityRandom.Next(4));
         }
 
         /// <summary>

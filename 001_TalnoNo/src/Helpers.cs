@@ -471,7 +471,7 @@ namespace TalnoNo
 
         public static Cardinal GetRandomCardinal()
         {
-            return (Cardinal)random.Next(4);
+            return (Cardinal)(1 << random.Next(4));
         }
 
         #endregion

@@ -545,6 +545,18 @@ namespace TalnoNo.Tests
         }
 
         [Fact]
+        public void ZedComeFromOneMapSideAtTheFirstOutbreakLevel_AndFromEverySideAtTheLast()
+        {
+            CityScape city = EmptyCity(MissionType.rescue);
+            World world = city.gameworld;
+            Func<float, int> sides = level => Field<Point[]>(new SpawnManager(level, world, Field<Player>(city, "player")), "spawnPositions")
+                .Select(p => p.Y == 0 ? 0 : p.Y == world.Height - 1 ? 1 : p.X == 0 ? 2 : 3).Distinct().Count();
+            for (int i = 0; i < 8; i++)
+                Assert.Equal(1, sides(1));
+            Assert.Equal(4, sides(4));
+        }
+
+        [Fact]
         public void MedalsFollowRescuesAboveTheGoal_OrTheAssaultTime()
         {
             CityScape city = EmptyCity(MissionType.rescue);
