@@ -10,7 +10,11 @@ namespace TalnoNo
     /// </summary>
     class BombMode : ControlMode
     {
-        private int maxBombs;
+        /// <summary>
+        /// Shells per volley: one, as a hire sets it; the save does not hold it, so a loaded squad
+        /// keeps this.
+        /// </summary>
+        private int maxBombs = 1;
         /// <summary>
         /// Building the cannon is placed on; -1 = none yet.
         /// </summary>

@@ -144,6 +144,7 @@ namespace TalnoNo.Tests
             geo.Territories[2].HumanCapture();
             geo.player1.AddSupplies(77);
             geo.player1.AddHumanScore(12);
+            geo.player1.AddMaxBombs(1, "Gunners");
             geo.TimeAdvance();
             geo.currentAssaultTerritory = 1;
             geo.player1.SetMilestone(MilestoneTypes.VM_LlamaBomb, true);
@@ -184,6 +185,7 @@ namespace TalnoNo.Tests
                 Assert.Equal(a.LandColor.R, b.LandColor.R);
             }
             Assert.Equal(77, loaded.player1.Supplies);
+            Assert.Equal(1, loaded.player1.controlmodes.OfType<BombMode>().Single().MaxBombs); // a loaded cannon still fires
             Assert.Equal(12, loaded.player1.HumanScore);
             Assert.Equal(1, loaded.DateMonth);
             Assert.Equal(1, loaded.currentAssaultTerritory);
