@@ -339,6 +339,8 @@ namespace SyrovioFrontend
     //--------------------------------------------------------------------------------
     private void DoGoToLeaderboards()
     {
+      if (GoToLeaderboards != null)
+        GoToLeaderboards(this);
     }
 
     //--------------------------------------------------------------------------------

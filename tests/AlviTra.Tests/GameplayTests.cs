@@ -16,7 +16,7 @@ namespace AlviTra.Tests
 {
     /// <summary>
     /// Plays from the start as a user would, with key presses only, on a fresh user folder: the
-    /// adventure game's Level 1 to a win (a locked chapter refused on the way, the help screens,
+    /// adventure game's Level 1 to a win (a locked chapter refused and the map's leaderboards opened on the way, the help screens,
     /// a pause) and, replayed, to a win with a lower score, Level 2 to a loss (killed on the drawn
     /// thread, then twice on touch), a level left through the pause menu, and the time trial of
     /// Level 1 on Hard (chosen in Options) to a win and, replayed, to a loss when the time runs out.
@@ -169,6 +169,14 @@ namespace AlviTra.Tests
             At("chapter 2 refused", () => ++frames > 30, () => See("after locked chapter", Frontend.CurrentScreen.GetType()));
             Tap("chapter 1", () => true, Keys.Left);
             Tap("chapter 1 enter", () => true, Keys.Enter);
+            // The map's Space opens the leaderboards; Esc comes back and a level can be chosen.
+            Tap("leaderboards", () => OnScreen<MapSelectScreen>(), Keys.Space);
+            At("leaderboard screen", () => OnScreen<LeaderboardScreen>(), () =>
+            {
+                FieldInfo rows = typeof(LeaderboardScreen).GetField("playerLabels", BindingFlags.Instance | BindingFlags.NonPublic);
+                See("leaderboard row", ((Shared.GUI2D.ShadowTextLabel[])rows.GetValue(Frontend.CurrentScreen))[4].Text);
+                Tap(Keys.Escape);
+            });
             Tap("level 1", () => OnScreen<MapSelectScreen>(), Keys.Enter);
 
             // Level 1: first-time help, level help, "Press Enter to Start".
@@ -349,6 +357,13 @@ namespace AlviTra.Tests
             Assert.Contains("<LevelName>Level 1</LevelName>", records);
             Assert.Contains("<BestScoreNormal>" + score + "</BestScoreNormal>", records);
             Assert.Contains("<LevelName>Level 2</LevelName>\n    <Unlocked>\n      <boolean>true</boolean>", records.Replace("\r", ""));
+        }
+
+        [Fact]
+        public void TheMapsLeaderboardKeyOpensTheLeaderboardsAndEscGoesBack()
+        {
+            Assert.Equal("Downloading scores...", Seen<string>("leaderboard row"));
+            Assert.Contains("level 1", session.Reached);
         }
 
         [Fact]
