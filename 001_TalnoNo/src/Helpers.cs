@@ -513,9 +513,12 @@ namespace TalnoNo
             return monthNames[((month % 12) + 12) % 12];
         }
 
+        /// <summary>
+        /// A calendar month (1 = January, as DateTime.Month), in three letters.
+        /// </summary>
         public static string GetMonthNameShort(int month)
         {
-            return GetMonthName(month).Substring(0, 3);
+            return GetMonthName(month - 1).Substring(0, 3);
         }
 
         private static readonly string[] numerals = { "zeroth", "first", "second", "third", "fourth", "fifth", "sixth", "seventh", "eighth", "ninth", "tenth" };

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using SFML.Graphics;
 using SFML.Window;
@@ -9,7 +10,7 @@ namespace TalnoNo.Tests
 {
     /// <summary>
     /// Where a month's mission and the campaign end: the ELEPHANTBIRD month, the debug menu's city
-    /// going back to its map, the campaign lost to the Zed.
+    /// going back to its map, the campaign lost to the Zed and its log exported.
     /// </summary>
     public class CampaignEndTests : Settings
     {
@@ -76,6 +77,13 @@ namespace TalnoNo.Tests
             Assert.Contains("CAMPAIGN DEFEAT!", geo.player1.CampaignLog);
             Assert.False(Constants.profileData.hasCompletedCampaign);
             Assert.DoesNotContain(Screens(game), s => s is GeoScape);
+
+            // The log's Export names its file after today's month and day.
+            Get<MenuButton[]>(Top<LogScreen>(game), "menuButtons")[0].DoClick();
+            string path = Top<Popup>(game).DisplayString.Trim();
+            path = path.Substring(path.IndexOf('/'));
+            Assert.Contains("Log_" + DateTime.Now.ToString("MMMd", System.Globalization.CultureInfo.InvariantCulture) + "_", Path.GetFileName(path));
+            File.Delete(path);
         }
     }
 }
