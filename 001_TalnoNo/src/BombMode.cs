@@ -12,7 +12,7 @@ namespace TalnoNo
     {
         /// <summary>
         /// Shells per volley: one, as a hire sets it; the save does not hold it, so a loaded squad
-        /// keeps this.
+        /// keeps this unless the campaign holds artillery sites (one shell each, GeoScape.LoadCampaign).
         /// </summary>
         private int maxBombs = 1;
         /// <summary>

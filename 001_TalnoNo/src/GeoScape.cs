@@ -128,7 +128,8 @@ namespace TalnoNo
 
         /// <summary>
         /// What a save does not hold is rebuilt here: each territory's centre, colour, labs,
-        /// artillery and research factor (from its seed), the zeppelins' names and a deck of cards.
+        /// artillery and research factor (from its seed), the artillery's volley, the zeppelins'
+        /// names and a deck of cards.
         /// </summary>
         void LoadCampaign(CampaignData data)
         {
@@ -160,6 +161,8 @@ namespace TalnoNo
                     territories[i].SetNeighbors(new int[0]);
                 SetupTerritory(territories[i]);
             }
+            // The artillery's volley: one shell per artillery site held, as at each capture.
+            player.SetMaxBombs(this);
 
             // A campaign played with a mod goes on with it (loaded as ModManager does).
             if (!string.IsNullOrEmpty(modName) && modName != Constants.loadedModName && Constants.GetManifestDictionary(StorageManager.GetModFullPath(modName)))

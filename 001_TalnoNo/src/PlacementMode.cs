@@ -16,6 +16,10 @@ namespace TalnoNo
         protected string readyName, helpline;
 
         public int MaxCount { get { return (int)(maxCount * upgradeables[0].GetCurrentValue()); } }
+        /// <summary>
+        /// The count before upgrades, as the hire set it; the campaign save keeps it.
+        /// </summary>
+        public int BaseCount { get { return maxCount; } set { maxCount = value; } }
         public List<Point> Points { get { return points; } }
 
         public override void Reset()

@@ -215,6 +215,12 @@ namespace TalnoNo
             {
                 controlModes[i].SetXP(tempXP[i]);
             }
+            int[] tempPlacementCounts = (int[])info.GetValue("placementcounts", typeof(int[]));
+            for (int i = 0; i < controlModes.Count; i++)
+            {
+                if (controlModes[i] is PlacementMode)
+                    ((PlacementMode)controlModes[i]).BaseCount = tempPlacementCounts[i];
+            }
 
             string[] tempStrings = (string[])info.GetValue("zedpedia_unlocks", typeof(string[]));
             zedpedia_unlocks = new List<string>();
@@ -333,6 +339,14 @@ namespace TalnoNo
                 tempXP[i] = controlmodes[i].Xp;
             }
             info.AddValue("xp", tempXP);
+            // Squads that place mines, charges or walls keep their count; other modes write 0.
+            int[] tempPlacementCounts = new int[controlmodes.Length];
+            for (int i = 0; i < tempPlacementCounts.Length; i++)
+            {
+                if (controlmodes[i] is PlacementMode)
+                    tempPlacementCounts[i] = ((PlacementMode)controlmodes[i]).BaseCount;
+            }
+            info.AddValue("placementcounts", tempPlacementCounts);
 
             // A jagged array, one row per mode, holding each upgradeable's CurrentLevel.
             int[][] tempUpgradeables = new int[controlmodes.Length][];

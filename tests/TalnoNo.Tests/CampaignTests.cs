@@ -145,6 +145,9 @@ namespace TalnoNo.Tests
             geo.player1.AddSupplies(77);
             geo.player1.AddHumanScore(12);
             geo.player1.AddMaxBombs(1, "Gunners");
+            new GdLandmine().OnPurchase("Sappers", geo.player1);
+            new GdDynamite().OnPurchase("Blasters", geo.player1);
+            new GdBarricade().OnPurchase("Builders", geo.player1);
             geo.TimeAdvance();
             geo.currentAssaultTerritory = 1;
             geo.player1.SetMilestone(MilestoneTypes.VM_LlamaBomb, true);
@@ -186,6 +189,8 @@ namespace TalnoNo.Tests
             }
             Assert.Equal(77, loaded.player1.Supplies);
             Assert.Equal(1, loaded.player1.controlmodes.OfType<BombMode>().Single().MaxBombs); // a loaded cannon still fires
+            // Mines, charges and walls: each squad keeps the count its hire gave.
+            Assert.Equal(new[] { 1, 1, 1 }, loaded.player1.controlmodes.OfType<PlacementMode>().Select(m => m.MaxCount));
             Assert.Equal(12, loaded.player1.HumanScore);
             Assert.Equal(1, loaded.DateMonth);
             Assert.Equal(1, loaded.currentAssaultTerritory);
