@@ -505,14 +505,17 @@ namespace TalnoNo
 
         /// <summary>
         /// Hands the result to the campaign and closes the city: a city cleared of Zed is
-        /// captured, the scientists rescued join the player, the mission counts.
+        /// captured (human, no Zed level left), the scientists rescued join the player, the mission counts.
         /// </summary>
         public void ReturnToGeoscape()
         {
             if (levelIsDone)
             {
                 if (victoryState == VictoryState.allZombiesGone || victoryState == VictoryState.scorchedEarthVictory)
+                {
+                    territory.SetZombieLevel(0);
                     territory.HumanCapture();
+                }
                 if (victoryState == VictoryState.scorchedEarthVictory)
                     player.AddScientists(Constants.GAME_ASSAULTSCIENTISTREWARD);
                 player.AddScientists(scientistsRescued);

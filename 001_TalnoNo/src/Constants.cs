@@ -61,7 +61,7 @@ namespace TalnoNo
         public static float DAYTIME_SECONDS = 60f;
         public static float NIGHTTIME_SECONDS = 30f;
         public static float TIMESCALE_DEFAULT = 1f;
-        public static float TIMESCALE_MIN = 0.5f;
+        public static float TIMESCALE_MIN = 0f;
         public static float TIMESCALE_MAX = 3f;
         public static float ASSAULTGOLDTIME = 60f;
         public static float ASSAULTSILVERTIME = 120f;
@@ -78,8 +78,8 @@ namespace TalnoNo
         public static int GAME_MAXZOMBIELEVEL = 5;
         public static int GAME_POPULATIONMIN = 200;
         public static int GAME_POPULATIONMAX = 400;
-        public static int GAME_HOMEPOPULATION = 300;
-        public static int GAME_MAXSPAWNERS_PERSIDE = 3;
+        public static int GAME_HOMEPOPULATION = 1200;
+        public static int GAME_MAXSPAWNERS_PERSIDE = 1;
         public static int GAME_ASSAULTSPREAD = 3;
         public static int GAME_ASSAULTTHRESHOLD = 2;
         public static int GAME_ASSAULTSCIENTISTREWARD = 10;
@@ -96,7 +96,7 @@ namespace TalnoNo
         public static int ALTERNATE_SPAWN_EPIDEMIC = 2;
         public static float ZOMBIESPEED_CASUAL_MODIFIER = -0.2f;
         public static float ZOMBIESPEED_HARDCORE_MODIFIER = 0.2f;
-        public static int ZED_SPAWNAMOUNT = 10;
+        public static int ZED_SPAWNAMOUNT = 1;
         public static int ZED_SPAWNWAVES = 5;
         public static int SUPERZOMBIE_MAX = 3;
         public static int LLAMA_COST = 5;

@@ -176,6 +176,76 @@ namespace TalnoNo.Tests
             Assert.Equal(150 - city.PeopleRescued, geo.Territories[target].Population);
         }
 
+        /// <summary>
+        /// A level-1 city: snipers on the roof farthest from the Zed's gate leave Zed at
+        /// nightfall; restarted with the snipers on the roof by the gate, the city is cleared and
+        /// captured, and then counts for supplies and the month's score.
+        /// </summary>
+        [Fact]
+        public void ALevelOneCityIsCapturedBySnipersByTheGate_NotFromAFarRoof_AndThenCounts()
+        {
+            SniperMode snipers = new SniperMode();
+            GeoScape geo = NewCampaign(snipers);
+            game.AddScreen(geo);
+            int target = Array.FindIndex(geo.Territories, t => !t.IsHumanBase);
+            geo.Territories[target].SetZombieLevel(1);
+            geo.Territories[target].SetPopulation(Constants.CITYPOPULATIONS[1]);
+            CityScape city = new CityScape(geo, target, MissionType.rescue, 4242, 10);
+            game.AddScreen(city);
+            geo.player1.SetTimescale(Constants.TIMESCALE_MAX);
+            Func<bool, CityScape.VictoryState> play = nearGate =>
+            {
+                World world = city.gameworld;
+                Point gate = Field<Point[]>(city.spawnmanager, "spawnPositions")[0];
+                Func<int, int> distance = b => Helpers.GetDistanceSquared(world.Buildings[b].CenterPoint.X / Constants.TILESIZE, world.Buildings[b].CenterPoint.Y / Constants.TILESIZE, gate.X, gate.Y);
+                IEnumerable<int> roofs = Enumerable.Range(0, world.Buildings.Count);
+                snipers.PlaceOn(world, nearGate ? roofs.OrderBy(distance).First() : roofs.OrderBy(distance).Last());
+                ControlMode heli = city.controlbox.Modes.Single(m => m is HeliMode);
+                SetField(heli, "destinationX", gate.X < world.Width / 2 ? world.Width - 3 : 2);
+                SetField(heli, "destinationY", world.Height / 2);
+                Assert.True(city.TryStartAction());
+                RunUntil(() => city.levelIsDone, 60 * 60);
+                return city.victorystate;
+            };
+            Assert.NotEqual(CityScape.VictoryState.allZombiesGone, play(false));
+            Assert.Contains(city.gameworld.persons, p => p.IsZombie);
+
+            city.RestartMap();
+            Assert.Equal(CityScape.VictoryState.allZombiesGone, play(true));
+            city.ReturnToGeoscape();
+            Assert.Equal(Faction.human, geo.Territories[target].Owner);
+            Assert.Equal(0, geo.Territories[target].ZombieLevel);
+            Assert.Contains(target, (int[])Call(new SupplyMode(geo, null), "GetFriendlyTerritories"));
+            Assert.Contains(target, (int[])Call(new TerritoryScoring(geo, null), "TallyHumanRegions"));
+        }
+
+        /// <summary>
+        /// Space in the top bar stops the mission's clock; a second Space restores the speed.
+        /// </summary>
+        [Fact]
+        public void SpacePausesTheMission_ASecondSpaceResumesAtTheSpeedBefore()
+        {
+            GeoScape geo = NewCampaign();
+            int target = Array.FindIndex(geo.Territories, t => !t.IsHumanBase);
+            geo.Territories[target].SetPopulation(150);
+            CityScape city = new CityScape(geo, target, MissionType.rescue, 99, 1);
+            game.AddScreen(city);
+            Frames(60);
+            city.StartAction();
+            geo.player1.SetTimescale(1.5f);
+
+            Keys(game, KeyCode.Space);
+            Assert.Equal(0f, geo.player1.TimeScale);
+            float paused = city.LevelTimer;
+            Frames(30);
+            Assert.Equal(paused, city.LevelTimer);
+
+            Keys(game, KeyCode.Space);
+            Assert.Equal(1.5f, geo.player1.TimeScale);
+            Frames(30);
+            Assert.True(city.LevelTimer > paused);
+        }
+
         [Fact]
         public void RestartBuildsTheSameCityAndKeepsThePlacedSquads()
         {
