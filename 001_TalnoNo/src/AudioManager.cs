@@ -146,8 +146,16 @@ namespace TalnoNo
 
             if (!Constants.soundEnabled)
                 return;
-            for (int i = 0; i < soundArray.Length; i++)
-                soundArray[i] = new Sound();
+            try
+            {
+                for (int i = 0; i < soundArray.Length; i++)
+                    soundArray[i] = new Sound();
+            }
+            catch
+            {
+                // Audio stays unavailable; with no slots PlaySound plays nothing.
+                soundArray = new Sound[0];
+            }
         }
 
         /// <summary>
