@@ -266,8 +266,8 @@ namespace TalnoNo
             
             int level = OwnerGeoscape.player1.UpgradeArray(UpgradeType.elephantbirdLevel);
             // Without the upgrade the barrage is capped at BARRAGEAMOUNTS[1]; with any level it
-            // uses Length - 1, passed as a level index.
-            int maxBarrage = level <= 0 ? Constants.BARRAGEAMOUNTS[1] : Constants.BARRAGEAMOUNTS.Length - 1;
+            // uses Length - 1; both are passed as a level index.
+            int maxBarrage = level <= 0 ? 1 : Constants.BARRAGEAMOUNTS.Length - 1;
             // level indexes ELEPHANTBIRDAMOUNTS directly, so it must be within that table's range.
             int amount = Constants.ELEPHANTBIRDAMOUNTS[level];
             
