@@ -72,8 +72,15 @@ namespace TalnoNo
             // The boxes accept only digits, so the parse sees a digit string; values are stored
             // into the options before the window is rebuilt, because the rebuild reads them from
             // there.
-            Constants.optionsData.VideoWidth = short.Parse(widthbox.FinalString);
-            Constants.optionsData.VideoHeight = short.Parse(heightbox.FinalString);
+            short parsedWidth, parsedHeight;
+            if (!short.TryParse(widthbox.FinalString, out parsedWidth) || !short.TryParse(heightbox.FinalString, out parsedHeight))
+            {
+                Assets.screenManager.audiomanager.PlaySound("clickerror");
+                Assets.screenManager.AddScreen(new Popup("INVALID SIZE", "The entered width or height is too large."));
+                return;
+            }
+            Constants.optionsData.VideoWidth = parsedWidth;
+            Constants.optionsData.VideoHeight = parsedHeight;
             // Any failure while rebuilding the window or saving is swallowed; the new size stays
             // in the options and the dialog closes either way.
             try
