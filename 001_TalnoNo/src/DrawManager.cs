@@ -2085,8 +2085,7 @@ namespace TalnoNo
 
 		public void DrawFramedButton(MenuButton button, SFML.Graphics.Vector2 offset, bool drawName, SFML.Graphics.Color buttonIdle, SFML.Graphics.Color buttonHover)
 		{
-			SFML.Graphics.Color hoverColor = TalnoNo.Helpers.Lerp(new SFML.Graphics.Color(255, 190, 0), new SFML.Graphics.Color(255, 210, 0), 0.5f + TalnoNo.Helpers.Pulse(0.49f, 12f));
-			this.DrawFramedButton (button, offset, true, Constants.UI_BUTTONIDLE, hoverColor, 1f);
+			this.DrawFramedButton (button, offset, drawName, buttonIdle, buttonHover, 1f);
 		}
 
 		public void DrawFramedButton(MenuButton button, SFML.Graphics.Vector2 offset, bool drawName, SFML.Graphics.Color buttonIdle, SFML.Graphics.Color buttonHover, float transition)
