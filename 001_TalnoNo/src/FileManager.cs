@@ -141,6 +141,7 @@ namespace TalnoNo
 			// ascending.
 			nameReverse = !nameReverse;
 			if (nameReverse) { Array.Reverse(fileButtons); }
+			scrollIndex = 0;
 			PositionMenuItems();
 		}
 		private void OnSortByDate(object sender, EventArgs e)
@@ -153,6 +154,7 @@ namespace TalnoNo
 			Array.Sort<FileButton>(fileButtons, byDate);
 			dateReverse = !dateReverse;
 			if (dateReverse) { Array.Reverse(fileButtons); }
+			scrollIndex = 0;
 			PositionMenuItems();
 		}
 
@@ -342,6 +344,7 @@ namespace TalnoNo
 				
 				// A save that no longer loads may have been removed or changed on disk, so the
 				// list is rebuilt to match.
+				this.scrollIndex = 0;
 				this.PopulateFileButtons();
 				
 				return;
@@ -364,9 +367,6 @@ namespace TalnoNo
 			
 			if (StorageManager.DeleteFile(fileButtons[selectedFile].fullpath)) {
 				Assets.screenManager.audiomanager.PlaySound("minedelete");
-				// The list is rebuilt below from the top, so the scroll offset is reset to match
-				// the freshly positioned rows.
-				this.scrollIndex = 0;
 			} else {
 				Assets.screenManager.audiomanager.PlaySound("clickerror");
 				string message = string.Format("Failed to delete file:\n\n{0}", fileButtons[selectedFile].fullpath);
@@ -374,7 +374,9 @@ namespace TalnoNo
 			}
 			
 			// Rebuilt whether or not the delete worked, so the list always reflects the files on
-			// disk.
+			// disk. The list is rebuilt from the top, so the scroll offset is reset to match the
+			// freshly positioned rows.
+			this.scrollIndex = 0;
 			PopulateFileButtons();
 		}
 		private void OnClickInfo(object sender, EventArgs e)
@@ -391,6 +393,7 @@ namespace TalnoNo
 				Assets.screenManager.AddScreen(new Popup("FILE ERROR", errorMessage));
 				
 				// Rebuilt for the same reason as in OnClickLoad, after the error popup is queued.
+				this.scrollIndex = 0;
 				this.PopulateFileButtons();
 				
 				return;
