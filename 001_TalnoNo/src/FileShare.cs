@@ -337,6 +337,10 @@ namespace TalnoNo
 			{
 				// The flag is set only after the save succeeds. The matching row restarts its
 				// check-mark flash at 0.
+				if (modEntries == null)
+				{
+					return;
+				}
 				MarkDownloadFlag(modname);
 				// Flash the mod entry that we successfully downloaded.
 				int modindex = GetItemIndex(modname);
@@ -525,9 +529,10 @@ namespace TalnoNo
 				FinalInformationCleanup();
 				return;
 			}
-			// Ratings are applied to whatever entries exist now. If the listing failed, that may
-			// be null.
-			modEntries = Helpers.ParseModRatings(e.Result, modEntries);
+			// Ratings are applied to whatever entries exist now. If the listing failed, there are
+			// none to rate.
+			if (modEntries != null)
+				modEntries = Helpers.ParseModRatings(e.Result, modEntries);
 			FinalInformationCleanup();
 		}
 
@@ -803,11 +808,15 @@ namespace TalnoNo
 			{
 				numMods = modButtons.Length;
 			}
-			// The top clamp comes first, so when there are fewer mods than visible rows, this
-			// limit decides the result.
+			// When there are fewer mods than visible rows, this limit falls below -1, so the low
+			// clamp is applied again and a short list stays at its resting spot.
 			if (listoffset > numMods - maxVisible)
 			{
 				listoffset = numMods - maxVisible;
+			}
+			if (listoffset < -1)
+			{
+				listoffset = -1;
 			}
 			UpdateListPosition(listoffset);
 		}
@@ -1001,11 +1010,11 @@ namespace TalnoNo
 			{
 				// Home and End pass extreme values so the clamps in ScrollList land exactly on the
 				// first or last page.
-				ScrollList(int.MinValue);
+				ScrollList(int.MinValue / 2);
 			}
 			if (inputManager.PressEnd)
 			{
-				ScrollList(int.MaxValue);
+				ScrollList(int.MaxValue / 2);
 			}
 			if (inputManager.PressU)
 			{
