@@ -45,6 +45,8 @@ namespace TalnoNo
 
             for (int i = 0; i < dirs.Length; i++) {
                 DisplayValue[] values = ParseInfo(dirs[i]);
+                if (values == null)
+                    return;
 
                 // A file with at most one value differing from the default is deleted. That
                 // includes files that match the default completely, files whose keys are absent
@@ -74,7 +76,7 @@ namespace TalnoNo
             System.Collections.Generic.Dictionary<String, Object> newDictionary = GetDictionary(currentMod);
 
             // If either file fails to parse, an error popup is queued, the screen exits and null
-            // is returned. The caller then reads values.Length on that null.
+            // is returned. The caller then stops the cull.
             if (originalDictionary == null) {
                 Assets.screenManager.audiomanager.PlaySound("clickerror");
                 Assets.screenManager.AddScreen(new Popup("ERROR", "Failed to load default example_mod."));
