@@ -225,6 +225,8 @@ namespace TalnoNo
 				return;
 			// Only modEntries is reordered, while modButtons keeps its slots, so row i of the list
 			// now shows entry i of the new order.
+			string selectedPath = selectedIndex >= 0 ? modEntries[selectedIndex].fullPath : null;
+			string activePath = activeIndex >= 0 ? modEntries[activeIndex].fullPath : null;
 			Array.Sort(this.modEntries,
 				delegate(ModEntry user1, ModEntry user2)
 				{
@@ -237,6 +239,7 @@ namespace TalnoNo
 				Array.Reverse(modEntries);
 
 			nameReverse = !nameReverse;
+			RestoreSortedIndices(selectedPath, activePath);
 		}
 		private void SortAuth(Object sender, EventArgs e)
 		{
@@ -245,6 +248,8 @@ namespace TalnoNo
 			Assets.screenManager.audiomanager.PlaySound("clicktiny");
 			if (modEntries.Length <= 0)
 				return;
+			string selectedPath = selectedIndex >= 0 ? modEntries[selectedIndex].fullPath : null;
+			string activePath = activeIndex >= 0 ? modEntries[activeIndex].fullPath : null;
 			Array.Sort(this.modEntries,
 				delegate(ModEntry user1, ModEntry user2)
 				{
@@ -255,6 +260,7 @@ namespace TalnoNo
 				Array.Reverse(modEntries);
 
 			authReverse = !authReverse;
+			RestoreSortedIndices(selectedPath, activePath);
 		}
 		private void SortRating(Object sender, EventArgs e)
 		{
@@ -263,6 +269,8 @@ namespace TalnoNo
 			Assets.screenManager.audiomanager.PlaySound("clicktiny");
 			if (modEntries.Length <= 0)
 				return;
+			string selectedPath = selectedIndex >= 0 ? modEntries[selectedIndex].fullPath : null;
+			string activePath = activeIndex >= 0 ? modEntries[activeIndex].fullPath : null;
 			Array.Sort(this.modEntries,
 				delegate(ModEntry user1, ModEntry user2)
 				{
@@ -280,6 +288,20 @@ namespace TalnoNo
 			ratingReverse = !ratingReverse;
 			if (ratingReverse)
 				Array.Reverse(modEntries);
+			RestoreSortedIndices(selectedPath, activePath);
+		}
+
+		private void RestoreSortedIndices(string selectedPath, string activePath)
+		{
+			selectedIndex = -1;
+			activeIndex = -1;
+			for (int i = 0; i < modEntries.Length; i++)
+			{
+				if (selectedPath != null && string.Compare(selectedPath, modEntries[i].fullPath, true) == 0)
+					selectedIndex = i;
+				if (activePath != null && string.Compare(activePath, modEntries[i].fullPath, true) == 0)
+					activeIndex = i;
+			}
 		}
 
 		private void OnClickEdit(Object sender, EventArgs e)
@@ -814,7 +836,10 @@ namespace TalnoNo
 				ScrollList(0);
 			}
 			else
+			{
+				listoffset = -1;
 				UpdateListPosition(-BUTTONHEIGHT);
+			}
 		}
 
 		// Get the top of the list box in absolute terms.
@@ -859,7 +884,7 @@ namespace TalnoNo
 		/// </summary>
 		void ScrollList(int dir)
 		{
-			// PgDn adds 20 and End passes int.MaxValue, which can overflow this addition; the two
+			// PgDn adds 20 and End half of int.MaxValue, so this addition cannot overflow; the
 			// clamps below then bound the result.
 			listoffset += dir;
 
@@ -870,12 +895,14 @@ namespace TalnoNo
 			// Keep the list bounded:
 			int clipoff = (int)((float)BOXHEIGHT
 				/ (float)BUTTONHEIGHT * 0.99f);
-			// With fewer than 27 mods this caps the offset below -1, so a short list can be
-			// scrolled above its resting spot.
+			// With fewer than 27 mods this caps the offset below -1, so the low clamp is applied
+			// again and a short list stays at its resting spot.
 			if (listoffset > modButtons.Length - clipoff)
 				listoffset = modButtons.Length - clipoff;
+			if (listoffset < -1)
+				listoffset = -1;
 
-			UpdateListPosition(listoffset);
+			UpdateListPosition(listoffset * BUTTONHEIGHT);
 		}
 
 		void HighlightActiveMod()
@@ -945,9 +972,9 @@ namespace TalnoNo
 			if (inputManager.MouseWheelUp)
 				ScrollList(-1);
 			if (inputManager.PressEnd)
-				ScrollList(int.MaxValue);
+				ScrollList(int.MaxValue / 2);
 			if (inputManager.PressHome)
-				ScrollList(int.MinValue);
+				ScrollList(int.MinValue / 2);
 			if (inputManager.PressF)
 				OnClickShare(null, null);
 			if (inputManager.PressEsc)
