@@ -61,11 +61,15 @@ namespace TalnoNo
 				// the block.
 				fileContents = fileContents.Remove(0, num + 1);
 				int num2 = fileContents.IndexOf("}", StringComparison.CurrentCultureIgnoreCase);
-				// If a closing bracket is missing, parsing stops, and the category name has
-				// already been added without a matching list.
+				// If a closing bracket is missing, parsing stops, and the category name already
+				// added is dropped because it has no matching list.
 				if (num2 < 0)
 				{
-					Assets.screenManager.console.AddMessage("Error: content/data/names.txt has a missing end bracket.");
+					list.RemoveAt(list.Count - 1);
+					if (Assets.screenManager != null)
+					{
+						Assets.screenManager.console.AddMessage("Error: content/data/names.txt has a missing end bracket.");
+					}
 					flag = false;
 					continue;
 				}
