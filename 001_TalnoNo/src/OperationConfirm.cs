@@ -47,9 +47,9 @@ namespace TalnoNo
 
             SetButtons(buttons);
 
-            // Starting in idleTransitionOff means the panel begins closed and the screen goes
-            // straight into the zoom sequence. OnClickOK sets that same state.
-            assaultConfirmState = AssaultConfirmState.idleTransitionOff;
+            // Starting in idle lets the panel slide in and wait for OK. OnClickOK then moves
+            // to idleTransitionOff, which leads into the zoom sequence.
+            assaultConfirmState = AssaultConfirmState.idle;
             geo.player1.missionAttempt = -1;
         }
 
