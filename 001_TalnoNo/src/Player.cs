@@ -259,19 +259,31 @@ namespace TalnoNo
                 }
             }
 
-            string[] tempCards = (string[])info.GetValue("cards", typeof(string[]));
-            // Card names are resolved through GetCardViaName, which never returns null. An unknown
-            // name becomes EV_Salad.
-            cards = new Card[tempCards.Length];
-            for (int i = 0; i < cards.Length; i++)
+            if (HasEntry(info, "cards"))
             {
-                cards[i] = GetCardViaName(tempCards[i]);
+                string[] tempCards = (string[])info.GetValue("cards", typeof(string[]));
+                // Card names are resolved through GetCardViaName, which never returns null. An unknown
+                // name becomes EV_Salad.
+                cards = new Card[tempCards.Length];
+                for (int i = 0; i < cards.Length; i++)
+                {
+                    cards[i] = GetCardViaName(tempCards[i]);
+                }
+                cardIndex = (int)info.GetValue("cardIndex", typeof(int));
+                string actCard = (string)info.GetValue("activeCard", typeof(string));
+                // The active card is also restored by type name and falls back to EV_Salad in the same
+                // way.
+                SetActiveCard(GetCardViaName(actCard));
             }
-            cardIndex = (int)info.GetValue("cardIndex", typeof(int));
-            string actCard = (string)info.GetValue("activeCard", typeof(string));
-            // The active card is also restored by type name and falls back to EV_Salad in the same
-            // way.
-            SetActiveCard(GetCardViaName(actCard));
+        }
+        private static bool HasEntry(SerializationInfo info, string key)
+        {
+            foreach (SerializationEntry entry in info)
+            {
+                if (entry.Name == key)
+                    return true;
+            }
+            return false;
         }
         #endregion
 
