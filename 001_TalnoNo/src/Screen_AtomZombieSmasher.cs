@@ -62,7 +62,8 @@ namespace TalnoNo
         string GetPatcherFilename(float versionNumber)
         {
             int major = (int)versionNumber;
-            float minor = new Version(versionNumber.ToString(System.Globalization.CultureInfo.InvariantCulture)).Minor;
+            string versionString = versionNumber.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            float minor = versionString.Contains(".") ? new Version(versionString).Minor : 0;
             string filename = string.Format("atomzombiepatch_v{0}_{1}.exe", major, minor);
             return filename;
         }
@@ -247,6 +248,14 @@ namespace TalnoNo
             // the user cancelled the download and already moved on
             if (e != null && e.Cancelled)
                 return;
+
+            if (e != null && e.Error != null)
+            {
+                Popup errorPopup = new Popup(Resources.networkproblemtitle, Resources.networkproblemtext);
+                errorPopup.doneEvent += OnClickNo;
+                Assets.screenManager.AddScreen(errorPopup);
+                return;
+            }
 
             Popup p = new Popup("READY TO INSTALL PATCH", "Click OK to install the patch.");
             p.doneEvent += OnPressInstall;
