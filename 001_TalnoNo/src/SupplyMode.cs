@@ -61,7 +61,7 @@ namespace TalnoNo
 
             friendTerritoryList = GetFriendlyTerritories();
 
-            if (friendTerritoryList != null && friendTerritoryList.Length >= 0)
+            if (friendTerritoryList != null && friendTerritoryList.Length > 0)
             {
                 supplyDisplays = new SupplyDisplay[this.friendTerritoryList.Length];
 
@@ -159,6 +159,13 @@ namespace TalnoNo
 
             if (supplyDisplays == null)
             {
+                // With no clean human territory there is nothing to tick, so the phase ends as soon
+                // as the orders start.
+                if (supplyModeState == SupplyModeState.supplyTicking)
+                {
+                    supplyModeState = SupplyModeState.supplyDone;
+                    this.ExitSupplyMode();
+                }
                 return;
             }
 
