@@ -330,8 +330,8 @@ namespace TalnoNo
 
         /// <summary>
         /// Runs the transition backwards, from zombie colour and maximum level to landColor and
-        /// zero. Update still calls SetOwner(Faction.zombie) when it ends, and that resets the
-        /// colour and level to the zombie values.
+        /// zero. When it ends, Update returns the territory to unclaimed and keeps the cleared
+        /// colour and level.
         /// </summary>
         public void Zombify_Clear()
         {
@@ -428,7 +428,10 @@ namespace TalnoNo
                     // Resets stateTransition so the next Zombify call starts from 0.
                     stateTransition = 0;
                     territoryState = TerritoryState.normal;
-                    SetOwner(Faction.zombie);
+                    if (targetZombielevel >= Constants.GAME_MAXZOMBIELEVEL)
+                        SetOwner(Faction.zombie);
+                    else
+                        owner = Faction.none;
                 }
             }
         }
