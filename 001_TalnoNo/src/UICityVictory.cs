@@ -204,8 +204,11 @@ namespace TalnoNo
                 mouseLeftHoldTimer = 0;
             }
 
-            // The right mouse button acts as CONTINUE without waiting for continueButtonDelay.
-            if (inputManager.PressRight == true)
+            // When the CONTINUE layout is shown, the right mouse button acts as CONTINUE without
+            // waiting for continueButtonDelay.
+            if (inputManager.PressRight == true
+                && victorystate != CityScape.VictoryState.scorchedEarthFail
+                && victorystate != CityScape.VictoryState.insufficientRescued)
             {
                 // Click continue by pressing right
                 OnClickContinue(null, null);
