@@ -74,9 +74,9 @@ namespace TalnoNo
 
         public Zedpedia(String[] rawEntries, String pageToShow)
         {
-            // GatherData returns null for an empty or null list, which makes entries.Length throw
-            // in the loop below before the empty check can run.
-            entries = GatherData(rawEntries);
+            // GatherData returns null for an empty or null list, so an empty array stands in for
+            // it and the empty check below handles that case.
+            entries = GatherData(rawEntries) ?? new ZedpediaEntry[0];
             List<MenuButton> buttonsList = new List<MenuButton>();
             Vector2 entryButtonPos = Helpers.GetScreenCenter() + 
                 new Vector2(ENTRY_X_OFFSET, -300);
