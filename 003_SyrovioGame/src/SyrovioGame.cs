@@ -512,9 +512,9 @@ namespace SyrovioGame
             }
 
             playerManager.AsyncUpdate(deltaTime);
-            // Unlike the sequential path, enemies' AsyncUpdate here gets the delta without the
+            // As in the sequential path, enemies' AsyncUpdate gets the delta with the
             // slow-down multiplier.
-            enemiesManager.AsyncUpdate(deltaTime);
+            enemiesManager.AsyncUpdate(deltaTime * enemiesManager.SlowDownPowerUpTimeMultiplier);
             canvas.AsyncUpdate(deltaTime);
         }
 
