@@ -515,8 +515,12 @@ public class ParticleSystem
 	{		
 		// The arrays are rebuilt only when the LoD-scaled particle count no longer matches the
 		// allocated vertex count.
-		if (4 * maxNumParticles != vertices.Length)
+		int newMaxNumParticles = Math.Max(1, (int)Math.Round(desc.MaxNumParticles *
+			desc.LODNumParticlesFactor[(int)ParticleSystemManager.ParticlesLevelOfDetail]));
+		if (4 * newMaxNumParticles != vertices.Length)
 		{
+			// Init replaces the particle array, so the old particles are dropped, as in Restart.
+			numParticles = 0;
 			Init();
 		}
 		else
