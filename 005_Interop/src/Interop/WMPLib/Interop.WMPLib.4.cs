@@ -111,6 +111,12 @@ namespace Interop.WMPLib {
     [ComImport]
     public interface IWMPLibrary2 {
         [return: MarshalAs(UnmanagedType.BStr)]
+        string name();
+        WMPLibraryType type();
+        IWMPMediaCollection mediaCollection();
+        [return: MarshalAs(UnmanagedType.VariantBool)]
+        bool isIdentical(IWMPLibrary pIWMPLibrary);
+        [return: MarshalAs(UnmanagedType.BStr)]
         string getItemInfo([MarshalAs(UnmanagedType.BStr)] string bstrItemName);
     }
     
