@@ -299,6 +299,9 @@ namespace Interop.WMPLib
     [Guid("1BB1592F-F040-418A-9F71-17C7512B4D70"), TypeLibType((short) 0), ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IWMPPlayerServices2
     {
+        void activateUIPlugin([MarshalAs(UnmanagedType.BStr), In] string bstrPlugin);
+        void setTaskPane([MarshalAs(UnmanagedType.BStr), In] string bstrTaskPane);
+        void setTaskPaneURL([MarshalAs(UnmanagedType.BStr), In] string bstrTaskPane, [In, MarshalAs(UnmanagedType.BStr)] string bstrURL, [In, MarshalAs(UnmanagedType.BStr)] string bstrFriendlyName);
         void setBackgroundProcessingPriority([In, MarshalAs(UnmanagedType.BStr)] string bstrPriority);
     }
 
