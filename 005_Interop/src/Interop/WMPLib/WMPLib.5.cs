@@ -71,6 +71,28 @@ namespace Interop.WMPLib
     [ComImport, Guid("88AFB4B2-140A-44D2-91E6-4543DA467CD1"), TypeLibType(0x100), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IWMPSyncDevice2
     {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string friendlyName();
+        void put_friendlyName([MarshalAs(UnmanagedType.BStr)] string pbstrName);
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string deviceName();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string deviceId();
+        int partnershipIndex();
+        [return: MarshalAs(UnmanagedType.VariantBool)]
+        bool connected();
+        WMPDeviceStatus status();
+        WMPSyncState syncState();
+        int progress();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string getItemInfo([MarshalAs(UnmanagedType.BStr)] string bstrItemName);
+        void createPartnership([MarshalAs(UnmanagedType.VariantBool)] bool vbShowUI);
+        void deletePartnership();
+        void Start();
+        void stop();
+        void showSettings();
+        [return: MarshalAs(UnmanagedType.VariantBool)]
+        bool isIdentical(Interop.WMPLib.IWMPSyncDevice pDevice);
         void setItemInfo([MarshalAs(UnmanagedType.BStr)] string bstrItemName, [MarshalAs(UnmanagedType.BStr)] string bstrVal);
     }
 
