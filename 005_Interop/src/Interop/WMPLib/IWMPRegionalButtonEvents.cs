@@ -1,6 +1,8 @@
 namespace Interop.WMPLib
 {
     using System;
+    using System.Linq;
+    using System.Reflection;
     using System.Runtime.InteropServices;
     using System.Runtime.InteropServices.ComTypes;
     
@@ -387,10 +389,10 @@ namespace Interop.WMPLib
                     System.Threading.Monitor.Enter(this);
                     try
                     {
-                        // Removing a handler that was never added still reaches CheckDisconnect,
-                        // which lowers the shared count anyway.
+                        // A removal that changed no handler leaves the shared count alone.
+                        object[] before = SinkState();
                         EventSinkHelper.onblurDelegate -= value;
-                        this.CheckDisconnect();
+                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -423,8 +425,9 @@ namespace Interop.WMPLib
                     System.Threading.Monitor.Enter(this);
                     try
                     {
+                        object[] before = SinkState();
                         EventSinkHelper.onfocusDelegate -= value;
-                        this.CheckDisconnect();
+                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -457,8 +460,9 @@ namespace Interop.WMPLib
                     System.Threading.Monitor.Enter(this);
                     try
                     {
+                        object[] before = SinkState();
                         EventSinkHelper.onclickDelegate -= value;
-                        this.CheckDisconnect();
+                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -491,8 +495,9 @@ namespace Interop.WMPLib
                     System.Threading.Monitor.Enter(this);
                     try
                     {
+                        object[] before = SinkState();
                         EventSinkHelper.ondblclickDelegate -= value;
-                        this.CheckDisconnect();
+                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -525,8 +530,9 @@ namespace Interop.WMPLib
                     System.Threading.Monitor.Enter(this);
                     try
                     {
+                        object[] before = SinkState();
                         EventSinkHelper.onmousedownDelegate -= value;
-                        this.CheckDisconnect();
+                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -559,8 +565,9 @@ namespace Interop.WMPLib
                     System.Threading.Monitor.Enter(this);
                     try
                     {
+                        object[] before = SinkState();
                         EventSinkHelper.onmouseupDelegate -= value;
-                        this.CheckDisconnect();
+                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -593,8 +600,9 @@ namespace Interop.WMPLib
                     System.Threading.Monitor.Enter(this);
                     try
                     {
+                        object[] before = SinkState();
                         EventSinkHelper.onmousemoveDelegate -= value;
-                        this.CheckDisconnect();
+                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -627,8 +635,9 @@ namespace Interop.WMPLib
                     System.Threading.Monitor.Enter(this);
                     try
                     {
+                        object[] before = SinkState();
                         EventSinkHelper.onmouseoverDelegate -= value;
-                        this.CheckDisconnect();
+                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -661,8 +670,9 @@ namespace Interop.WMPLib
                     System.Threading.Monitor.Enter(this);
                     try
                     {
+                        object[] before = SinkState();
                         EventSinkHelper.onmouseoutDelegate -= value;
-                        this.CheckDisconnect();
+                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -695,8 +705,9 @@ namespace Interop.WMPLib
                     System.Threading.Monitor.Enter(this);
                     try
                     {
+                        object[] before = SinkState();
                         EventSinkHelper.onkeypressDelegate -= value;
-                        this.CheckDisconnect();
+                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -729,8 +740,9 @@ namespace Interop.WMPLib
                     System.Threading.Monitor.Enter(this);
                     try
                     {
+                        object[] before = SinkState();
                         EventSinkHelper.onkeydownDelegate -= value;
-                        this.CheckDisconnect();
+                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -763,8 +775,9 @@ namespace Interop.WMPLib
                     System.Threading.Monitor.Enter(this);
                     try
                     {
+                        object[] before = SinkState();
                         EventSinkHelper.onkeyupDelegate -= value;
-                        this.CheckDisconnect();
+                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -847,6 +860,12 @@ namespace Interop.WMPLib
         /// shared count, so the connection stays open until removals across all events balance the
         /// adds.
         /// </summary>
+        // Returns the current values of the sink's fields, so a removal that changed nothing can be seen.
+        private object[] SinkState()
+        {
+            return System.Array.ConvertAll(EventSinkHelper.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance), f => f.GetValue(EventSinkHelper));
+        }
+
         private void CheckDisconnect()
         {
             ConnectionCount--;

@@ -1,5 +1,7 @@
 namespace Interop.WMPLib
 {
+    using System.Linq;
+    using System.Reflection;
     using System.Runtime.InteropServices;
 
     /// <summary>
@@ -255,10 +257,11 @@ namespace Interop.WMPLib
                     {
                         try
                         {
+                            object[] before = SinkState();
                             this.EventSinkHelper.ondragbeginDelegate -= value;
-                            // Every removal counts down one, and the one that brings the count to
-                            // zero unadvises the sink.
-                            this.CheckDisconnect();
+                            // Every removal that detached a handler counts down one, and the one
+                            // that brings the count to zero unadvises the sink.
+                            if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
                         }
                         catch (System.Exception)
                         {
@@ -293,8 +296,9 @@ namespace Interop.WMPLib
                     {
                         try
                         {
+                            object[] before = SinkState();
                             this.EventSinkHelper.ondragendDelegate -= value;
-                            this.CheckDisconnect();
+                            if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
                         }
                         catch (System.Exception)
                         {
@@ -329,8 +333,9 @@ namespace Interop.WMPLib
                     {
                         try
                         {
+                            object[] before = SinkState();
                             this.EventSinkHelper.onpositionchangeDelegate -= value;
-                            this.CheckDisconnect();
+                            if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
                         }
                         catch (System.Exception)
                         {
@@ -408,6 +413,12 @@ namespace Interop.WMPLib
             }
         }
     
+        // Returns the current values of the sink's fields, so a removal that changed nothing can be seen.
+        private object[] SinkState()
+        {
+            return System.Array.ConvertAll(EventSinkHelper.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance), f => f.GetValue(EventSinkHelper));
+        }
+
         private void CheckDisconnect()
         {
             this.ConnectionCount = (this.ConnectionCount - 1);
@@ -597,9 +608,10 @@ namespace Interop.WMPLib
                     {
                         try
                         {
+                            object[] before = SinkState();
                             this.EventSinkHelper.onvideostartDelegate -= value;
                             // The removal that drops the count to zero unadvises the sink.
-                            this.CheckDisconnect();
+                            if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
                         }
                         catch (System.Exception)
                         {
@@ -634,8 +646,9 @@ namespace Interop.WMPLib
                     {
                         try
                         {
+                            object[] before = SinkState();
                             this.EventSinkHelper.onvideoendDelegate -= value;
-                            this.CheckDisconnect();
+                            if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
                         }
                         catch (System.Exception)
                         {
@@ -699,6 +712,12 @@ namespace Interop.WMPLib
             {
                 System.Threading.Monitor.Exit(this);
             }
+        }
+
+        // Returns the current values of the sink's fields, so a removal that changed nothing can be seen.
+        private object[] SinkState()
+        {
+            return System.Array.ConvertAll(EventSinkHelper.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance), f => f.GetValue(EventSinkHelper));
         }
 
         private void CheckDisconnect()

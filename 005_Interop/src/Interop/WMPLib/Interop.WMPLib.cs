@@ -1,5 +1,7 @@
 namespace Interop.WMPLib 
 {
+    using System.Linq;
+    using System.Reflection;
     using System.Runtime.InteropServices;
 
     [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
@@ -122,11 +124,12 @@ namespace Interop.WMPLib
                 {
                     System.Threading.Monitor.Enter(this);
                     try {
-                        // CheckDisconnect runs even when value was never subscribed, because
-                        // Delegate.Remove leaves the list unchanged but the count still drops; one
-                        // unmatched removal can therefore disconnect while other handlers are
-                        // still attached.
-                        EventSinkHelper.onclickDelegate -= value;CheckDisconnect();
+                        // Delegate.Remove leaves the list unchanged when value was never
+                        // subscribed; such a removal leaves the count alone, so other handlers
+                        // stay attached.
+                        object[] before = SinkState();
+                        EventSinkHelper.onclickDelegate -= value;
+                        if (!before.SequenceEqual(SinkState())) CheckDisconnect();
                     }
                     catch {
                     }
@@ -188,6 +191,12 @@ namespace Interop.WMPLib
             catch {
             }
             System.Threading.Monitor.Exit(this);
+        }
+
+        // Returns the current values of the sink's fields, so a removal that changed nothing can be seen.
+        private object[] SinkState()
+        {
+            return System.Array.ConvertAll(EventSinkHelper.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance), f => f.GetValue(EventSinkHelper));
         }
 
         private void CheckDisconnect()
@@ -396,9 +405,11 @@ namespace Interop.WMPLib
                 {
                     System.Threading.Monitor.Enter(this);
                     try {
-                        // As with the button provider, an unmatched removal still lowers the
-                        // shared count and can disconnect handlers of the other two events.
-                        EventSinkHelper.ondragbeginDelegate -= value;CheckDisconnect();
+                        // As with the button provider, an unmatched removal leaves the shared
+                        // count alone.
+                        object[] before = SinkState();
+                        EventSinkHelper.ondragbeginDelegate -= value;
+                        if (!before.SequenceEqual(SinkState())) CheckDisconnect();
                     }
                     catch {
                     }
@@ -423,7 +434,9 @@ namespace Interop.WMPLib
                 {
                     System.Threading.Monitor.Enter(this);
                     try {
-                        EventSinkHelper.ondragendDelegate -= value;CheckDisconnect();
+                        object[] before = SinkState();
+                        EventSinkHelper.ondragendDelegate -= value;
+                        if (!before.SequenceEqual(SinkState())) CheckDisconnect();
                     }
                     catch {
                     }
@@ -448,7 +461,9 @@ namespace Interop.WMPLib
                 {
                     System.Threading.Monitor.Enter(this);
                     try {
-                        EventSinkHelper.onpositionchangeDelegate -= value;CheckDisconnect();
+                        object[] before = SinkState();
+                        EventSinkHelper.onpositionchangeDelegate -= value;
+                        if (!before.SequenceEqual(SinkState())) CheckDisconnect();
                     }
                     catch {
                     }
@@ -495,6 +510,12 @@ namespace Interop.WMPLib
             catch {
             }
             System.Threading.Monitor.Exit(this);
+        }
+
+        // Returns the current values of the sink's fields, so a removal that changed nothing can be seen.
+        private object[] SinkState()
+        {
+            return System.Array.ConvertAll(EventSinkHelper.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance), f => f.GetValue(EventSinkHelper));
         }
 
         private void CheckDisconnect()

@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Reflection;
 using System.Runtime.InteropServices;
 
 namespace Interop.WMPLib
@@ -74,14 +76,25 @@ namespace Interop.WMPLib
 				try
 				{
 					// Detaches before the count check, so the handler is already gone from the
-					// sink when the connection may close.
+					// sink when the connection may close. A removal that changed no handler
+					// leaves the count alone.
+					object[] before = SinkState();
 					detach();
-					CheckDisconnect();
+					if (!before.SequenceEqual(SinkState()))
+					{
+						CheckDisconnect();
+					}
 				}
 				catch
 				{
 				}
 			}
+		}
+
+		// Returns the current values of the sink's fields, so a removal that changed nothing can be seen.
+		private object[] SinkState()
+		{
+			return Array.ConvertAll(EventSinkHelper.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance), f => f.GetValue(EventSinkHelper));
 		}
 
 		/// <summary>
@@ -532,7 +545,7 @@ namespace Interop.WMPLib
 		}
 
 		/// <summary>
-		/// Called once for each removal, after the handler is detached.
+		/// Called once for each removal that detached a handler, after it is detached.
 		/// </summary>
 		private void CheckDisconnect()
 		{
