@@ -68,9 +68,10 @@ namespace Microsoft.Xna.Framework.Graphics
             Debug.Assert(format == SurfaceFormat.Color, "Only color format is supported!");
             this.graphicsDevice = graphicsDevice;
             renderTargetUsage = usage;
-            // Runs after base construction, so initGL executes once from the base constructor and
-            // again here.
-            initGL();
+            // Runs after base construction, so initGL has normally executed from the base constructor
+            // already; it runs here only if no framebuffer was created yet.
+            if (renderBufferId == -1)
+                initGL();
         }
         #endregion
 
