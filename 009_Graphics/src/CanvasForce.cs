@@ -179,13 +179,13 @@ namespace Graphics
         {
             get
             {
-                // At t = 0 this returns finalRadius and at t = 1 initialRadius. For example, with
+                // At t = 0 this returns initialRadius and at t = 1 finalRadius. For example, with
                 // 50 and 100 at half the duration, it returns 75. With the default descriptor both
                 // radii are 50, so the radius is constant.
                 float t = this.timer / this.duration;
                 t = MathHelper.Clamp(t, 0.0f, 1.0f);
 
-                return t * this.initialRadius + (1.0f - t) * this.finalRadius;
+                return (1.0f - t) * this.initialRadius + t * this.finalRadius;
             }
         }
 
@@ -251,6 +251,8 @@ namespace Graphics
 
             Vector2 r = p - this.pos;
             float dist = r.Length();
+            if (dist == 0.0f)
+                return Vector2.Zero;
 
             // t is the time at which that point would have been affected by the explosion
             // at the canvas force's center
