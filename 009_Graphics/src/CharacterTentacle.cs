@@ -45,9 +45,9 @@ namespace Graphics
 			velocity = new Vector3(0, 0, 0);
 			damping = 0;
 			
-			// Parent first, then local, here, while Update and UpdateIK use local times parent.
-			// Callers rely on these orders as they stand.
-			worldTrans = parent.Transform * localTransform;
+			// Local first, then parent, here, as Update and UpdateIK use local times parent.
+			// Callers rely on this order.
+			worldTrans = localTransform * parent.Transform;
 			right = worldTrans.Up;
 			
 			interpolatedPoints = new Vector3[NumSplineDivisionsPerBone];
