@@ -320,10 +320,10 @@ namespace Graphics
             }
             else
             {
-                // The lists are taken as loaded; a list missing from the file may come back null.
-                this.systems = info.particleSystems;
-                this.matrices = info.matrices;
-                this.waveSystems = info.waveSystems;
+                // The lists are taken as loaded; a list missing from the file is replaced by an empty one.
+                this.systems = info.particleSystems ?? new List<ParticleSystemDesc>();
+                this.matrices = info.matrices ?? new List<MatrixDesc>();
+                this.waveSystems = info.waveSystems ?? new List<WaveSystemDesc>();
             }
         }
 
