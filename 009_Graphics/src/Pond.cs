@@ -363,6 +363,8 @@ namespace Graphics
         {
             actors.Clear();
             tinyActors.Clear();
+            foreach (PondCell cell in cells)
+                cell.actors.Clear();
         }
 
         /// <summary>
@@ -372,6 +374,7 @@ namespace Graphics
         public void AddActor(PondActor actor)
         {
             actor.cellIndex = FindCell(actor.Pos);
+            cells[actor.cellIndex].actors.Add(actor);
             actors.Add(actor);
         }
 
@@ -568,7 +571,7 @@ namespace Graphics
 
                     float squareDist = v.LengthSquared();
 
-                    if (squareDist < squareRadius)
+                    if (squareDist < squareRadius && squareDist > 0.0f)
                     {
                         float dist = (float)Math.Sqrt(squareDist);
 
@@ -577,8 +580,8 @@ namespace Graphics
                         float maxForce = fract * actor.MaxForce;
 
                         // Here the offset is normalised, giving a magnitude of MaxForce at the
-                        // centre down to zero at the radius; a particle exactly on the actor gives
-                        // dist 0 and a NaN force.
+                        // centre down to zero at the radius; a particle exactly on the actor has
+                        // no direction and gets no force.
                         Vector3 force = v * (maxForce / dist);
 
                         particles[partIndex].accel += force;
