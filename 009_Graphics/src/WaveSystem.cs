@@ -246,6 +246,8 @@ namespace Graphics
                     desc.EmitterGenerationFrequency);
             }
 
+            if (this.waves == null)
+                this.waves = new List<Wave>();
             this.waves.Capacity = maxWaves;
         }
 
@@ -366,7 +368,7 @@ namespace Graphics
         /// </summary>
         protected void UpdateFadeOut()
         {
-            if (this.time <= this.desc.FadeOutStartTime)
+            if (this.desc.FadeOutStartTime == -1.0f || this.time <= this.desc.FadeOutStartTime)
             {
                 this.colorFadeScale = 1.0f;
             }
