@@ -844,11 +844,10 @@ namespace Syrovio.Achievements
             {
                 Logic.BaseEnemy enemy = enemiesManager.GetEnemy(i);
 
-                // This counts every crab in the manager without checking Active, so inactive crabs
-                // count as well.
+                // Only crabs that are still active count as remaining.
                 Boolean isValid = (enemy.Type == SyrovioSetupInfo.EnemyType.Crab);
 
-                if (isValid == true)
+                if ((isValid == true) && (enemy.Active == true))
                 {
                     numCrabsLeft++;
                 }
