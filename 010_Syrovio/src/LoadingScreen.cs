@@ -116,6 +116,11 @@ namespace Syrovio
         {
             SpriteBatch.Begin();
             RenderBackground(elapsedInSecs);
+            if (plainTexture != null)
+            {
+                SpriteBatch.Draw(plainTexture, shadowBarRect, Color.Black);
+                SpriteBatch.Draw(plainTexture, currentRect, Color.White);
+            }
             foreach (IControl control in Controls)
             {
                 control.Render(elapsedInSecs);
