@@ -146,7 +146,7 @@ namespace Logic.Enemies
 			GraphicsDevice device = manager.Graphics;
 			BaseCamera camera = manager.Camera;
 
-			// These states are saved but not put back after drawing.
+			// These states are saved and put back after drawing.
 			BlendState backupBlend = device.BlendState;
 			RasterizerState backupRasterizer = device.RasterizerState;
 			DepthStencilState backupDepthStencil = device.DepthStencilState;
@@ -163,6 +163,10 @@ namespace Logic.Enemies
             effect.CurrentTechnique.Passes[ 0 ].Apply();
 			// Two triangles per fish.
 			device.DrawUserPrimitives( PrimitiveType.TriangleList, vertices, 0, 2 * fishes.Length );
+
+			device.BlendState = backupBlend;
+			device.RasterizerState = backupRasterizer;
+			device.DepthStencilState = backupDepthStencil;
 		}
 
 		public override void DebugRender()
