@@ -215,7 +215,7 @@ namespace Logic.Enemies
                 new Vector3(ActorDir.X, ActorDir.Y, 0.0f), new Vector3(ActorUp.X, ActorUp.Y, 0.0f));
             // Goes from 1 at countdown start to 0 at the end, so tint shifts to ExplosionTint and
             // the canvas push grows toward its full size.
-            float lerpFactor = explosionTime / ExplosionTimer;
+            float lerpFactor = ExplosionTimer > 0f ? explosionTime / ExplosionTimer : 0f;
             Vector3 newColor = lerpFactor * setupInfo.RenderDesc.Tint.ToVector3()
                                + (1.0f - lerpFactor) * setupInfo.ExplosionTint.ToVector3();
             character.Tint = new Color(newColor);
@@ -291,13 +291,14 @@ namespace Logic.Enemies
             basicEffect.TextureEnabled = false;
             basicEffect.DiffuseColor = setupInfo.ExplosionCircleColor.ToVector3();
             // The pass is applied before the first draw; the second draw changes effect settings
-            // and the pass is not reapplied.
+            // and the pass is reapplied.
             basicEffect.CurrentTechnique.Passes[0].Apply();
             device.DrawUserPrimitives(PrimitiveType.TriangleStrip, circleVertices, 0, MineEnemy.MineCircleTriangles - 2);
 
             device.BlendState = BlendState.AlphaBlend;
             basicEffect.VertexColorEnabled = true;
             basicEffect.DiffuseColor = new Vector3(1.0f, 1.0f, 1.0f);
+            basicEffect.CurrentTechnique.Passes[0].Apply();
             device.DrawUserPrimitives(PrimitiveType.TriangleStrip, circleVertices, MineEnemy.MineCircleTriangles,
                 MineEnemy.MineCircleTriangles - 2);
 
