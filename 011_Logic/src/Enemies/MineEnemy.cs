@@ -180,7 +180,7 @@ namespace Logic.Enemies
             }
 
             // blend the tint towards the explosion tint
-            float t = explosionTimer / setupInfo.MineExplosionTimer;
+            float t = setupInfo.MineExplosionTimer > 0f ? explosionTimer / setupInfo.MineExplosionTimer : 1f;
             // t runs from 1 at arming to 0 at detonation, so the tint moves from the normal tint
             // to the explosion tint. With a 4 s fuse and 1 s left, t = 0.25: a quarter normal,
             // three quarters explosion.
@@ -284,6 +284,7 @@ namespace Logic.Enemies
             Device.BlendState = BlendState.AlphaBlend;
             effect.VertexColorEnabled = true;
             effect.DiffuseColor = new Vector3(1f, 1f, 1f);
+            effect.CurrentTechnique.Passes[0].Apply();
 			Device.DrawUserPrimitives(PrimitiveType.TriangleStrip, circleVertices, NumCircleDivisions * 2, NumCircleDivisions * 2 - 2);
 
 			// restore settings
@@ -344,7 +345,7 @@ namespace Logic.Enemies
             }
             else
             {
-                t = (timeLeft - 0.5f * maxTime) / (0.5f * maxTime);
+                t = maxTime > 0f ? (timeLeft - 0.5f * maxTime) / (0.5f * maxTime) : 0f;
             }
             t = MathHelper.Clamp(t, 0f, 1f);
 
