@@ -112,6 +112,12 @@ namespace Logic
             this.CreatePowerUps(ref enemyCount);
 
             // The number of active (alive) enemies starts as the number of enemies at the start.
+            // Counted as Update counts the active ones: walls, mines and background actors are left out.
+            for (int i = 0; i < level.Enemies.Count; ++i)
+            {
+                BaseEnemy e = this.enemies[i];
+                if (e != null && !(e is WallEnemy) && !(e is MineEnemy) && !e.IsBackgroundActor) ++this.numEnemiesAtStart;
+            }
             this.numActiveEnemies = this.numEnemiesAtStart;
             this.GenerateListOfEnemiesToCreate();
 
