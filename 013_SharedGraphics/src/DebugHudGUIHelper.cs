@@ -103,9 +103,9 @@ namespace Shared.Graphics
             {
                 textPos = pos + new Vector2(0, 0.5f * size.Y);
                 Vector2 screenCoords = drawer.ConvertToScreenSpaceStretched(textPos);
-                // The left-anchored text is shifted right by its full width plus 4, so it starts
-                // inside the bar area rather than ending before it.
-                textPos = screenCoords - new Vector2(-(textSize.X + 4), 0.5f * textSize.Y);
+                // The left-anchored text is shifted left by its full width plus 4, so it ends
+                // before the bar area rather than starting inside it.
+                textPos = screenCoords - new Vector2(textSize.X + 4, 0.5f * textSize.Y);
             }
 
             PosText2DDesc desc = new PosText2DDesc(textPos, text, textColor);
