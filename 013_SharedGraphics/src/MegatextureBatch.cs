@@ -192,7 +192,10 @@ namespace Shared.Graphics
         public override void Flush()
         {
             if (MegaTexture.EditorMode)
+            {
+                base.Flush();
                 return;
+            }
 
             BasicEffect basicEffect = this.effect as BasicEffect;
             if (basicEffect != null)
