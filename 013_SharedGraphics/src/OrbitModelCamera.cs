@@ -215,11 +215,11 @@ namespace Shared.Graphics
 
             //increment and clamp pitch
             pitch += incPitch;
-            // Pitch is shifted by PI, which is half a turn, and only once per call.
+            // Pitch is shifted by a full turn, and only once per call.
             if (pitch > MathUtils.PI)
-                pitch -= MathUtils.PI;
+                pitch -= MathUtils.TwoPI;
             else if (pitch < -MathUtils.PI)
-                pitch += MathUtils.PI;
+                pitch += MathUtils.TwoPI;
 
             //update matrices to change visualization
             RecalcMatrices();
@@ -237,9 +237,10 @@ namespace Shared.Graphics
 
             //substitute upVector at the poles
             Vector3 upVector;
-            // When the position lies almost on the Y axis, the default up vector would be parallel
-            // to the view direction, so UnitZ replaces it.
-            if (((pos.X * pos.X) + (pos.Z * pos.Z)) < 0.00001f)
+            // When the position lies almost on the vertical axis through the focus, the default up
+            // vector would be parallel to the view direction, so UnitZ replaces it.
+            Vector3 offset = pos - focus;
+            if (((offset.X * offset.X) + (offset.Z * offset.Z)) < 0.00001f)
                 upVector = Vector3.UnitZ;
             else
                 upVector = Vector3.UnitY;
