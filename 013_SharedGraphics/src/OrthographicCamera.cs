@@ -84,7 +84,7 @@ namespace Shared.Graphics
             Vector3 dir = Vector3.Cross(direction, up);
             dir.Normalize();
             result += (width/2.0f)*dir;
-            result += (height/2.0f)*up;
+            result -= (height/2.0f)*up;
             return result;
         }
 
