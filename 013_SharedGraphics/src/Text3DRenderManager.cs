@@ -42,6 +42,7 @@ namespace Shared.Graphics
         public Text3DRenderManager(GraphicsDevice graphics)
         {
             this.graphics = graphics;
+            spriteBatch = new SpriteBatch(graphics);
             // The size is read once from the viewport at construction and is not refreshed if the
             // viewport changes later.
             RenderTargetWidth = graphics.Viewport.Width;
@@ -59,8 +60,7 @@ namespace Shared.Graphics
             System.Diagnostics.Debug.Assert(!renderManagerReady, "Trying to begin the render manager while it's already started");
             
             renderManagerReady = true;
-            // spriteBatch is never assigned in this class, so Begin, End and RenderText need it
-            // set before they run.
+            // spriteBatch is created in the constructor and is used by Begin, End and RenderText.
             spriteBatch.Begin();
         }
 
