@@ -465,8 +465,8 @@ namespace Shared.GUI2D
                 // A click on an empty row clears the selection.
                 index = -1; // invalid selection
             }
-            // Without a subscribed handler the selection is not changed by mouse clicks at all.
-            if (index != selectedItemIndex && listElementSelected != null)
+            // The selection changes on a click even without a subscribed handler.
+            if (index != selectedItemIndex)
             {
                 if (selectionSound != null)
                 {
@@ -475,7 +475,10 @@ namespace Shared.GUI2D
                     GUIAudioManager.Instance.PlayCue(selectionSound);
                 }
                 selectedItemIndex = index;
-                listElementSelected(this, null);
+                if (listElementSelected != null)
+                {
+                    listElementSelected(this, null);
+                }
             }
         }
 
