@@ -183,7 +183,7 @@ namespace Shared.GUI2D
             // The caret sits after the width of the text before cursorPos. If Text is replaced
             // with a shorter string, cursorPos can pass its end until Update clamps it.
             if (drawingCursor) {
-                string strCursor = text.Substring(0, cursorPos);
+                string strCursor = text.Substring(0, Math.Min(cursorPos, text.Length));
                 Vector2 cursorSize = font.MeasureString(strCursor);
                 screen.SpriteBatch.DrawString(
                     font,
