@@ -192,7 +192,7 @@ namespace Shared.Utils
                 {
                     // Only read-write properties are written, so the output holds just what can be
                     // set again on load.
-                    if(propInfo.CanRead == false || propInfo.CanWrite == false)
+                    if(propInfo.CanRead == false || propInfo.CanWrite == false || propInfo.GetIndexParameters().Length > 0)
                     {
                         continue;
                     }
