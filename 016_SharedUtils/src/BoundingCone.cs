@@ -136,10 +136,10 @@ namespace Shared.Utils
                 far = System.Math.Max(far, -tv.Z);
             }
 
-            // This overload stores the tangent of the slope, while the direction-given overload
-            // stores its arctangent, so the fields differ in meaning between constructors.
-            this.fovX = (float)(System.Math.Tan(xx));
-            this.fovY = (float)(System.Math.Tan(yy));
+            // This overload stores the arctangent of the slope, as the direction-given overload
+            // does, so the fields mean the same between constructors.
+            this.fovX = (float)(System.Math.Atan(xx));
+            this.fovY = (float)(System.Math.Atan(yy));
         }
 
         /// <summary>
@@ -177,13 +177,13 @@ namespace Shared.Utils
                     Vector3 pvv = pv;
                     pvv = Vector3.Transform(pvv, mat);
                     
-                    // Here depth is used unnegated, so in view space the points in front of the
-                    // apex give negative near and far values.
+                    // Depth is negated for near and far, since the look-at views down -Z and
+                    // points in front of the apex have negative Z.
                     xx = System.Math.Max(xx, System.Math.Abs(pvv.X / pvv.Z));
                     yy = System.Math.Max(yy, System.Math.Abs(pvv.Y / pvv.Z));
 
-                    near = System.Math.Min(near, pvv.Z);
-                    far = System.Math.Max(far, pvv.Z);
+                    near = System.Math.Min(near, -pvv.Z);
+                    far = System.Math.Max(far, -pvv.Z);
                 }
             }
             fovX = (float)System.Math.Atan(xx);
@@ -257,17 +257,17 @@ namespace Shared.Utils
             {
                 Vector3 tv = Vector3.Transform(v, lookAt);
                 
-                // Unlike the box overload, depth is not negated here, so near and far come out
-                // with the opposite sign.
+                // As in the box overload, depth is negated for near and far, so they come out
+                // with the same sign.
                 xx = System.Math.Max(xx, System.Math.Abs(tv.X / tv.Z));
                 yy = System.Math.Max(yy, System.Math.Abs(tv.Y / tv.Z));
 
-                near = System.Math.Min(near, tv.Z);
-                far = System.Math.Max(far, tv.Z);
+                near = System.Math.Min(near, -tv.Z);
+                far = System.Math.Max(far, -tv.Z);
             }
 
-            this.fovX = (float)(System.Math.Tan(xx));
-            this.fovY = (float)(System.Math.Tan(yy));
+            this.fovX = (float)(System.Math.Atan(xx));
+            this.fovY = (float)(System.Math.Atan(yy));
         }
     }
 }
