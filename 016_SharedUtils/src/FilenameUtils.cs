@@ -12,14 +12,16 @@ namespace Shared.Utils
 
         /// <summary>
         /// Assumes one separator follows the directory prefix and drops it, so "C:\game" and
-        /// "C:\game\a.txt" give "a.txt"; a prefix with a trailing slash loses the first letter of
-        /// the name.
+        /// "C:\game\a.txt" give "a.txt"; a prefix with a trailing slash is also accepted.
         /// </summary>
         public static string ConvertToLocal(string filename, string localDir)
         {
             if (filename.StartsWith(localDir))
             {
-                return filename.Substring(localDir.Length + 1);
+                if (localDir.Length > 0 && (localDir[localDir.Length - 1] == '/' || localDir[localDir.Length - 1] == '\\'))
+                    return filename.Substring(localDir.Length);
+                if (filename.Length > localDir.Length && (filename[localDir.Length] == '/' || filename[localDir.Length] == '\\'))
+                    return filename.Substring(localDir.Length + 1);
             }
             return filename;
         }
