@@ -9,7 +9,7 @@ namespace Shared.Utils
 	    public const float EPSILON = 0.000001f;
         private const int MAX_SIDES_IN_POLYGON = 64;
         /// <summary>
-        /// Shared scratch buffer: polygons above 64 vertices overflow it, and concurrent calls
+        /// Shared scratch buffer: grown for polygons above 64 vertices, and concurrent calls
         /// overwrite each other.
         /// </summary>
         private static Vector3[] polygonOffsets = new Vector3[MAX_SIDES_IN_POLYGON];
@@ -134,6 +134,11 @@ namespace Shared.Utils
                 return false;
             }
 
+            if (polygon.Length > polygonOffsets.Length)
+            {
+                polygonOffsets = new Vector3[polygon.Length];
+            }
+
             for (int i = 0; i < polygon.Length; ++i)
             {
                 Vector2 v = polygon[i] - pos;
@@ -150,6 +155,10 @@ namespace Shared.Utils
             {
                 int k = (j + 1) % polygon.Length;
                 pv = Vector3.Cross(polygonOffsets[j], polygonOffsets[k]);
+                if (s == 0f)
+                {
+                    s = pv.Z;
+                }
                 result = (s * pv.Z >= 0f);
             }
             return result;
