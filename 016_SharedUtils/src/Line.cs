@@ -96,7 +96,7 @@ namespace Shared.Utils
             else
             {    
                 cross.Normalize();                
-                float dist = Vector3.Dot(cross, c);                
+                float dist = System.Math.Abs(Vector3.Dot(cross, c));                
                 return dist;
             }            
         }
@@ -123,9 +123,8 @@ namespace Shared.Utils
             // parallel, they cross.
             if (System.Math.Abs(dist) < EPSILON)
             {
-                // Projects w onto a.dir only. This gives the crossing point just when a.dir is
-                // unit length and meets b at right angles.
-                float t = Vector3.Dot(w, a.dir);
+                // Solves a.p0 + t * a.dir = b.p0 + s * b.dir for t by crossing both sides with b.dir.
+                float t = Vector3.Dot(Vector3.Cross(w, b.dir), cross) / Vector3.Dot(Vector3.Cross(a.dir, b.dir), cross);
                 pos = a.p0 + a.dir * t;
 
                 return true;
