@@ -14,7 +14,7 @@ namespace Shared.Utils
 
         private static Thread[] workers;
         /// <summary>
-        /// Queue is not thread-safe. AddTask and the worker share it with no lock, and volatile
+        /// Queue is not thread-safe, so AddTask and the worker lock it on each access; volatile
         /// only covers the array reference.
         /// </summary>
         private static volatile Queue<ThreadFunc>[] queues;
@@ -49,12 +49,20 @@ namespace Shared.Utils
             while (true)
             {
                 // Spins with Sleep(0), so an idle worker keeps using CPU.
-                while (queues[index].Count == 0)
+                ThreadFunc tRep;
+                while (true)
                 {
+                    lock (queues[index])
+                    {
+                        if (queues[index].Count > 0)
+                        {
+                            tRep = queues[index].Dequeue();
+                            break;
+                        }
+                    }
                     Thread.Sleep(0);
                 }
 
-                ThreadFunc tRep = queues[index].Dequeue();
                 tRep.Invoke();
             }
         }
@@ -65,7 +73,10 @@ namespace Shared.Utils
         public static void AddTask(ThreadFunc func, int index)
         {
             Debug.Assert(index < 4, "There are only 4 threads!");
-            queues[index].Enqueue(func);
+            lock (queues[index])
+            {
+                queues[index].Enqueue(func);
+            }
         }
 
         /// <summary>
