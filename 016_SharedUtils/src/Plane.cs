@@ -87,9 +87,9 @@ namespace Shared.Utils
         {
             Normal = normal;
             Normal.Normalize();
-            // Uses the argument rather than the normalized Normal. If normal is not unit length, D
-            // is scaled to match it, not the stored Normal.
-            D = -Vector3.Dot(normal, p0);
+            // Uses the normalized Normal, so D matches the stored Normal even if normal is not
+            // unit length.
+            D = -Vector3.Dot(Normal, p0);
         }
 
         public void Set(Vector3 p0, Vector3 p1, Vector3 p2)
