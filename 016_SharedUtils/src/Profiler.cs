@@ -37,6 +37,9 @@ namespace Shared.Utils
         // passing the name to the it's End() method.
         string lastItemStarted;
 
+        // Names of the profiling items currently started, innermost on top.
+        Stack<string> startedItems = new Stack<string>();
+
         // Total memory allocated at last tick
         long totalMemoryAllocatedAtLastTick;
 
@@ -136,6 +139,7 @@ namespace Shared.Utils
             ++depthLevel;
 
             lastItemStarted = name;
+            startedItems.Push(name);
         }
 
         public void EndProfiling(string name)
@@ -151,12 +155,15 @@ namespace Shared.Utils
                 item.End();
             }
 
+            if (startedItems.Count > 0)
+                startedItems.Pop();
+
             --depthLevel;
         }
 
         public void EndProfiling()
         {
-            EndProfiling(lastItemStarted);
+            EndProfiling(startedItems.Count > 0 ? startedItems.Peek() : lastItemStarted);
         }
 
         public void TickFinished()
@@ -187,6 +194,7 @@ namespace Shared.Utils
             }
 
             depthLevel = 0;
+            startedItems.Clear();
 
 #if DEBUG
             if(ReportLongTicks && LastTickTime > (1000.0/30) + 1)
