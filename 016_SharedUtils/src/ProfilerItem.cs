@@ -218,8 +218,10 @@ namespace Shared.Utils
                                                          + Name + " hasn't ended!");
 #endif
 
-            if (TimesCalledLastTick == 0)
+            if (timesCalled[nextTickIndex] == 0)
                 ++numTicksNotCalled;
+            else
+                numTicksNotCalled = 0;
 
             nextTickIndex = (nextTickIndex + 1) % NUM_STORED_TICKS;
 
