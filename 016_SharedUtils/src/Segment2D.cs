@@ -148,6 +148,11 @@ namespace Shared.Utils
             // Project the position onto the segment direction
             Vector2 dir = Dir;
             float length = dir.Length();
+            if (length == 0.0f)
+            {
+                closestPt = p0;
+                return (pos - p0).Length();
+            }
             // Dividing by length twice gives t as a fraction of the segment: for P0=(0,0),
             // P1=(4,0), pos=(2,3), the projection is 2 and t is 0.5.
             dir /= length;
