@@ -49,7 +49,7 @@ namespace Shared.Utils
 
             // The header is UTF-8 so non-ASCII file names survive; the boundary is plain ASCII.
             byte[] formDataBytes = System.Text.Encoding.UTF8.GetBytes(formDataText);
-            byte[] boundaryBytes = System.Text.Encoding.ASCII.GetBytes("\r\n--" + formDataBoundary + "\r\n");
+            byte[] boundaryBytes = System.Text.Encoding.ASCII.GetBytes("\r\n--" + formDataBoundary + "--\r\n");
 
             FileStream fileStream = new FileStream(filename, FileMode.Open, FileAccess.Read);
 
@@ -73,7 +73,7 @@ namespace Shared.Utils
             }
             fileStream.Close();
 
-            // This boundary ends without the closing "--" marker that multipart normally uses.
+            // This boundary ends with the closing "--" marker that multipart uses.
             requestStream.Write(boundaryBytes, 0, boundaryBytes.Length);
             requestStream.Close();
 
