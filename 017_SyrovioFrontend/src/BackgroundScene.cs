@@ -116,7 +116,7 @@ namespace SyrovioFrontend
             setupInfo.NumPlayers = 0;
 
             float width = (float)setupInfo.Level.Width;
-            float height = (float)setupInfo.Level.Width;
+            float height = (float)setupInfo.Level.Height;
 
             // Centres the world on the origin. For example, a width of 1000 gives X from -500 to
             // 500.
