@@ -177,6 +177,8 @@ namespace SyrovioFrontend
             {
                 LevelHelpScreenDesc desc = listHelpScreens[currScreen];
                 image.Texture = listImages[currScreen];
+                // A page whose image failed to load shows no image.
+                image.Visible = image.Texture != null;
                 line1.Text = desc.Line1;
                 line2.Text = desc.Line2;
                 line3.Text = desc.Line3;
@@ -197,6 +199,8 @@ namespace SyrovioFrontend
             // Draws a lavender frame behind the image, 5 pixels larger on each side. A 100x80
             // texture centred at (0.5, 0.3) in an 800x600 window at origin gives a 110x90
             // rectangle at (345, 135).
+            if (image.Texture == null)
+                return;
             int width = image.Texture.Width;
             int height = image.Texture.Height;
             int screenX = WindowRect.X + (int)(WindowRect.Width * image.Pos.X) - (width/2);
