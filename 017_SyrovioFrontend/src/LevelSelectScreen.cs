@@ -330,8 +330,13 @@ namespace SyrovioFrontend
             if ((int)this.activeInputType != (int)args.playerIndex)
                 return;
 
-            // Unlike the Enter key, the gamepad path starts the game without checking whether the
-            // set is unlocked.
+            // Like the Enter key, the set's first level decides whether the whole set is locked.
+            string levelName = SyrovioSetupInfo.LevelManager.Instance.GetGameLevel(this.levelSelector.SelectionIndex * 9).Name;
+            if (!setupInfo.User.IsLevelUnlocked(levelName, this.setupInfo.GameType))
+            {
+                this.ShowLevelLockedFeedback();
+                return;
+            }
             this.setupInfo.LevelSet = this.levelSelector.SelectionIndex;
             if (startGame != null)
             {
