@@ -384,7 +384,8 @@ namespace SyrovioFrontend
             // change and is turned off.
             bool fullscreen = false;
             // If the display mode changes, then we need to tell them they need to restart their game
-            graphicsChangedMessageNeeded = ( fullscreen != GraphicsSettings.Fullscreen ) ||
+            graphicsChangedMessageNeeded = graphicsChangedMessageNeeded ||
+                                           ( fullscreen != GraphicsSettings.Fullscreen ) ||
                                            ( resX != GraphicsSettings.ScreenResolutionX ) ||
                                            ( resY != GraphicsSettings.ScreenResolutionY );
 
