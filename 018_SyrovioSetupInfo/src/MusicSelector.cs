@@ -89,7 +89,7 @@ namespace SyrovioSetupInfo
             // PlayFrontendMusic or PlayInGameMusic call always starts a song.
             musicType = MusicType.Invalid;
             rand = new Random();
-            // The handler stays attached after Destroy, so a later stop still reaches this object.
+            // The handler stays attached until Destroy.
             MediaPlayer.MediaStateChanged += new EventHandler(OnMediaStateChanged);
         }
         #endregion
@@ -242,6 +242,7 @@ namespace SyrovioSetupInfo
             Debug.Assert(instance != null, "In order to destroy it, the singleton must already exist!");
             if (instance != null)
             {
+                MediaPlayer.MediaStateChanged -= new EventHandler(instance.OnMediaStateChanged);
                 instance.UnloadResources();
             }
 
