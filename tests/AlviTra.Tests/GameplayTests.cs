@@ -135,6 +135,7 @@ namespace AlviTra.Tests
                 See(prefix + " covered 1", Covered);
                 See(prefix + " web threads 1", Game.Canvas.Web.Threads.Count);
                 See(prefix + " enemy dead 1", Enemy.Dead);
+                See(prefix + " max enemies 1", Game.Canvas.MaxNumEnemies());
             });
             Capture(prefix + " capture 2", Keys.Right, x => x >= 100, Keys.Up);
             At(prefix + " capture 2 seen", () => true, () =>
@@ -391,6 +392,8 @@ namespace AlviTra.Tests
             Assert.Equal(0.3f, Seen<float>("adventure covered 1"), 2);
             Assert.Equal(4, Seen<int>("adventure web threads 1"));
             Assert.False(Seen<bool>("adventure enemy dead 1"));
+            // With 70% of the canvas still free, the level's one enemy may respawn after a kill.
+            Assert.Equal(1, Seen<int>("adventure max enemies 1"));
             // Then the 300 between x=-200 and x=100 (smaller than the 400 right of it), with the enemy.
             Assert.Equal(0.6f, Seen<float>("adventure covered 2"), 2);
             Assert.True(Seen<bool>("adventure enemy dead 2"));

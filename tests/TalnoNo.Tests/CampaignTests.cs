@@ -134,6 +134,27 @@ namespace TalnoNo.Tests
             Assert.Equal(target, loaded.currentAssaultTerritory);
             Assert.False(loaded.player1.Zeppelins[0].IsInOrderMode);
             Assert.Equal(geo.player1.Supplies, loaded.player1.Supplies);
+
+            // On arrival the briefing waits for its OK before the city loads.
+            RunUntil(() => game.GetTopscreenName() == "OperationConfirm");
+            Frames(90);
+            Assert.Equal("OperationConfirm", game.GetTopscreenName());
+            Click((int)center.X + 350, (int)center.Y + 132);
+            RunUntil(() => game.GetTopscreenName() == "CityScape");
+            game.KillAllScreens();
+            Frames(1);
+        }
+
+        [Fact]
+        public void Supplies_WithNoCleanHumanTerritory_TheMonthGoesOnToTheMercs()
+        {
+            GeoScape geo = NewCampaign();
+            geo.Territories.Single(t => t.IsHumanBase).SetZombieLevel(1);
+            int supplies = geo.player1.Supplies;
+            typeof(GeoScape).GetMethod("OnResearchModeDone", Private).Invoke(geo, new object[] { null, null });
+            Keys(game, KeyCode.Return); // skips the fanfare
+            RunUntil(() => geo.CurrentMode is MercsMode);
+            Assert.Equal(supplies, geo.player1.Supplies);
         }
 
         [Fact]

@@ -97,6 +97,13 @@ namespace TalnoNo.Tests
                 Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(patch));
                 sm.App.Close();
             }
+            using (StandIn server = new StandIn("10"))
+            {
+                ScreenManager sm = StartToTitle();
+                sm.AddScreen(new UpdateScreen()); // a whole-number version, no patcher stored
+                RunUntil(sm, () => sm.GetTopscreenName() == "TitleScreen");
+                sm.App.Close();
+            }
         }
 
         [Fact]

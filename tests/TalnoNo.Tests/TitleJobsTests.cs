@@ -216,6 +216,10 @@ namespace TalnoNo.Tests
             Get<MenuButton[]>(custom, "menuButtons")[1].DoClick(); // apply: a field is empty
             Assert.Equal("EMPTY FIELDS", PopupTitle(sm));
             Get<TextBox>(custom, "heightbox").SetFinalString("700");
+            Get<TextBox>(custom, "widthbox").SetFinalString("99999");
+            Get<MenuButton[]>(custom, "menuButtons")[1].DoClick(); // apply: the width is too large
+            Assert.Equal("INVALID SIZE", PopupTitle(sm));
+            Get<TextBox>(custom, "widthbox").SetFinalString(" 900 ");
             Get<MenuButton[]>(custom, "menuButtons")[1].DoClick();
             Assert.Equal(700u, sm.App.Height);
             OptionsData saved = StorageManager.LoadOptions();
