@@ -38,74 +38,74 @@ namespace TalnoNo
 			text = Helpers.io.RemoveEmptyLines(text);
 			// Trailing padding added after the last block before parsing.
 			text += "     ";
-			nameBank = ParseShader(text);
+			nameBank = ParseNameBanks(text);
 		}
 
-		private string[][] ParseShader(string fileContents)
+		private string[][] ParseNameBanks(string fileContents)
 		{
-			List<string> list = new List<string>();
-			List<string[]> list2 = new List<string[]>();
-			bool flag = true;
-			while (flag)
+			List<string> categories = new List<string>();
+			List<string[]> entryLists = new List<string[]>();
+			bool parsing = true;
+			while (parsing)
 			{
-				int num = fileContents.IndexOf("{", StringComparison.CurrentCultureIgnoreCase);
-				if (num < 0)
+				int openBracket = fileContents.IndexOf("{", StringComparison.CurrentCultureIgnoreCase);
+				if (openBracket < 0)
 				{
-					flag = false;
+					parsing = false;
 					continue;
 				}
-				string text = fileContents.Substring(0, num);
-				text = text.Trim();
-				list.Add(text);
+				string category = fileContents.Substring(0, openBracket);
+				category = category.Trim();
+				categories.Add(category);
 				// The text up to and including "{" is consumed, so the next search starts inside
 				// the block.
-				fileContents = fileContents.Remove(0, num + 1);
-				int num2 = fileContents.IndexOf("}", StringComparison.CurrentCultureIgnoreCase);
+				fileContents = fileContents.Remove(0, openBracket + 1);
+				int closeBracket = fileContents.IndexOf("}", StringComparison.CurrentCultureIgnoreCase);
 				// If a closing bracket is missing, parsing stops, and the category name already
 				// added is dropped because it has no matching list.
-				if (num2 < 0)
+				if (closeBracket < 0)
 				{
-					list.RemoveAt(list.Count - 1);
+					categories.RemoveAt(categories.Count - 1);
 					if (Assets.screenManager != null)
 					{
 						Assets.screenManager.console.AddMessage("Error: content/data/names.txt has a missing end bracket.");
 					}
-					flag = false;
+					parsing = false;
 					continue;
 				}
-				string fileContents2 = fileContents.Substring(0, num2);
-				string[] array = Helpers.CommentStrip(fileContents2);
-				list2.Add(array);
-				fileContents = fileContents.Remove(0, num2 + 1);
+				string block = fileContents.Substring(0, closeBracket);
+				string[] entries = Helpers.CommentStrip(block);
+				entryLists.Add(entries);
+				fileContents = fileContents.Remove(0, closeBracket + 1);
 			}
-			for (int i = 0; i < list.Count; i++)
+			for (int i = 0; i < categories.Count; i++)
 			{
-				for (int j = 0; j < list.Count; j++)
+				for (int j = 0; j < categories.Count; j++)
 				{
 					// Duplicate category names, ignoring case, reject the whole file, so no bank
 					// or dictionary is built.
-					if (i != j && string.Compare(list[i], list[j], ignoreCase: true) == 0)
+					if (i != j && string.Compare(categories[i], categories[j], ignoreCase: true) == 0)
 					{
 						Assets.screenManager.console.AddMessage("Error: content/data/names.txt has duplicate name categories.");
 						return null;
 					}
 				}
 			}
-			string[][] array2 = new string[list.Count][];
-			for (int k = 0; k < array2.Length; k++)
+			string[][] banks = new string[categories.Count][];
+			for (int k = 0; k < banks.Length; k++)
 			{
-				array2[k] = new string[list2[k].Length];
-				for (int l = 0; l < array2[k].Length; l++)
+				banks[k] = new string[entryLists[k].Length];
+				for (int l = 0; l < banks[k].Length; l++)
 				{
-					array2[k][l] = list2[k][l];
+					banks[k][l] = entryLists[k][l];
 				}
 			}
 			nameDictionary = new Dictionary<string, int>();
-			for (int m = 0; m < list.Count; m++)
+			for (int m = 0; m < categories.Count; m++)
 			{
-				nameDictionary.Add(list[m], m);
+				nameDictionary.Add(categories[m], m);
 			}
-			return array2;
+			return banks;
 		}
 
 		private string GetName(string category)
@@ -117,8 +117,8 @@ namespace TalnoNo
 				Assets.screenManager.console.AddMessage(text);
 				return "ERROR";
 			}
-			int num = nameBank[dictionaryIndex].Length;
-			if (num <= 0)
+			int count = nameBank[dictionaryIndex].Length;
+			if (count <= 0)
 			{
 				string text = $"Error: name generator category \"{category}\" is empty.";
 				Assets.screenManager.console.AddMessage(text);
@@ -126,8 +126,8 @@ namespace TalnoNo
 			}
 			// The upper bound here is the count, so it presumably picks any valid index. This
 			// rests on RandInt excluding the upper bound.
-			int num2 = Helpers.RandInt(0, num);
-			return nameBank[dictionaryIndex][num2];
+			int index = Helpers.RandInt(0, count);
+			return nameBank[dictionaryIndex][index];
 		}
 
 		/// <summary>
@@ -138,20 +138,20 @@ namespace TalnoNo
 		private string GetNamePlural(string category)
 		{
 			string name = GetName(category);
-			string text = name.Remove(0, name.Length - 2);
-			if (string.Compare(text[1].ToString(), "s") == 0 || string.Compare(text[1].ToString(), "o") == 0 || string.Compare(text[1].ToString(), "x") == 0 || string.Compare(text[1].ToString(), "z") == 0)
+			string ending = name.Remove(0, name.Length - 2);
+			if (string.Compare(ending[1].ToString(), "s") == 0 || string.Compare(ending[1].ToString(), "o") == 0 || string.Compare(ending[1].ToString(), "x") == 0 || string.Compare(ending[1].ToString(), "z") == 0)
 			{
 				return name + "es";
 			}
-			if (string.Compare(text[1].ToString(), "y") == 0)
+			if (string.Compare(ending[1].ToString(), "y") == 0)
 			{
-				if (string.Compare(text[0].ToString(), "a") != 0 && string.Compare(text[0].ToString(), "e") != 0 && string.Compare(text[0].ToString(), "i") != 0 && string.Compare(text[0].ToString(), "o") != 0 && string.Compare(text[0].ToString(), "u") != 0)
+				if (string.Compare(ending[0].ToString(), "a") != 0 && string.Compare(ending[0].ToString(), "e") != 0 && string.Compare(ending[0].ToString(), "i") != 0 && string.Compare(ending[0].ToString(), "o") != 0 && string.Compare(ending[0].ToString(), "u") != 0)
 				{
 					name = name.Remove(name.Length - 1, 1);
 					return name + "ies";
 				}
 			}
-			else if (string.Compare(text[1].ToString(), "f") == 0)
+			else if (string.Compare(ending[1].ToString(), "f") == 0)
 			{
 				name = name.Remove(name.Length - 1, 1);
 				return name + "ves";
@@ -166,33 +166,33 @@ namespace TalnoNo
 
 		public string GenerateZeppelinName()
 		{
-			int num = Helpers.RandInt(1, 10);
-			string numeralString = Helpers.GetNumeralString(num);
+			int number = Helpers.RandInt(1, 10);
+			string numeralString = Helpers.GetNumeralString(number);
 			numeralString = Helpers.GetSentenceCase(numeralString);
 			return $"{numeralString} {GetName("adjective")} Zeppelin";
 		}
 
 		public string GenerateContractName()
 		{
-			string text;
+			string separator;
 			switch (Helpers.RandInt(0, 3))
 			{
 			case 0:
-				text = "-";
+				separator = "-";
 				break;
 			case 1:
-				text = ":";
+				separator = ":";
 				break;
 			case 2:
-				text = $"-{Helpers.RandInt(0, 9)}-";
+				separator = $"-{Helpers.RandInt(0, 9)}-";
 				break;
 			default:
-				text = "";
+				separator = "";
 				break;
 			}
 			// For example, 42, ":" and 3105 give "42:3105".
-			string text2 = Helpers.RandInt(1, 99) + text + Helpers.RandInt(100, 99999);
-			string result = $"{GetName("contract")} {GetName("contracttype")} {text2}";
+			string code = Helpers.RandInt(1, 99) + separator + Helpers.RandInt(100, 99999);
+			string result = $"{GetName("contract")} {GetName("contracttype")} {code}";
 			return result;
 		}
 
