@@ -196,8 +196,8 @@ namespace TalnoNo
 			{
 				Color color = Helpers.Lerp(new Color(64, 255, 64), new Color(0, 192, 0), 0.5f + Helpers.Pulse(0.49f, 8f));
 				color = Helpers.fadeColor(color, HoverTransition);
-				float num = Helpers.Lerp(2f, 8f, HoverTransition);
-				Assets.screenManager.drawmanager.Draw(Sprites.blank, position + new Vector2(num / -2f, num / -2f), color, 0f, new Vector2(0f, 0f), new Vector2((float)width + num, (float)height + num));
+				float frameGrowth = Helpers.Lerp(2f, 8f, HoverTransition);
+				Assets.screenManager.drawmanager.Draw(Sprites.blank, position + new Vector2(frameGrowth / -2f, frameGrowth / -2f), color, 0f, new Vector2(0f, 0f), new Vector2((float)width + frameGrowth, (float)height + frameGrowth));
 			}
 			Color color2 = Helpers.Lerp(Color.White, new Color(224, 224, 224), 0.5f + Helpers.Pulse(0.49f, 8f));
 			Assets.screenManager.drawmanager.Draw(Sprites.paper.paper448x96, position, isHovering ? color2 : new Color(224, 224, 224), 0f, new Vector2(0f, 0f), new Vector2(width, height));
@@ -219,45 +219,45 @@ namespace TalnoNo
 		private void DrawBar(Vector2 offset, ControlMode[] modes)
 		{
 			// The bar is 40px narrower than the card and drawn 15px above its bottom edge.
-			int num = width - 40;
-			int num2 = 24;
-			Vector2 position = new Vector2(positionX - num / 2, positionY + height / 2 - num2 - 15);
+			int barWidth = width - 40;
+			int barHeight = 24;
+			Vector2 position = new Vector2(positionX - barWidth / 2, positionY + height / 2 - barHeight - 15);
 			position += offset;
-			Assets.screenManager.drawmanager.Draw(Sprites.gradient, position + new Vector2(-1f, -1f), new Color(0, 0, 0, 212), 0f, new Vector2(0f, 0f), new Vector2(num + 2, num2 + 2));
+			Assets.screenManager.drawmanager.Draw(Sprites.gradient, position + new Vector2(-1f, -1f), new Color(0, 0, 0, 212), 0f, new Vector2(0f, 0f), new Vector2(barWidth + 2, barHeight + 2));
 			int level = GetLevel(curXp);
-			// num3 is the XP needed to reach the next level. At the top level it stays at the last
-			// milestone.
-			int num3 = Constants.LEVELMILESTONES[Math.Max(level - 1, 0)];
-			int num4 = 0;
+			// nextMilestone is the XP needed to reach the next level. At the top level it stays at
+			// the last milestone.
+			int nextMilestone = Constants.LEVELMILESTONES[Math.Max(level - 1, 0)];
+			int fillWidth = 0;
 			if (level <= 1)
 			{
 				// Within level 1 the bar fills from zero. Above that, it fills from the previous
 				// milestone. For example, 175 XP between 100 and 250 fills half the width.
-				num4 = (int)((float)num * ((float)curXp / (float)num3));
+				fillWidth = (int)((float)barWidth * ((float)curXp / (float)nextMilestone));
 			}
 			else
 			{
-				int num5 = Constants.LEVELMILESTONES[Math.Max(level - 2, 0)];
-				int num6 = curXp - num5;
-				int num7 = num3 - num5;
-				num4 = (int)((float)num * ((float)num6 / (float)num7));
+				int previousMilestone = Constants.LEVELMILESTONES[Math.Max(level - 2, 0)];
+				int levelXp = curXp - previousMilestone;
+				int levelSpan = nextMilestone - previousMilestone;
+				fillWidth = (int)((float)barWidth * ((float)levelXp / (float)levelSpan));
 			}
-			if (num4 > 0)
+			if (fillWidth > 0)
 			{
 				Color color = new Color(byte.MaxValue, 200, 0);
 				if (UpgradesAvailable(modes))
 				{
 					color = Color.Green;
 				}
-				Assets.screenManager.drawmanager.Draw(Sprites.gradient, position, color, 0f, new Vector2(0f, 0f), new Vector2(num4, num2));
+				Assets.screenManager.drawmanager.Draw(Sprites.gradient, position, color, 0f, new Vector2(0f, 0f), new Vector2(fillWidth, barHeight));
 			}
-			Vector2 vector = position + new Vector2(num / 2, num2 / 2);
+			Vector2 vector = position + new Vector2(barWidth / 2, barHeight / 2);
 			vector.Y -= 4f;
 			Color color2 = new Color(140, 110, 0);
-			string text = $"{curXp}/{num3}";
-			Assets.screenManager.drawmanager.DrawString(Assets.Fonts.din018, text, vector + new Vector2(-8 + num / 2, 0f) + new Vector2(1f, 1f), color2, 0f, TextAlign.RightCenter, 0.6f);
+			string text = $"{curXp}/{nextMilestone}";
+			Assets.screenManager.drawmanager.DrawString(Assets.Fonts.din018, text, vector + new Vector2(-8 + barWidth / 2, 0f) + new Vector2(1f, 1f), color2, 0f, TextAlign.RightCenter, 0.6f);
 			text = $"LEVEL {level}";
-			Assets.screenManager.drawmanager.DrawString(Assets.Fonts.din018, text, vector + new Vector2(8 + num / -2, 0f) + new Vector2(1f, 1f), color2, 0f, TextAlign.leftCenter, 0.6f);
+			Assets.screenManager.drawmanager.DrawString(Assets.Fonts.din018, text, vector + new Vector2(8 + barWidth / -2, 0f) + new Vector2(1f, 1f), color2, 0f, TextAlign.leftCenter, 0.6f);
 			if (UpgradesAvailable(modes))
 			{
 				Vector2 position2 = vector;
