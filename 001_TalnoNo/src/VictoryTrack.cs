@@ -361,24 +361,24 @@ namespace TalnoNo
 			base.ScreenManager.drawmanager.DrawString(Assets.Fonts.dustismoi027, "Victory Track", position + new Vector2(450f, 2f), Color.White, 0f, TextAlign.CenterTop, 0.8f);
 			if (this.victoryTrackState == VictoryTrack.VictoryTrackState.orders)
 			{
-				string text2 = string.Empty;
+				string standing = string.Empty;
 				if (this.currentAmounts[1] > this.currentAmounts[0])
 				{
-					int num = this.currentAmounts[1] - this.currentAmounts[0];
-					string text3 = (num > 1) ? "points" : "point";
-					text2 = string.Format("You are trailing by {0} {1}.", num, text3);
+					int lag = this.currentAmounts[1] - this.currentAmounts[0];
+					string unit = (lag > 1) ? "points" : "point";
+					standing = string.Format("You are trailing by {0} {1}.", lag, unit);
 				}
 				else if (this.currentAmounts[0] > this.currentAmounts[1])
 				{
-					int num2 = this.currentAmounts[0] - this.currentAmounts[1];
-					string text4 = (num2 > 1) ? "points" : "point";
-					text2 = string.Format("You are ahead by {0} {1}.", num2, text4);
+					int lead = this.currentAmounts[0] - this.currentAmounts[1];
+					string unit = (lead > 1) ? "points" : "point";
+					standing = string.Format("You are ahead by {0} {1}.", lead, unit);
 				}
 				else if (this.currentAmounts[0] == this.currentAmounts[1] && this.currentAmounts[0] > 0)
 				{
-					text2 = "Scores are tied.";
+					standing = "Scores are tied.";
 				}
-				base.ScreenManager.drawmanager.DrawString(Assets.Fonts.share018, text2, position + new Vector2(70f, 8f), new Color(170, 200, 125), 0f, TextAlign.leftTop, 0.6f);
+				base.ScreenManager.drawmanager.DrawString(Assets.Fonts.share018, standing, position + new Vector2(70f, 8f), new Color(170, 200, 125), 0f, TextAlign.leftTop, 0.6f);
 			}
 			Vector2 position2 = position + new Vector2(40f, 50f);
 			this.DrawEntry(position2, this.currentAmounts[0], new Color(255, 200, 0), Sprites.menu.nuevosCrest56x56, 1f, this.humanMilestones);
