@@ -21,16 +21,16 @@ namespace TalnoNo
             noEvent = NoEvent;
             yesEvent = YesEvent;
             Vector2 screenCenter = Helpers.GetScreenCenter();
-            int num = (int)screenCenter.X;
-            int num2 = (int)screenCenter.Y + base.textBoxHeight / 2 + 30 + 23;
-            MenuButton menuButton = new MenuButton(num + 80, num2, 60, 60, OnOK);
-            menuButton.name = "OK";
-            MenuButton menuButton2 = new MenuButton(num - 80, num2, 60, 60, OnNo);
-            menuButton2.name = "NO";
+            int centerX = (int)screenCenter.X;
+            int buttonY = (int)screenCenter.Y + base.textBoxHeight / 2 + 30 + 23;
+            MenuButton okButton = new MenuButton(centerX + 80, buttonY, 60, 60, OnOK);
+            okButton.name = "OK";
+            MenuButton noButton = new MenuButton(centerX - 80, buttonY, 60, 60, OnNo);
+            noButton.name = "NO";
             base.buttons = new MenuButton[]
             {
-                menuButton,
-                menuButton2
+                okButton,
+                noButton
             };
             base.InitializeButtons();
         }
