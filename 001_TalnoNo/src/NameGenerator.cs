@@ -217,25 +217,25 @@ namespace TalnoNo
 		public string GenerateSquadNumber()
 		{
 			// This adds a suffix from the last digit only, so 111 becomes "111st".
-			string text = Helpers.RandInt(100, 1000).ToString();
-			string text2 = text[text.Length - 1].ToString();
-			if (string.Compare(text2, "0", ignoreCase: true) == 0 || string.Compare(text2, "4", ignoreCase: true) == 0 || string.Compare(text2, "5", ignoreCase: true) == 0 || string.Compare(text2, "6", ignoreCase: true) == 0 || string.Compare(text2, "7", ignoreCase: true) == 0 || string.Compare(text2, "8", ignoreCase: true) == 0 || string.Compare(text2, "9", ignoreCase: true) == 0)
+			string number = Helpers.RandInt(100, 1000).ToString();
+			string lastDigit = number[number.Length - 1].ToString();
+			if (string.Compare(lastDigit, "0", ignoreCase: true) == 0 || string.Compare(lastDigit, "4", ignoreCase: true) == 0 || string.Compare(lastDigit, "5", ignoreCase: true) == 0 || string.Compare(lastDigit, "6", ignoreCase: true) == 0 || string.Compare(lastDigit, "7", ignoreCase: true) == 0 || string.Compare(lastDigit, "8", ignoreCase: true) == 0 || string.Compare(lastDigit, "9", ignoreCase: true) == 0)
 			{
-				return text + "th";
+				return number + "th";
 			}
-			if (string.Compare(text2, "1", ignoreCase: true) == 0)
+			if (string.Compare(lastDigit, "1", ignoreCase: true) == 0)
 			{
-				return text + "st";
+				return number + "st";
 			}
-			if (string.Compare(text2, "2", ignoreCase: true) == 0)
+			if (string.Compare(lastDigit, "2", ignoreCase: true) == 0)
 			{
-				return text + "nd";
+				return number + "nd";
 			}
-			if (string.Compare(text2, "3", ignoreCase: true) == 0)
+			if (string.Compare(lastDigit, "3", ignoreCase: true) == 0)
 			{
-				return text + "rd";
+				return number + "rd";
 			}
-			return text;
+			return number;
 		}
 
 		public string GenerateCityName()

@@ -380,18 +380,18 @@ namespace TalnoNo
 				}
 				base.ScreenManager.drawmanager.DrawString(Assets.Fonts.share018, standing, position + new Vector2(70f, 8f), new Color(170, 200, 125), 0f, TextAlign.leftTop, 0.6f);
 			}
-			Vector2 position2 = position + new Vector2(40f, 50f);
-			this.DrawEntry(position2, this.currentAmounts[0], new Color(255, 200, 0), Sprites.menu.nuevosCrest56x56, 1f, this.humanMilestones);
-			Vector2 position3 = position + new Vector2(40f, 87f);
-			this.DrawEntry(position3, this.currentAmounts[1], new Color(255, 60, 255), Sprites.menu.skull, 1f, this.zombieMilestones);
+			Vector2 humanRow = position + new Vector2(40f, 50f);
+			this.DrawEntry(humanRow, this.currentAmounts[0], new Color(255, 200, 0), Sprites.menu.nuevosCrest56x56, 1f, this.humanMilestones);
+			Vector2 zombieRow = position + new Vector2(40f, 87f);
+			this.DrawEntry(zombieRow, this.currentAmounts[1], new Color(255, 60, 255), Sprites.menu.skull, 1f, this.zombieMilestones);
 			if (this.victoryTrackState == VictoryTrack.VictoryTrackState.orders && Assets.screenManager.IsTopScreen(this))
 			{
-				this.DrawTooltip(position2, new string[]
+				this.DrawTooltip(humanRow, new string[]
 				{
 					"You gain victory points by rescuing",
 					"civilians and capturing territory."
 				});
-				this.DrawTooltip(position3, new string[]
+				this.DrawTooltip(zombieRow, new string[]
 				{
 					"Zed gains victory points by infecting",
 					"civilians and capturing territory."
@@ -419,16 +419,16 @@ namespace TalnoNo
 
 		private void DrawEntry(Vector2 position, int amount, Color color, SpriteData icon, float iconSize, VictoryMilestone[] milestones)
 		{
-			int num = 800;
-			int num2 = 26;
+			int barWidth = 800;
+			int barHeight = 26;
 			int xpos = 30;
-			Vector2 pos = position + new Vector2((float)xpos, (float)(num2 / -2));
-			base.ScreenManager.drawmanager.Draw(Sprites.blank, pos + new Vector2(-1f, -1f), new Color(0, 0, 0, 192), 0f, new Vector2(0f, 0f), new Vector2((float)(num + 2), (float)(num2 + 2)));
+			Vector2 pos = position + new Vector2((float)xpos, (float)(barHeight / -2));
+			base.ScreenManager.drawmanager.Draw(Sprites.blank, pos + new Vector2(-1f, -1f), new Color(0, 0, 0, 192), 0f, new Vector2(0f, 0f), new Vector2((float)(barWidth + 2), (float)(barHeight + 2)));
 			if (amount > 0)
 			{
-				float num3 = (float)num * ((float)amount / (float)this.ownerPlayer.MaxVictoryPoints);
-				num3 = Math.Min(num3, (float)num);
-				base.ScreenManager.drawmanager.Draw(Sprites.gradient, pos, color, 0f, new Vector2(0f, 0f), new Vector2(num3, (float)num2));
+				float fillWidth = (float)barWidth * ((float)amount / (float)this.ownerPlayer.MaxVictoryPoints);
+				fillWidth = Math.Min(fillWidth, (float)barWidth);
+				base.ScreenManager.drawmanager.Draw(Sprites.gradient, pos, color, 0f, new Vector2(0f, 0f), new Vector2(fillWidth, (float)barHeight));
 			}
 			string str = amount.ToString();
 			base.ScreenManager.drawmanager.DrawString(Assets.Fonts.din027, str, position + new Vector2(32f, -5f), Helpers.Lerp(color, Color.Black, 0.5f), 0f, TextAlign.leftCenter, 0.9f);
@@ -436,7 +436,7 @@ namespace TalnoNo
 			{
 				if (milestones[i].PointMilestone >= 0)
 				{
-					milestones[i].Draw(position + new Vector2((float)xpos, 0f), num, this.ownerPlayer.MaxVictoryPoints, this.victoryTrackState == VictoryTrack.VictoryTrackState.orders && Assets.screenManager.IsTopScreen(this));
+					milestones[i].Draw(position + new Vector2((float)xpos, 0f), barWidth, this.ownerPlayer.MaxVictoryPoints, this.victoryTrackState == VictoryTrack.VictoryTrackState.orders && Assets.screenManager.IsTopScreen(this));
 				}
 			}
 			base.ScreenManager.drawmanager.Draw(icon, position, color, 0f, iconSize);
