@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Threading;
-using Microsoft.Xna.Framework.Media;
 using Shared.Utils;
 
 namespace AlviTra.Tests
@@ -26,10 +25,6 @@ namespace AlviTra.Tests
             Directory.SetCurrentDirectory(folder);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configFolder);
             StartWorkerThreads();
-            // Each selector destroyed by an earlier game in this process stays subscribed to the
-            // player (MusicSelector's own note) and fails once on the next stop: let that happen here.
-            for (int stale = 0; stale < 10; stale++)
-                try { MediaPlayer.Stop(); break; } catch (NullReferenceException) { }
             try
             {
                 Graphics.GraphicsSettings.LoadGraphicsSettings();
