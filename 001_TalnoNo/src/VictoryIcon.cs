@@ -35,13 +35,13 @@ namespace TalnoNo
 			}
 		}
 
-		public VictoryIcon(Vector2 startPos, Vector2 endPos, int displayAmt, Color color1, int destIndex, EventHandler<GenericArgs> doneEvent)
+		public VictoryIcon(Vector2 startPos, Vector2 endPos, int displayAmt, Color color, int destIndex, EventHandler<GenericArgs> doneEvent)
 		{
 			this.destinationIndex = destIndex;
 			this.startPosition = startPos;
 			this.endPosition = endPos;
 			this.amount = displayAmt;
-			this.color = color1;
+			this.color = color;
 			this.onDone = doneEvent;
 		}
 
@@ -59,7 +59,7 @@ namespace TalnoNo
 		{
 			if (this.victoryIconState == VictoryIcon.VictoryIconState.spawning)
 			{
-				this.spawnTransition = Helpers.Transition(elapsedTime, this.spawnTransition, 0.4f);
+				this.spawnTransition = Helpers.Transition(elapsedTime, this.spawnTransition, SPAWNANIMTIME);
 				if (this.spawnTransition >= 1f)
 				{
 					this.victoryIconState = VictoryIcon.VictoryIconState.idle;
@@ -68,7 +68,7 @@ namespace TalnoNo
 			}
 			else if (this.victoryIconState == VictoryIcon.VictoryIconState.moving)
 			{
-				this.moveTransition = Helpers.Transition(elapsedTime, this.moveTransition, 0.5f);
+				this.moveTransition = Helpers.Transition(elapsedTime, this.moveTransition, MOVETIME);
 				if (this.moveTransition >= 1f)
 				{
 					if (this.onDone != null)
@@ -99,24 +99,24 @@ namespace TalnoNo
 				scale = Helpers.PopLerp(0f, 2f, 1.5f, this.spawnTransition);
 			}
 			float t = Helpers.smoothstep(this.moveTransition);
-			Vector2 vector = Helpers.Lerp(this.startPosition, this.endPosition, t);
+			Vector2 position = Helpers.Lerp(this.startPosition, this.endPosition, t);
 			if (this.victoryIconState == VictoryIcon.VictoryIconState.spawning)
 			{
 				float size = Helpers.Lerp(20f, 0f, this.spawnTransition);
-				Assets.screenManager.drawmanager.Draw(Sprites.particles.glow16, vector, new Color(255, 255, 255, 128), 0f, size);
+				Assets.screenManager.drawmanager.Draw(Sprites.particles.glow16, position, new Color(255, 255, 255, 128), 0f, size);
 			}
 			if (this.victoryIconState == VictoryIcon.VictoryIconState.moving)
 			{
-				vector.Y += 32f * (float)Math.Sin((double)t * 3.1415926535897931);
-				vector.X += 96f * (float)Math.Sin((double)t * 3.1415926535897931);
+				position.Y += 32f * (float)Math.Sin((double)t * 3.1415926535897931);
+				position.X += 96f * (float)Math.Sin((double)t * 3.1415926535897931);
 			}
 			string text = this.amount.ToString();
-			Assets.screenManager.drawmanager.DrawString(Assets.Fonts.accid045, text, vector + new Vector2(-1f, -1f), Color.Black, 0f, TextAlign.CenterCenter, scale);
-			Assets.screenManager.drawmanager.DrawString(Assets.Fonts.accid045, text, vector + new Vector2(1f, -1f), Color.Black, 0f, TextAlign.CenterCenter, scale);
-			Assets.screenManager.drawmanager.DrawString(Assets.Fonts.accid045, text, vector + new Vector2(-1f, 1f), Color.Black, 0f, TextAlign.CenterCenter, scale);
-			Assets.screenManager.drawmanager.DrawString(Assets.Fonts.accid045, text, vector + new Vector2(1f, 1f), Color.Black, 0f, TextAlign.CenterCenter, scale);
-			Assets.screenManager.drawmanager.DrawString(Assets.Fonts.accid045, text, vector + new Vector2(3f, 3f), Color.Black, 0f, TextAlign.CenterCenter, scale);
-			Assets.screenManager.drawmanager.DrawString(Assets.Fonts.accid045, text, vector, this.color, 0f, TextAlign.CenterCenter, scale);
+			Assets.screenManager.drawmanager.DrawString(Assets.Fonts.accid045, text, position + new Vector2(-1f, -1f), Color.Black, 0f, TextAlign.CenterCenter, scale);
+			Assets.screenManager.drawmanager.DrawString(Assets.Fonts.accid045, text, position + new Vector2(1f, -1f), Color.Black, 0f, TextAlign.CenterCenter, scale);
+			Assets.screenManager.drawmanager.DrawString(Assets.Fonts.accid045, text, position + new Vector2(-1f, 1f), Color.Black, 0f, TextAlign.CenterCenter, scale);
+			Assets.screenManager.drawmanager.DrawString(Assets.Fonts.accid045, text, position + new Vector2(1f, 1f), Color.Black, 0f, TextAlign.CenterCenter, scale);
+			Assets.screenManager.drawmanager.DrawString(Assets.Fonts.accid045, text, position + new Vector2(3f, 3f), Color.Black, 0f, TextAlign.CenterCenter, scale);
+			Assets.screenManager.drawmanager.DrawString(Assets.Fonts.accid045, text, position, this.color, 0f, TextAlign.CenterCenter, scale);
 		}
 
 		private enum VictoryIconState
