@@ -38,28 +38,28 @@ namespace TalnoNo
 			messages = new List<Message>();
 		}
 
-		public void AddMessage(string txt, Color txtString, SpriteData img)
+		public void AddMessage(string text, Color color, SpriteData image)
 		{
 			Message message = new Message();
 			message.state = MessageState.TransitionOn;
 			message.transition = 0f;
-			message.text = txt;
-			message.color = txtString;
-			message.image = img;
-			message.timer = 4f;
+			message.text = text;
+			message.color = color;
+			message.image = image;
+			message.timer = DISPLAYTIME;
 			messages.Add(message);
 			PruneMessages();
 			UpdateTargetPositions();
 			// The message starts 52px below its slot, which is two gaps, and slides up into place.
 			// This must happen after UpdateTargetPositions, because that sets targetPosition.
-			message.position = message.targetPosition + new Vector2(0f, 52f);
+			message.position = message.targetPosition + new Vector2(0f, 2 * GAPSIZE);
 			message.originPosition = message.position;
 		}
 
 		private void PruneMessages()
 		{
 			// Only one message is dropped here, which is enough because this runs on every add.
-			if (messages.Count >= 8)
+			if (messages.Count >= MAXMESSAGES)
 			{
 				messages.RemoveAt(0);
 			}
@@ -74,7 +74,7 @@ namespace TalnoNo
 			for (int i = 0; i < messages.Count; i++)
 			{
 				messages[i].targetPosition.X = 0f;
-				messages[i].targetPosition.Y = (float)Constants.optionsData.VideoHeight / 2.5f + 26f * messages.IndexOf(messages[i]);
+				messages[i].targetPosition.Y = (float)Constants.optionsData.VideoHeight / 2.5f + GAPSIZE * messages.IndexOf(messages[i]);
 				messages[i].originPosition.X = messages[i].position.X;
 				messages[i].originPosition.Y = messages[i].position.Y;
 				messages[i].positionTransition = 0f;
@@ -92,7 +92,7 @@ namespace TalnoNo
 			{
 				return;
 			}
-			List<int> list = new List<int>(messages.Count);
+			List<int> finishedIndices = new List<int>(messages.Count);
 			for (int i = 0; i < messages.Count; i++)
 			{
 				switch (messages[i].state)
@@ -100,7 +100,7 @@ namespace TalnoNo
 				case MessageState.TransitionOn:
 					// The slide toward the slot runs separately from this fade, on its own 0.3s
 					// timer.
-					messages[i].transition = Helpers.Clamp(messages[i].transition + Helpers.GetDelta(elapsedTime, 0.2f));
+					messages[i].transition = Helpers.Clamp(messages[i].transition + Helpers.GetDelta(elapsedTime, FADETIME));
 					if (messages[i].transition >= 1f)
 					{
 						messages[i].state = MessageState.Active;
@@ -114,26 +114,26 @@ namespace TalnoNo
 					}
 					break;
 				default:
-					messages[i].transition = Helpers.Clamp(messages[i].transition - Helpers.GetDelta(elapsedTime, 0.2f));
+					messages[i].transition = Helpers.Clamp(messages[i].transition - Helpers.GetDelta(elapsedTime, FADETIME));
 					if (messages[i].transition <= 0f)
 					{
-						list.Add(i);
+						finishedIndices.Add(i);
 					}
 					break;
 				}
-				messages[i].positionTransition = Helpers.Clamp(messages[i].positionTransition + Helpers.GetDelta(elapsedTime, 0.3f));
+				messages[i].positionTransition = Helpers.Clamp(messages[i].positionTransition + Helpers.GetDelta(elapsedTime, SCROLLTIME));
 				float t = Helpers.smoothstep(messages[i].positionTransition);
 				messages[i].position = Helpers.Lerp(messages[i].originPosition, messages[i].targetPosition, t);
 			}
-			if (list.Count <= 0)
+			if (finishedIndices.Count <= 0)
 			{
 				return;
 			}
 			// Indices are removed from last to first so earlier removals do not shift the ones
 			// still waiting.
-			for (int num = list.Count - 1; num >= 0; num--)
+			for (int i = finishedIndices.Count - 1; i >= 0; i--)
 			{
-				messages.RemoveAt(list[num]);
+				messages.RemoveAt(finishedIndices[i]);
 			}
 			UpdateTargetPositions();
 		}
@@ -146,12 +146,12 @@ namespace TalnoNo
 				Vector2 position = messages[i].position;
 				position.X += 26f;
 				Color color = Helpers.fadeColor(new Color(0, 0, 0, 160), messages[i].transition);
-				float stringWidth = Assets.screenManager.drawmanager.GetStringWidth(messages[i].text, Assets.Fonts.share018, 0.6f);
+				float stringWidth = Assets.screenManager.drawmanager.GetStringWidth(messages[i].text, Assets.Fonts.share018, FONTSIZE);
 				// The dark backing box is 8px wider than the text and 20px tall, placed just left
 				// of the text.
-				Assets.screenManager.drawmanager.Draw(Sprites.blank, messages[i].position + new Vector2(22f, -7f), color, 0f, new Vector2(0f, 0f), new Vector2(stringWidth + 8f, 20f));
-				Assets.screenManager.drawmanager.DrawString(Assets.Fonts.share018, messages[i].text, position + new Vector2(1f, 1f), Helpers.fadeColor(Color.Black, messages[i].transition), 0f, TextAlign.leftCenter, 0.6f);
-				Assets.screenManager.drawmanager.DrawString(Assets.Fonts.share018, messages[i].text, position, startColor, 0f, TextAlign.leftCenter, 0.6f);
+				Assets.screenManager.drawmanager.Draw(Sprites.blank, messages[i].position + new Vector2(22f, -7f), color, 0f, new Vector2(0f, 0f), new Vector2(stringWidth + 2 * BGBUFFER, BGHEIGHT));
+				Assets.screenManager.drawmanager.DrawString(Assets.Fonts.share018, messages[i].text, position + new Vector2(1f, 1f), Helpers.fadeColor(Color.Black, messages[i].transition), 0f, TextAlign.leftCenter, FONTSIZE);
+				Assets.screenManager.drawmanager.DrawString(Assets.Fonts.share018, messages[i].text, position, startColor, 0f, TextAlign.leftCenter, FONTSIZE);
 			}
 		}
 	}
