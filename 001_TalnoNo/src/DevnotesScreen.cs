@@ -36,8 +36,8 @@ namespace TalnoNo
             }
             List<MenuButton> buttons = new List<MenuButton>();       
                 
-            int xx = (int)Helpers.GetScreenCenter().X;
-            int yy = GetMercButtonTop();
+            int centerX = (int)Helpers.GetScreenCenter().X;
+            int buttonY = GetNoteButtonTop();
             // The file is read in groups of three lines: title, subtitle, then the address opened
             // on click. A trailing group with fewer than three lines throws on indexing and is
             // skipped by the empty catch.
@@ -45,12 +45,12 @@ namespace TalnoNo
             {
                 try
                 {
-                    MenuButton mb = new MenuButton(xx,yy,WIDTH - 50,70, OnClickEntry);
-                    mb.name = rawEntries[e];
-                    mb.parameterStr1 = rawEntries[e + 1];
-                    mb.parameterStr2 = rawEntries[e + 2];
-                    buttons.Add(mb);
-                    yy += BUTTONGAP;
+                    MenuButton button = new MenuButton(centerX,buttonY,WIDTH - 50,70, OnClickEntry);
+                    button.name = rawEntries[e];
+                    button.parameterStr1 = rawEntries[e + 1];
+                    button.parameterStr2 = rawEntries[e + 2];
+                    buttons.Add(button);
+                    buttonY += BUTTONGAP;
                 }
                 catch { }
             }
@@ -61,21 +61,21 @@ namespace TalnoNo
         /// Rebuilds every button's Y from the fixed top, so positions never drift however often the
         /// page is scrolled; offset is zero or negative.
         /// </summary>
-        private void ScrollMercButtons(int offset)
+        private void ScrollNoteButtons(int offset)
         {
             if (noteButtons == null || noteButtons.Length <= 0)
             {
                 return;
             }
-            int ystart = GetMercButtonTop();
-            for (int ii = 0; ii < noteButtons.Length; ii++)
+            int y = GetNoteButtonTop();
+            for (int i = 0; i < noteButtons.Length; i++)
             {
-                noteButtons[ii].SetPosition(noteButtons[ii].PositionX, ystart + offset);
-                ystart += BUTTONGAP;
+                noteButtons[i].SetPosition(noteButtons[i].PositionX, y + offset);
+                y += BUTTONGAP;
             }
         }
 
-        private int GetMercButtonTop()
+        private int GetNoteButtonTop()
         {
 
             return 150;
@@ -182,33 +182,33 @@ namespace TalnoNo
                 // Scrolling down moves content up in 100-pixel steps with no lower bound; Min
                 // against 0 only stops scrolling above the top.
                 this.pageOffset = System.Math.Min(this.pageOffset - 100, 0);
-                ScrollMercButtons(pageOffset);
+                ScrollNoteButtons(pageOffset);
             }
             else if (inputManager.MouseWheelUp || inputManager.PressUp)
             {
                 // Scrolling up is capped at 0, so the page cannot be pulled below its starting
                 // position.
                 this.pageOffset = System.Math.Min(this.pageOffset + 100, 0);
-                ScrollMercButtons(pageOffset);
+                ScrollNoteButtons(pageOffset);
 
             }
             else if (inputManager.PressHome)
             {
                 this.pageOffset = 0;
-                ScrollMercButtons(pageOffset);
+                ScrollNoteButtons(pageOffset);
 
             }
             else if (inputManager.PressPgdn)
             {
                 // Page keys move 500 pixels at a time under the same cap.
                 this.pageOffset = System.Math.Min(this.pageOffset - 500, 0);
-                ScrollMercButtons(pageOffset);
+                ScrollNoteButtons(pageOffset);
 
             }
             else if (inputManager.PressPgup)
             {
                 this.pageOffset = System.Math.Min(this.pageOffset + 500, 0);
-                ScrollMercButtons(pageOffset);
+                ScrollNoteButtons(pageOffset);
 
             }
             exitButton.UpdateInput(elapsedTime, inputManager);
@@ -264,11 +264,11 @@ namespace TalnoNo
 
         private void DrawNoteButton(MenuButton button, Vector2 offset)
         {
-            int xx;
-            int yy;
+            int centerX;
+            int buttonY;
             Vector2 middle = Helpers.GetScreenCenter();
-            xx = (int)middle.X + (int)offset.X;
-            yy = button.PositionY;
+            centerX = (int)middle.X + (int)offset.X;
+            buttonY = button.PositionY;
             Color buttoncolor = !button.IsHovering ? new Color(255, 255, 255, 64) : new Color(255, 210, 0);
             // Hover grows the button from 16 pixels narrower to 4 wider than its base width before
             // settling at the base size.
@@ -283,14 +283,14 @@ namespace TalnoNo
                 // The side ornaments spread from 100 to 230 pixels off center as the hover fades
                 // in.
                 float xOffset = Helpers.Lerp(100f, 230f, button.HoverTransition);
-                Assets.screenManager.drawmanager.Draw(Sprites.divider1, new Vector2(xx - xOffset, yy), dividerColor, Helpers.Pulse(0.05f, 8f), 1f);
-                Assets.screenManager.drawmanager.Draw(Sprites.divider2, new Vector2(xx + xOffset, yy), dividerColor, Helpers.Pulse(-0.05f, 8f), 1f);
+                Assets.screenManager.drawmanager.Draw(Sprites.divider1, new Vector2(centerX - xOffset, buttonY), dividerColor, Helpers.Pulse(0.05f, 8f), 1f);
+                Assets.screenManager.drawmanager.Draw(Sprites.divider2, new Vector2(centerX + xOffset, buttonY), dividerColor, Helpers.Pulse(-0.05f, 8f), 1f);
             }
             float s = Helpers.PopLerp(0.9f, 1.1f, 1f, button.HoverTransition);
 
-            Assets.screenManager.drawmanager.DrawString(Assets.Fonts.typolatin027, button.name, new Vector2(xx, yy - 14), new Color(0, 0, 0, 192), 0, TextAlign.CenterCenter, s);
+            Assets.screenManager.drawmanager.DrawString(Assets.Fonts.typolatin027, button.name, new Vector2(centerX, buttonY - 14), new Color(0, 0, 0, 192), 0, TextAlign.CenterCenter, s);
             float s2 = Helpers.PopLerp(0.7f, 0.85f, 0.8f, button.HoverTransition);
-            Assets.screenManager.drawmanager.DrawString(Assets.Fonts.share027, button.parameterStr1, new Vector2(xx, yy + 16), new Color(0, 0, 0, 160), 0, TextAlign.CenterCenter, s2);
+            Assets.screenManager.drawmanager.DrawString(Assets.Fonts.share027, button.parameterStr1, new Vector2(centerX, buttonY + 16), new Color(0, 0, 0, 160), 0, TextAlign.CenterCenter, s2);
         }
     }
 }
