@@ -80,7 +80,7 @@ namespace TalnoNo
             // The window is centred: 800x550 puts the corner 400 left and 275 above centre,
             // matching the literal 400 and 275 offsets below.
             Vector2 pageCorner = center + new Vector2(-WINDOWWIDTH/2, -WINDOWHEIGHT/2);
-            Assets.screenManager.drawmanager.DrawPaper(pageCorner.X, pageCorner.Y, 800f, 550f, Constants.PAPERCOLOR);
+            Assets.screenManager.drawmanager.DrawPaper(pageCorner.X, pageCorner.Y, WINDOWWIDTH, WINDOWHEIGHT, Constants.PAPERCOLOR);
 
             Color blackRibbon = Helpers.fadeColor(Color.Black, Transition);
             Color greenColor = Helpers.fadeColor(Color.White, Transition);

@@ -517,7 +517,7 @@ namespace TalnoNo
         {
             if ((Assets.screenManager.inputmanager.MousePos.X < BUTTONWIDTH && //horizontal
                 Assets.screenManager.inputmanager.MousePos.Y > (Constants.SUPPLYBAR_HEIGHT - 1) && //vertical 
-                Assets.screenManager.inputmanager.MousePos.Y < (Constants.SUPPLYBAR_HEIGHT + ((dropdownButtons.Length - 2) * 40)))//vertical 
+                Assets.screenManager.inputmanager.MousePos.Y < (Constants.SUPPLYBAR_HEIGHT + ((dropdownButtons.Length - 2) * BUTTONHEIGHT)))//vertical 
                 || IsRevealButtonHovering(Assets.screenManager.inputmanager))
                 return true;
             return false;
@@ -781,8 +781,8 @@ namespace TalnoNo
                 // The panel slides up by its full height (strip + 40 px per button), eased by
                 // smoothstep, so at displayTransition 0 it is fully off-screen. DrawFilterButton
                 // uses the same formula so buttons and backgrounds stay aligned.
-                float tempInt = Constants.SUPPLYBAR_HEIGHT + dropdownButtons.Length * 40;
-                float offsetWhileClosing = Helpers.Lerp(-tempInt, 0, Helpers.smoothstep(displayTransition));
+                float panelHeight = Constants.SUPPLYBAR_HEIGHT + dropdownButtons.Length * BUTTONHEIGHT;
+                float offsetWhileClosing = Helpers.Lerp(-panelHeight, 0, Helpers.smoothstep(displayTransition));
                 // A 90 px dark box is placed between the slower and faster buttons to hold the
                 // speed percentage.
                 Vector2 pos = new Vector2(100, dropdownButtons[dropdownButtons.Length - 1].PositionY - 20);
@@ -951,8 +951,8 @@ namespace TalnoNo
             Vector2 pos = new Vector2(dropdownButtons[index].PositionX - BUTTONWIDTH / 2, dropdownButtons[index].PositionY - BUTTONHEIGHT / 2);
             Color c = new Color(40, 50, 90);
 
-            float tempInt = Constants.SUPPLYBAR_HEIGHT + (dropdownButtons.Length * 40);
-            float offsetWhileClosing = Helpers.Lerp(-tempInt, 0, Helpers.smoothstep(displayTransition));
+            float panelHeight = Constants.SUPPLYBAR_HEIGHT + (dropdownButtons.Length * BUTTONHEIGHT);
+            float offsetWhileClosing = Helpers.Lerp(-panelHeight, 0, Helpers.smoothstep(displayTransition));
             pos.Y += offsetWhileClosing;
             Color rectBackground;
             if (!dropdownButtons[index].IsHovering)

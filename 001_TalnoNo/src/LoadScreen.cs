@@ -175,8 +175,8 @@ namespace TalnoNo
         {
             // Example: 50 of 200 assets gives 384 * 0.25 - 2 = 94 pixels; the minus 2 makes the
             // width negative at zero progress.
-            frontSprite.Width = (int)((float)currentAssetcount / (float)totalassetcount * 384) - 2;
-            frontSprite.Width = Math.Min(frontSprite.Width, 384);
+            frontSprite.Width = (int)((float)currentAssetcount / (float)totalassetcount * BARWIDTH) - 2;
+            frontSprite.Width = Math.Min(frontSprite.Width, BARWIDTH);
             frontSprite.Color = Helpers.fadeColor(new Color(188, 52, 52), Transition);
             backSprite.Color = Helpers.fadeColor(new Color(190, 190, 190), Transition);
             loadSprite.Color = Helpers.fadeColor(Color.White, Transition);

@@ -38,33 +38,33 @@ namespace TalnoNo
             int y = centerCoord.Y - 140-130;
             PU_HeliCapacity helicap = new PU_HeliCapacity();
             helicap.SetSize(x, y, ITEMWIDTH, ITEMHEIGHT, player);
-            x += ITEMWIDTH + 12;
+            x += ITEMWIDTH + ITEMGAP;
 
             Purchaseable llamacap = new PU_LlamaCapacity();
             llamacap.SetSize(x, y, ITEMWIDTH, ITEMHEIGHT, player);
-            x += ITEMWIDTH + 12;
+            x += ITEMWIDTH + ITEMGAP;
 
             PU_Barrage barrage = new PU_Barrage();
             barrage.SetSize(x, y, ITEMWIDTH, ITEMHEIGHT, player);
-            x += ITEMWIDTH + 12;
+            x += ITEMWIDTH + ITEMGAP;
 
             PU_Elephantbird elephantbird = new PU_Elephantbird();
             elephantbird.SetSize(x, y, ITEMWIDTH, ITEMHEIGHT, player);
 
 
             x = centerCoord.X - 480 - 18;
-            y += ITEMHEIGHT + 12;
+            y += ITEMHEIGHT + ITEMGAP;
             Purchaseable xpbonus = new PU_XpBonus();
             xpbonus.SetSize(x, y, ITEMWIDTH, ITEMHEIGHT, player);
-            x+= ITEMWIDTH + 12;
+            x += ITEMWIDTH + ITEMGAP;
 
             Purchaseable catbird = new PU_Catbird();
             catbird.SetSize(x, y, ITEMWIDTH, ITEMHEIGHT, player);
-            x += ITEMWIDTH + 12;
+            x += ITEMWIDTH + ITEMGAP;
 
             Purchaseable kraken = new PU_Kraken();
             kraken.SetSize(x, y, ITEMWIDTH, ITEMHEIGHT, player);
-            x += ITEMWIDTH + 12;
+            x += ITEMWIDTH + ITEMGAP;
 
             Purchaseable speedBoots = new PU_SpeedBoots();
             speedBoots.SetSize(x, y, ITEMWIDTH, ITEMHEIGHT, player);
