@@ -20,19 +20,19 @@ namespace TalnoNo
         public MultiplayerMenu()
         {
             // buttons
-            MenuButton b1 = new MenuButton(Constants.optionsData.VideoWidth / 2 - 200, Constants.optionsData.VideoHeight / 2 - 120,
+            MenuButton findGameButton = new MenuButton(Constants.optionsData.VideoWidth / 2 - 200, Constants.optionsData.VideoHeight / 2 - 120,
                 400, 50, OnFindLobby);
-            b1.name = "FIND A GAME";
+            findGameButton.name = "FIND A GAME";
 
-            MenuButton b2 = new MenuButton(Constants.optionsData.VideoWidth / 2 - 200, Constants.optionsData.VideoHeight / 2 - 65,
+            MenuButton createLobbyButton = new MenuButton(Constants.optionsData.VideoWidth / 2 - 200, Constants.optionsData.VideoHeight / 2 - 65,
                 400, 50, OnStartLobby);
-            b2.name = "CREATE LOBBY";
+            createLobbyButton.name = "CREATE LOBBY";
 
-            MenuButton b3 = new MenuButton(Constants.optionsData.VideoWidth / 2 - 200, Constants.optionsData.VideoHeight / 2 + 200,
+            MenuButton exitButton = new MenuButton(Constants.optionsData.VideoWidth / 2 - 200, Constants.optionsData.VideoHeight / 2 + 200,
                 400, 50, OnExitScreen);
-            b3.name = "EXIT";
+            exitButton.name = "EXIT";
 
-            buttons = new MenuButton[] { b1, b2, b3};
+            buttons = new MenuButton[] { findGameButton, createLobbyButton, exitButton};
         }
 
         private void OnFindLobby(object sender, EventArgs e)

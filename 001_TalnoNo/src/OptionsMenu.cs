@@ -71,11 +71,11 @@ namespace TalnoNo
             squadNumberButton.label = "Hotkey UI";
             squadNumberButton.SetCheck(Constants.optionsData.squadnumbers);
             squadNumberButton.SetTooltip(new string[] { "Display hotkey", "UI on mercs." });
-            MenuButton b1 = new MenuButton(0, 0, 410 , 50, OnClickAddPlayer)
+            MenuButton addPlayersButton = new MenuButton(0, 0, 410 , 50, OnClickAddPlayer)
             { 
                 name = "ADD/REMOVE PLAYERS"
             };
-            b1.SetTooltip(new string[] { "Add/remove players and", "configure joysticks." });
+            addPlayersButton.SetTooltip(new string[] { "Add/remove players and", "configure joysticks." });
             MenuButton doneButton = new MenuButton(0, 0, 410 , 50, OnClickExit)
             { 
                 name = "DONE"
@@ -92,7 +92,7 @@ namespace TalnoNo
                 colorBlindButton,
                 zedtipsButton,
                 squadNumberButton,
-                b1,
+                addPlayersButton,
                 doneButton,
             };
 

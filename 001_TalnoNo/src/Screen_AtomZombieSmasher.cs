@@ -433,11 +433,11 @@ namespace TalnoNo
             if (CheckIfModOnServer(modname))
             {
                 Assets.screenManager.audiomanager.PlaySound("clickerror");
-                string s2 = string.Format("A mod named \"{0}\" already exists on the server.\n\nChange the MODNAME in your mod's manifest.txt file.", modname);
-                Popup p2 = new Popup("MOD ALREADY EXISTS", s2);
-                p2.transitionOnTime = 0.1f;
-                p2.transitionOffTime = 0.1f;
-                Assets.screenManager.AddScreen(p2);
+                string message = string.Format("A mod named \"{0}\" already exists on the server.\n\nChange the MODNAME in your mod's manifest.txt file.", modname);
+                Popup popup = new Popup("MOD ALREADY EXISTS", message);
+                popup.transitionOnTime = 0.1f;
+                popup.transitionOffTime = 0.1f;
+                Assets.screenManager.AddScreen(popup);
                 return;
             }
 
@@ -446,26 +446,26 @@ namespace TalnoNo
             if (String.Compare(modname, "example mod", true) == 0 || String.Compare(modname, "example_mod", true) == 0)
             {
                 Assets.screenManager.audiomanager.PlaySound("clickerror");
-                string s2 = string.Format("There was a problem uploading your mod.", modname);
-                Popup p2 = new Popup("UPLOAD ERROR", s2);
-                p2.transitionOnTime = 0.1f;
-                p2.transitionOffTime = 0.1f;
-                Assets.screenManager.AddScreen(p2);
+                string message = string.Format("There was a problem uploading your mod.", modname);
+                Popup popup = new Popup("UPLOAD ERROR", message);
+                popup.transitionOnTime = 0.1f;
+                popup.transitionOffTime = 0.1f;
+                Assets.screenManager.AddScreen(popup);
                 return;
             }
 
             if (Helpers.UploadMod(modEntries[selectedIndex].name, modFullPath))
             {
                 Assets.screenManager.audiomanager.PlaySound("elephantready");
-                string s2 = string.Format("Your mod \"{0}\" is now available on the blendogames.example servers.", modEntries[selectedIndex].name);
-                Assets.screenManager.AddScreen(new Popup("MOD UPLOADED!", s2));
+                string message = string.Format("Your mod \"{0}\" is now available on the blendogames.example servers.", modEntries[selectedIndex].name);
+                Assets.screenManager.AddScreen(new Popup("MOD UPLOADED!", message));
                 GenerateServerData();
             }
             else
             {
                 Assets.screenManager.audiomanager.PlaySound("clickerror");
-                string s2 = string.Format("There was a problem uploading your mod \"{0}\".", modEntries[selectedIndex].name);
-                Assets.screenManager.AddScreen(new Popup("UPLOAD ERROR", s2));
+                string message = string.Format("There was a problem uploading your mod \"{0}\".", modEntries[selectedIndex].name);
+                Assets.screenManager.AddScreen(new Popup("UPLOAD ERROR", message));
             }
         }
 
