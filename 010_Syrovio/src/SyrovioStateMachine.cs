@@ -250,8 +250,8 @@ namespace Syrovio
             info.Drawer = game.Drawer;
             info.InputManager = game.InputManager;
             // Fixed at 1280 by 720, independent of the window's back buffer size.
-            info.RenderTargetWidth = 1280;
-            info.RenderTargetHeight = 720;
+            info.RenderTargetWidth = GameConstants.NativeGameWidth;
+            info.RenderTargetHeight = GameConstants.NativeGameHeight;
 
             info.NumPlayers = 1;
 

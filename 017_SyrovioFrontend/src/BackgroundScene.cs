@@ -154,8 +154,8 @@ namespace SyrovioFrontend
 
 		public void LoadContent()
 		{
-			int renderTargetWidth = (int)(1280);
-            int renderTargetHeight = (int)(720);
+			int renderTargetWidth = GameConstants.NativeGameWidth;
+            int renderTargetHeight = GameConstants.NativeGameHeight;
 
             // Fixed 1280x720, independent of the window size.
             renderTarget = new RenderTarget2D(graphics, renderTargetWidth, renderTargetHeight);

@@ -93,7 +93,7 @@ namespace SyrovioSetupInfo
             // Fixed at 1280x720 whatever the back buffer size; PresentFinalRenderTarget scales it
             // to the screen.
             finalRenderTarget = new RenderTarget2D(Graphics,
-                                                   1280, 720,
+                                                   GameConstants.NativeGameWidth, GameConstants.NativeGameHeight,
                                                    false, presentationParams.BackBufferFormat, DepthFormat.Depth24Stencil8);
         }
 
