@@ -123,12 +123,12 @@ namespace SyrovioGame
             this.game = game;
 
             //Render Target Usage
-            hudRenderTarget = new RenderTarget2D(Graphics,1280,720,false,Graphics.PresentationParameters.BackBufferFormat ,Graphics.PresentationParameters.DepthStencilFormat);
+            hudRenderTarget = new RenderTarget2D(Graphics,GameConstants.NativeGameWidth,GameConstants.NativeGameHeight,false,Graphics.PresentationParameters.BackBufferFormat ,Graphics.PresentationParameters.DepthStencilFormat);
 
             spriteBatch = new SpriteBatch(this.Graphics);
             
             //Init all the screens
-            Rectangle fullScreen = new Rectangle(0, 0, 1280, 720);
+            Rectangle fullScreen = new Rectangle(0, 0, GameConstants.NativeGameWidth, GameConstants.NativeGameHeight);
             pauseScreen = new PauseScreen(game.SetupInfo, spriteBatch,fullScreen);
             winScreen = new WinGameScreen(game.SetupInfo, spriteBatch,fullScreen);
             loseScreen = new LoseGameScreen(game.SetupInfo, spriteBatch,fullScreen);
@@ -732,15 +732,15 @@ namespace SyrovioGame
             float targetTime = game.SetupInfo.Level.TargetTime;
             float time = game.TimeElapsed;
 
-            float deltaTime = targetTime - time;
-            deltaTime = Math.Max(0f, deltaTime);
+            float timeLeft = targetTime - time;
+            timeLeft = Math.Max(0f, timeLeft);
 
             // Leftover time is rounded up, so any fraction earns a whole second. Example: target
             // 90, elapsed 85.2 gives 4.8, rounded to 5, times 250 = 1250. Finishing late gives 0,
             // never a negative bonus.
-            int realDeltaSecs = (int)Math.Ceiling(deltaTime);
+            int wholeSecondsLeft = (int)Math.Ceiling(timeLeft);
 
-            int timeBonus = realDeltaSecs * ScorePerSecondLeft;
+            int timeBonus = wholeSecondsLeft * ScorePerSecondLeft;
 
             return timeBonus;
         }
@@ -931,32 +931,32 @@ namespace SyrovioGame
         private void RenderAreaCovered()
         {
             //Get variables for drawing evertthing
-            int atuX = (int)(AreaLeftPosX * winScreen.WindowRect.Width);
-            int uaY = (int)(HUDPosY * winScreen.WindowRect.Height);
+            int x = (int)(AreaLeftPosX * winScreen.WindowRect.Width);
+            int y = (int)(HUDPosY * winScreen.WindowRect.Height);
 
-            int uncoveredArea = game.Canvas.CoveredArea;
+            int coveredArea = game.Canvas.CoveredArea;
             int totalArea = game.Canvas.TotalArea;
             // Integer percentage, truncated. Example: 3456 of 10000 gives 34. TotalArea must be
             // non-zero.
-            int uncoveredPerc = (100 * uncoveredArea) / totalArea;
+            int coveredPercent = (100 * coveredArea) / totalArea;
             
             //Needed to convert to percentage
             int needToCover = (int)(100f*game.Canvas.PercentageNeededToFinishLevel);
 
             //Show the percentages
             areaStr.Length = 0;
-            StringUtils.AppendInt(ref areaStr, uncoveredPerc);
+            StringUtils.AppendInt(ref areaStr, coveredPercent);
             areaStr.Append("%-");
-            spriteBatch.DrawString(hudFont, areaStr, new Vector2(atuX, uaY), Color.White);
+            spriteBatch.DrawString(hudFont, areaStr, new Vector2(x, y), Color.White);
 
             // The second number starts where the first ends, so the required percentage follows
             // directly after "NN%-".
-            atuX += (int)hudFont.MeasureString(areaStr).X;
+            x += (int)hudFont.MeasureString(areaStr).X;
 
             areaStr.Length = 0;
             StringUtils.AppendInt(ref areaStr, needToCover);
             areaStr.Append("%");            
-            spriteBatch.DrawString(hudFont, areaStr, new Vector2(atuX, uaY), Color.LightCoral);
+            spriteBatch.DrawString(hudFont, areaStr, new Vector2(x, y), Color.LightCoral);
         }
 
         private void RenderMultiplierNotifications()
