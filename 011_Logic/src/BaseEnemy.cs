@@ -31,14 +31,14 @@ namespace Logic
 
 			for (int i = 0; i < desc.ParticleSystems.Count; ++i)
 			{
-				ParticleSystemDesc ps = ParticleSystemDescManager.Instance.GetParticleSystemDesc(desc.ParticleSystems[i].ParticleSystemName);
+				ParticleSystemDesc particleSystemDesc = ParticleSystemDescManager.Instance.GetParticleSystemDesc(desc.ParticleSystems[i].ParticleSystemName);
 
 				// Every entry gets a slot, null when the system is unknown or above the current
 				// detail level. This keeps the list index-aligned with desc.ParticleSystems, which
 				// DoApplyEventResponse relies on when it indexes both with the same i.
-				if (ps != null && desc.ParticleSystems[i].LevelOfDetail <= (int)GraphicsSettings.GraphicsDetailLevel)
+				if (particleSystemDesc != null && desc.ParticleSystems[i].LevelOfDetail <= (int)GraphicsSettings.GraphicsDetailLevel)
 				{
-					particleSystems.Add(manager.CacheParticleSystem(ps, Matrix.Identity));
+					particleSystems.Add(manager.CacheParticleSystem(particleSystemDesc, Matrix.Identity));
 				}
 				else
 				{
@@ -49,10 +49,10 @@ namespace Logic
 			waveSystems = new WaveSystem[desc.WaveSystems.Count];
 			for (int i = 0; i < waveSystems.Length; ++i)
 			{
-				Graphics.WaveSystemDesc wsd = FXSystemDescManager.FXInstance.GetWaveSystemDesc(desc.WaveSystems[i].WaveSystemName);
-				if (wsd != null)
+				Graphics.WaveSystemDesc waveSystemDesc = FXSystemDescManager.FXInstance.GetWaveSystemDesc(desc.WaveSystems[i].WaveSystemName);
+				if (waveSystemDesc != null)
 				{
-					waveSystems[i] = manager.CacheWaveSystem(wsd, Vector3.Zero);
+					waveSystems[i] = manager.CacheWaveSystem(waveSystemDesc, Vector3.Zero);
 					waveSystems[i].Tint = desc.WaveSystems[i].Tint;
 				}
 				else

@@ -543,7 +543,7 @@ namespace Logic
             Thread thread;
             Vector2 nearestPoint = pos;
             float radius = enemy.CollisionCircleRadius;
-            bool collides = this.canvas.CollideAgainstWalls(radius, pos, /*doIt=*/true, ref nearestPoint);
+            bool collides = this.canvas.CollideAgainstWalls(radius, pos, /*collideAgainstLava=*/true, ref nearestPoint);
             // Walls are tested first and the web only if they are clear; either hit postpones the
             // respawn.
             collides = collides || this.canvas.Web.DoesCircleIntersectWeb(pos, radius, out nearestPoint, out thread);

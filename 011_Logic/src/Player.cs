@@ -625,23 +625,23 @@ namespace Logic
             {
                 Vector2 originalNextPos = new Vector2(point.pos.X + movement.X, point.pos.Y + movement.Y);
                 Point nextPos = new Point((int)Math.Round(originalNextPos.X), (int)Math.Round(originalNextPos.Y));
-                CheckPointInCanvasBounds(ref nextPos);
+                ClampPointToCanvasBounds(ref nextPos);
 
                 CanvasPoint finalPoint = point;
-                int viPosChange = -1;
-                Thread fvThreadUsed = null;
+                int bestPosChange = -1;
+                Thread chosenThread = null;
                 // Every thread through the current point is tried, and the one that moves the
                 // point farthest (Manhattan distance) wins; at a junction this picks the branch
-                // matching the input. viPosChange starts at -1 so even a zero move picks a thread.
-                for (int vi = 0; vi < point.threads.Count; vi++)
+                // matching the input. bestPosChange starts at -1 so even a zero move picks a thread.
+                for (int threadIndex = 0; threadIndex < point.threads.Count; threadIndex++)
                 {
-                    CanvasPoint candPoint = point.threads[vi].AdaptPointToThread(nextPos);
-                    int candtViPosChange = Math.Abs(candPoint.pos.X - point.pos.X) + Math.Abs(candPoint.pos.Y - point.pos.Y);
-                    if (candtViPosChange > viPosChange)
+                    CanvasPoint candidatePoint = point.threads[threadIndex].AdaptPointToThread(nextPos);
+                    int candidatePosChange = Math.Abs(candidatePoint.pos.X - point.pos.X) + Math.Abs(candidatePoint.pos.Y - point.pos.Y);
+                    if (candidatePosChange > bestPosChange)
                     {
-                        viPosChange = candtViPosChange;
-                        finalPoint = candPoint;
-                        fvThreadUsed = point.threads[vi];
+                        bestPosChange = candidatePosChange;
+                        finalPoint = candidatePoint;
+                        chosenThread = point.threads[threadIndex];
                     }
                 }
                 point = finalPoint;
@@ -649,9 +649,9 @@ namespace Logic
                 // Save movement departure and reseting it if it is not necessary anymore.
                 // Only when we are in a thread. And only X if horizontal and Y if vertical.
 
-                if (fvThreadUsed != null)
+                if (chosenThread != null)
                 {
-                    if (fvThreadUsed.IsHorizontal)
+                    if (chosenThread.IsHorizontal)
                     {
                         accumMovement.Y = 0.0f;
                         accumMovement.X = originalNextPos.X - point.pos.X;
@@ -659,7 +659,7 @@ namespace Logic
                             accumMovement.X = 0.0f;
                     }
 
-                    if (fvThreadUsed.IsVertical)
+                    if (chosenThread.IsVertical)
                     {
                         accumMovement.X = 0.0f;
                         accumMovement.Y = originalNextPos.Y - point.pos.Y;
@@ -786,7 +786,7 @@ namespace Logic
 
                     Vector2 originalNextPos = new Vector2(point.pos.X + movement.X, point.pos.Y + movement.Y);
                     nextPos = new Point((int)Math.Round(originalNextPos.X), (int)Math.Round(originalNextPos.Y));
-                    CheckPointInCanvasBounds(ref nextPos);
+                    ClampPointToCanvasBounds(ref nextPos);
 
                     // A first segment is created only if the player actually leaves the web point
                     // it stands on; otherwise a zero-length thread would be added at the start
@@ -812,7 +812,7 @@ namespace Logic
                 Vector2 movement = speed * deltaTime * inputs.direction + accumMovement;
                 Vector2 originalNextPos = new Vector2(point.pos.X + movement.X, point.pos.Y + movement.Y);
                 nextPos = new Point((int)Math.Round(originalNextPos.X), (int)Math.Round(originalNextPos.Y));
-                CheckPointInCanvasBounds(ref nextPos);
+                ClampPointToCanvasBounds(ref nextPos);
                 previousThread.EndPoint = nextPos;
                 // Going straight, the full rounding remainder is kept so slow movement still adds
                 // up; at 120 px/s and 1/60 s that is 2 px per frame, while fractional speeds move
@@ -938,7 +938,7 @@ namespace Logic
         /// Checks if the given point is inside the canvas and corrects if its not.
         /// </summary>
         /// <param name="pt"></param>
-        private void CheckPointInCanvasBounds(ref Point pt)
+        private void ClampPointToCanvasBounds(ref Point pt)
         {
             Canvas canvas = Canvas;
 

@@ -712,9 +712,9 @@ namespace Logic
 
                 // Each term is the cross product of the thread's end points, as in the shoelace
                 // formula.
-                int currAreeTriangle = currThr.StartPoint.X * currThr.EndPoint.Y - currThr.StartPoint.Y * currThr.EndPoint.X;
+                int crossTerm = currThr.StartPoint.X * currThr.EndPoint.Y - currThr.StartPoint.Y * currThr.EndPoint.X;
 
-                area += currAreeTriangle;
+                area += crossTerm;
 
                 //Iterate..
                 currThr = currThr.Next;
@@ -746,18 +746,18 @@ namespace Logic
             for (int i = 0; i < threads.Count; i++)
             {
                 // IndexOf is linear, so the copy takes quadratic time in the number of threads.
-                int prevThr = threads.IndexOf(threads[i].Prev);
-                int nextThr = threads.IndexOf(threads[i].Next);
+                int prevIndex = threads.IndexOf(threads[i].Prev);
+                int nextIndex = threads.IndexOf(threads[i].Next);
 
                 // Links to threads outside the list are left null on the copy.
-                if (prevThr >= 0 && prevThr < threads.Count)
+                if (prevIndex >= 0 && prevIndex < threads.Count)
                 {
-                    newThreads[i].Prev = newThreads[prevThr];
+                    newThreads[i].Prev = newThreads[prevIndex];
                 }
 
-                if (nextThr >= 0 && nextThr < threads.Count)
+                if (nextIndex >= 0 && nextIndex < threads.Count)
                 {
-                    newThreads[i].Next = newThreads[nextThr];
+                    newThreads[i].Next = newThreads[nextIndex];
                 }
             }
 
@@ -779,17 +779,17 @@ namespace Logic
 
             for (int i = 0; i < threads.Count; i++)
             {
-                int prevThr = threads.IndexOf(threads[i].Prev);
-                int nextThr = threads.IndexOf(threads[i].Next);
+                int prevIndex = threads.IndexOf(threads[i].Prev);
+                int nextIndex = threads.IndexOf(threads[i].Next);
 
-                if (prevThr >= 0 && prevThr < threads.Count)
+                if (prevIndex >= 0 && prevIndex < threads.Count)
                 {
-                    newThreads[i].Next = newThreads[prevThr];
+                    newThreads[i].Next = newThreads[prevIndex];
                 }
 
-                if (nextThr >= 0 && nextThr < threads.Count)
+                if (nextIndex >= 0 && nextIndex < threads.Count)
                 {
-                    newThreads[i].Prev = newThreads[nextThr];
+                    newThreads[i].Prev = newThreads[nextIndex];
                 }
             }
 

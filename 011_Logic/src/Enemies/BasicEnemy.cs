@@ -122,7 +122,7 @@ namespace Logic.Enemies
             {
                 // DoesCircleIntersectWeb() won't return walls, so we must check for them separatedly.
                 Vector2 walls = expandedPos;
-                if (this.Canvas.CollideAgainstWalls(this.CollisionCircleRadius, this.pos, /*doIt=*/true, ref walls))
+                if (this.Canvas.CollideAgainstWalls(this.CollisionCircleRadius, this.pos, /*collideAgainstLava=*/true, ref walls))
                 {
                     this.pos = walls;
 
