@@ -102,26 +102,26 @@ namespace Shared.Graphics
         /// </summary>
         public bool Intersects(BoundingSphere sphere)
         {
-            float num1 = (((this.planes[0].Normal.X * sphere.Center.X) + (this.planes[0].Normal.Y * sphere.Center.Y)) + (this.planes[0].Normal.Z * sphere.Center.Z)) + this.planes[0].D;
-            bool flag = num1 > sphere.Radius;
+            float distance0 = (((this.planes[0].Normal.X * sphere.Center.X) + (this.planes[0].Normal.Y * sphere.Center.Y)) + (this.planes[0].Normal.Z * sphere.Center.Z)) + this.planes[0].D;
+            bool outsideAnyPlane = distance0 > sphere.Radius;
 
-            float num2 = (((this.planes[1].Normal.X * sphere.Center.X) + (this.planes[1].Normal.Y * sphere.Center.Y)) + (this.planes[1].Normal.Z * sphere.Center.Z)) + this.planes[1].D;
-            flag |= num2 > sphere.Radius;
+            float distance1 = (((this.planes[1].Normal.X * sphere.Center.X) + (this.planes[1].Normal.Y * sphere.Center.Y)) + (this.planes[1].Normal.Z * sphere.Center.Z)) + this.planes[1].D;
+            outsideAnyPlane |= distance1 > sphere.Radius;
 
 
-            float num3 = (((this.planes[2].Normal.X * sphere.Center.X) + (this.planes[2].Normal.Y * sphere.Center.Y)) + (this.planes[2].Normal.Z * sphere.Center.Z)) + this.planes[2].D;
-            flag |= num3 > sphere.Radius;
+            float distance2 = (((this.planes[2].Normal.X * sphere.Center.X) + (this.planes[2].Normal.Y * sphere.Center.Y)) + (this.planes[2].Normal.Z * sphere.Center.Z)) + this.planes[2].D;
+            outsideAnyPlane |= distance2 > sphere.Radius;
 
-            float num4 = (((this.planes[3].Normal.X * sphere.Center.X) + (this.planes[3].Normal.Y * sphere.Center.Y)) + (this.planes[3].Normal.Z * sphere.Center.Z)) + this.planes[3].D;
-            flag |= num4 > sphere.Radius;
+            float distance3 = (((this.planes[3].Normal.X * sphere.Center.X) + (this.planes[3].Normal.Y * sphere.Center.Y)) + (this.planes[3].Normal.Z * sphere.Center.Z)) + this.planes[3].D;
+            outsideAnyPlane |= distance3 > sphere.Radius;
 
-            float num5 = (((this.planes[4].Normal.X * sphere.Center.X) + (this.planes[4].Normal.Y * sphere.Center.Y)) + (this.planes[4].Normal.Z * sphere.Center.Z)) + this.planes[4].D;
-            flag |= num5 > sphere.Radius;
+            float distance4 = (((this.planes[4].Normal.X * sphere.Center.X) + (this.planes[4].Normal.Y * sphere.Center.Y)) + (this.planes[4].Normal.Z * sphere.Center.Z)) + this.planes[4].D;
+            outsideAnyPlane |= distance4 > sphere.Radius;
 
-            float num6 = (((this.planes[5].Normal.X * sphere.Center.X) + (this.planes[5].Normal.Y * sphere.Center.Y)) + (this.planes[5].Normal.Z * sphere.Center.Z)) + this.planes[5].D;
-            flag |= num6 > sphere.Radius;
+            float distance5 = (((this.planes[5].Normal.X * sphere.Center.X) + (this.planes[5].Normal.Y * sphere.Center.Y)) + (this.planes[5].Normal.Z * sphere.Center.Z)) + this.planes[5].D;
+            outsideAnyPlane |= distance5 > sphere.Radius;
 
-            return !flag;
+            return !outsideAnyPlane;
         }
 
     }

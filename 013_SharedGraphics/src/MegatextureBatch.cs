@@ -39,9 +39,9 @@ namespace Shared.Graphics
                 // BasicEffect.
                 if (MegaTexture.EditorMode)
                 {
-                    BasicEffect efectoBasico = this.effect as BasicEffect;
-                    efectoBasico.TextureEnabled = (value != null);
-                    efectoBasico.Texture = value;
+                    BasicEffect basicEffect = this.effect as BasicEffect;
+                    basicEffect.TextureEnabled = (value != null);
+                    basicEffect.Texture = value;
                 }
                 else
                 {
