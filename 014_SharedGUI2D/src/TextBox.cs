@@ -243,12 +243,12 @@ namespace Shared.GUI2D
         protected char CharacterFromKey(KeyEventArgs args)
         {
             // Anything outside 7-bit ASCII becomes '\0', which means nothing is inserted.
-            char car = getAsciiCharacter((int)args.key, 0);
-            if(car>127) {
+            char ch = getAsciiCharacter((int)args.key, 0);
+            if(ch>127) {
                 return '\0';
             }
 
-            return car;
+            return ch;
         }
 
         /// <summary>
@@ -256,9 +256,9 @@ namespace Shared.GUI2D
         /// </summary>
         public void OnKeyReleased(object sender, KeyEventArgs args)
         {
-            bool modified = false;
+            bool keyHandled = false;
             string oldText = text;
-            // Editing and arrow keys set modified, so they never fall through to character
+            // Editing and arrow keys set keyHandled, so they never fall through to character
             // insertion. Up and Down are swallowed.
             switch(args.key)
             {
@@ -270,7 +270,7 @@ namespace Shared.GUI2D
                         string after = text.Substring(cursorPos+1);
                         text = before + after;
                     }
-                    modified = true;
+                    keyHandled = true;
                     break;
                 }
                 case Keys.Back:
@@ -282,47 +282,47 @@ namespace Shared.GUI2D
                         text = before + after;
                         --cursorPos;
                     }
-                    modified = true;
+                    keyHandled = true;
                     break;
                 }
                 case Keys.Up:
                 {
-                    modified = true;
+                    keyHandled = true;
                     break;
                 }
                 case Keys.Down:
                 {
-                    modified = true;
+                    keyHandled = true;
                     break;
                 }
                 case Keys.Left:
                 {
                     cursorPos = Math.Max(0, cursorPos - 1);
-                    modified = true;
+                    keyHandled = true;
                     break;
                 }
                 case Keys.Right:
                 {
                     cursorPos = Math.Min(text.Length, cursorPos + 1);
-                    modified = true;
+                    keyHandled = true;
                     break;
                 }
 
             }
             // Insertion stops at maxSizeText characters. A newline is accepted only in multiline
             // mode.
-            if(!modified && text.Length<maxSizeText)
+            if(!keyHandled && text.Length<maxSizeText)
             {
-                char car=CharacterFromKey(args);
-                if(car!='\0' && (multiline || car!= '\n'))
+                char ch=CharacterFromKey(args);
+                if(ch!='\0' && (multiline || ch!= '\n'))
                 {
                     if (cursorPos < text.Length) 
                     {
                         string before = text.Substring(0, cursorPos);
                         string after = text.Substring(cursorPos);
-                        text = before + car + after;
+                        text = before + ch + after;
                     } else {
-                        text += car;
+                        text += ch;
                     }
                     // One character has been appended
                     ++cursorPos;

@@ -97,14 +97,14 @@ namespace SyrovioFrontend
         }
 
         public LevelSelectorControl(Screen screen, string fontName,
-                                    Vector2 centerPos, Vector2 size, float notSelectedScale, float distBetweeenImages)
+                                    Vector2 centerPos, Vector2 size, float notSelectedScale, float distBetweenImages)
             : base(screen)
         {
             this.fontName = fontName;
             this.center = centerPos;
             this.size = size;
             this.NotSelectedScale = notSelectedScale;
-            this.DistBetweenImages = distBetweeenImages;
+            this.DistBetweenImages = distBetweenImages;
             this.TextColor = Color.LightBlue;
             this.SelImageColor = Color.White;
             this.NonSelImageColor = Color.LightGray;
@@ -274,17 +274,17 @@ namespace SyrovioFrontend
 
             //load the images of the level sets
             this.levelSetImages = new Texture2D[numLevelSets];
-            for (int cont = 0; cont < numLevelSets; cont++)
+            for (int setIndex = 0; setIndex < numLevelSets; setIndex++)
             {
                 try
                 {
                     // Each set's image asset is named by its zero-based index. A set with no asset
                     // falls back to the missing-texture image rather than failing the load.
-                    this.levelSetImages[cont] = this.screen.ContentManager.Load<Texture2D>("Frontend/LevelSetImages/LevelSet_" + cont);
+                    this.levelSetImages[setIndex] = this.screen.ContentManager.Load<Texture2D>("Frontend/LevelSetImages/LevelSet_" + setIndex);
                 }
                 catch (Exception)
                 {
-                    this.levelSetImages[cont] = this.noTextureImage;
+                    this.levelSetImages[setIndex] = this.noTextureImage;
                 }
             }
         }
@@ -340,19 +340,19 @@ namespace SyrovioFrontend
         /// </summary>
         private void SelectLastUnlockedLevel()
         {
-            // A set counts as unlocked when its first level (index cont*9) is unlocked. The scan
+            // A set counts as unlocked when its first level (index setIndex*9) is unlocked. The scan
             // stops at the first locked set, so a later unlocked set is never chosen. If set 0 is
             // locked, the previous selectionIndex is kept.
-            for (int cont = 0; cont < numLevelSets; cont++)
+            for (int setIndex = 0; setIndex < numLevelSets; setIndex++)
             {
-                int idx = cont * 9;
+                int idx = setIndex * 9;
                 if (!User.IsLevelUnlocked(LevelManager.Instance.GameLevels[idx].Name, GameMode))
                 {
                     break;
                 }
                 else
                 {
-                    this.selectionIndex = cont;
+                    this.selectionIndex = setIndex;
                 }
             }
         }
@@ -407,15 +407,15 @@ namespace SyrovioFrontend
             GetHighlightIndexes(out highlightIndex, out secondHighlightIndex);
 
             //draw the images before
-            for (int cont = 0; cont < this.numLevelSets; cont++)
+            for (int setIndex = 0; setIndex < this.numLevelSets; setIndex++)
             {
                 //skip the images that are highlighted for last
-                if (cont == highlightIndex || cont == secondHighlightIndex)
+                if (setIndex == highlightIndex || setIndex == secondHighlightIndex)
                 {
                     continue;
                 }
 
-                RenderLevelSetImage(cont, NotSelectedScale);
+                RenderLevelSetImage(setIndex, NotSelectedScale);
             }
 
             //draw the image that has the second highlight
@@ -445,16 +445,16 @@ namespace SyrovioFrontend
         }
 
         /// <summary>
-        /// Starts at 0 and checks each later set's last level (cont*9-1, which is also the last
+        /// Starts at 0 and checks each later set's last level (setIndex*9-1, which is also the last
         /// level of the set before it). It keeps advancing while that level has a nonzero best
         /// score in the given mode.
         /// </summary>
         public void SelectLastLevelWithScore(GameType gameMode)
         {
             selectionIndex = 0;
-            for (int cont = 1; cont < numLevelSets; cont++)
+            for (int setIndex = 1; setIndex < numLevelSets; setIndex++)
             {
-                int idx = cont * 9 - 1;
+                int idx = setIndex * 9 - 1;
                 // GameLevels must hold at least numLevelSets*9-9 levels for this index to be
                 // valid.
                 LevelUserRecords userRecords = User.GetLevelInfo(LevelManager.Instance.GameLevels[idx].Name);
@@ -464,7 +464,7 @@ namespace SyrovioFrontend
                     break;
                 if (gameMode == GameType.CoopGame && userRecords.BestScoreCoop == 0)
                     break;
-                this.selectionIndex = cont;
+                this.selectionIndex = setIndex;
             }
         }
 
@@ -506,7 +506,7 @@ namespace SyrovioFrontend
         {
             // The spacing between neighbouring images is one non-selected image width plus the
             // gap, in screen fractions.
-            float aux = this.NotSelectedScale * this.size.X + this.DistBetweenImages;
+            float imageSpacing = this.NotSelectedScale * this.size.X + this.DistBetweenImages;
 
             float distance = index - this.movementPos;
             float incrPos = 0.0f;
@@ -520,7 +520,7 @@ namespace SyrovioFrontend
             {
                 incrPos = Math.Min(1.0f, distance);
             }
-            Vector2 drawPos = center + new Vector2(distance * aux + incrPos * 0.2f, 0);
+            Vector2 drawPos = center + new Vector2(distance * imageSpacing + incrPos * 0.2f, 0);
             return drawPos;
         }
 
@@ -578,8 +578,8 @@ namespace SyrovioFrontend
             float xFromPixels = this.center.X * screen.WindowRect.Width;
             float yText = yFromPixels * screen.WindowRect.Height;
             float xText = xFromPixels - 0.5f * textSize.X;
-            float yTextAux = yText - textSize.Y;
-            screen.SpriteBatch.DrawString(font, text, new Vector2(xText, yTextAux), this.TextColor);
+            float textTop = yText - textSize.Y;
+            screen.SpriteBatch.DrawString(font, text, new Vector2(xText, textTop), this.TextColor);
         }
 
 

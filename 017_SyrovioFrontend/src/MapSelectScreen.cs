@@ -69,7 +69,7 @@ namespace SyrovioFrontend
 
       // The grid always holds NumButtonsPerSet buttons. The index maths here and in the focus
       // handlers assumes nine buttons in rows of three.
-      levelButtons = new LevelButton[9];
+      levelButtons = new LevelButton[NumButtonsPerSet];
       for (int i = 0; i < levelButtons.Length; i++)
       {
         string[] images = new string[] { "Frontend/LevelImages/WP7_LevelImage", "Frontend/LevelImages/WP7_LevelImage", "Frontend/LevelImages/WP7_LevelImage" };
@@ -235,7 +235,7 @@ namespace SyrovioFrontend
       int levelSet = setupInfo.LevelSet;
       // Each level set covers nine consecutive entries in LevelManager's list. For example, set 2
       // starts at level 18.
-      int indexOffset = levelSet * 9;
+      int indexOffset = levelSet * NumButtonsPerSet;
 
       LevelManager lm = LevelManager.Instance;
       int i = 0;
@@ -296,7 +296,7 @@ namespace SyrovioFrontend
         return -1;
 
       // Reverses the layout used in SetLevelButtonImages: level = 9 * set + button.
-      int level = 9 * setupInfo.LevelSet + buttonIndex;
+      int level = NumButtonsPerSet * setupInfo.LevelSet + buttonIndex;
       return level;
     }
 
@@ -349,7 +349,7 @@ namespace SyrovioFrontend
       int bestScore = 0;
       // Uses the same nine-per-set layout. With buttonIndex = -1 on set 0 the level is negative
       // and the score stays 0.
-      int level = 9 * setupInfo.LevelSet + buttonIndex;
+      int level = NumButtonsPerSet * setupInfo.LevelSet + buttonIndex;
       if (level >= 0)
       {
         // The level must exist in GameLevels. An index past the end of the list throws here.
@@ -380,7 +380,7 @@ namespace SyrovioFrontend
       bestScore = 0;
       rating = GameRating.D;
 
-      int level = 9 * setupInfo.LevelSet + buttonIndex;
+      int level = NumButtonsPerSet * setupInfo.LevelSet + buttonIndex;
       if (level >= 0)
       {
         LevelUserRecords records = setupInfo.User.GetLevelInfo(LevelManager.Instance.GameLevels[level].Name);
