@@ -290,7 +290,7 @@ namespace Graphics
         /// </summary>
         public override void Load(System.Type[] extraTypes)
         {
-            this.Load("Content/ParticleSystemsDesc.xml", extraTypes);
+            this.Load(DefaultParticleSystemDescFilename, extraTypes);
         }
 
         /// <summary>
@@ -298,7 +298,7 @@ namespace Graphics
         /// </summary>
         public override void Save(System.Type[] extraTypes)
         {
-            this.Save("Content/ParticleSystemsDesc.xml", extraTypes);
+            this.Save(DefaultParticleSystemDescFilename, extraTypes);
         }
 
         /// <summary>
