@@ -58,7 +58,7 @@ namespace Shared.GUI2D
         private bool registered = false;
 
         // Used to iterate among the elements with the GamePad
-        bool absorvingGamePadInputs = false;
+        bool absorbingGamePadInputs = false;
         // count up to some seconds before auto repetition while pressing A or B (left or right)
         float timePressingGamePadButton = 0.0f;
         float timePressingGamePadButtonToRepeat = 0.5f;
@@ -133,7 +133,7 @@ namespace Shared.GUI2D
         /// </summary>
         public override bool IsAbsorbingGamePadInputs
         {
-            get { return absorvingGamePadInputs; }
+            get { return absorbingGamePadInputs; }
         }
 
 
@@ -495,9 +495,9 @@ namespace Shared.GUI2D
 
 
             // It is not absorbing
-            if (!absorvingGamePadInputs)
+            if (!absorbingGamePadInputs)
             {
-                absorvingGamePadInputs = true;
+                absorbingGamePadInputs = true;
                 if (selectedItemIndex < 0 || selectedItemIndex >= items.Count)
                 {
                     focusedItemIndex = 0;
@@ -525,7 +525,7 @@ namespace Shared.GUI2D
                 }
                 // back to no focus
                 focusedItemIndex = -1;
-                absorvingGamePadInputs = false;
+                absorbingGamePadInputs = false;
             }
         }
 
@@ -541,11 +541,11 @@ namespace Shared.GUI2D
             }
 
             // B leaves pad navigation without changing the selection.
-            if (absorvingGamePadInputs)
+            if (absorbingGamePadInputs)
             {
                 // back to no focus
                 focusedItemIndex = -1;
-                absorvingGamePadInputs = false;
+                absorbingGamePadInputs = false;
             }
         }
 

@@ -32,7 +32,7 @@ namespace Shared.GUI2D
         /// Stays Invalid until the box is closed once. It is not reset on a later ShowDialog, so
         /// until that dialog closes it still holds the previous answer.
         /// </summary>
-        private MessageBoxExitMessage exitMesage = MessageBoxExitMessage.Invalid;
+        private MessageBoxExitMessage exitMessage = MessageBoxExitMessage.Invalid;
 
         private Texture2D messageBoxBackground;
         private Button[] buttons;
@@ -250,7 +250,7 @@ namespace Shared.GUI2D
         {
             get
             {
-                return exitMesage;
+                return exitMessage;
             }
         }
 
@@ -306,7 +306,7 @@ namespace Shared.GUI2D
             MessageBoxExitArgs mbargs = new MessageBoxExitArgs();
             // Copied before raising, so handlers read the answer from the args rather than from
             // the box.
-            mbargs.exitMessage = exitMesage;
+            mbargs.exitMessage = exitMessage;
 
             // No subscribers leaves the event null.
             if (ExitMessageBoxEvent != null)
@@ -504,31 +504,31 @@ namespace Shared.GUI2D
         public void OnOkButton(object sender, EventArgs args)
         {
             // User pressed the OK button
-            exitMesage = MessageBoxExitMessage.Ok;
+            exitMessage = MessageBoxExitMessage.Ok;
             EndDialog();
         }
 
         public void OnYesButton(object sender, EventArgs args)
         {
-            exitMesage = MessageBoxExitMessage.Yes;
+            exitMessage = MessageBoxExitMessage.Yes;
             EndDialog();
         }
 
         public void OnNoButton(object sender, EventArgs args)
         {
-            exitMesage = MessageBoxExitMessage.No;
+            exitMessage = MessageBoxExitMessage.No;
             EndDialog();
         }
 
         public void OnAcceptButton(object sender, EventArgs args)
         {
-            exitMesage = MessageBoxExitMessage.Accept;
+            exitMessage = MessageBoxExitMessage.Accept;
             EndDialog();
         }
 
         public void OnCancelButton(object sender, EventArgs args)
         {
-            exitMesage = MessageBoxExitMessage.Cancel;
+            exitMessage = MessageBoxExitMessage.Cancel;
             EndDialog();
         }
 
@@ -551,13 +551,13 @@ namespace Shared.GUI2D
                     break; // Do nothing: user missed pressing Ok
                 case MessageBoxButtons.AcceptCancel:
                     {
-                        exitMesage = MessageBoxExitMessage.Cancel;
+                        exitMessage = MessageBoxExitMessage.Cancel;
                         EndDialog(); // User pressed cancel: close the window
                     }
                     break;
                 case MessageBoxButtons.YesNo:
                     {
-                        exitMesage = MessageBoxExitMessage.No;
+                        exitMessage = MessageBoxExitMessage.No;
                         EndDialog(); // User pressed No: close the window
                     }
                     break;
@@ -597,13 +597,13 @@ namespace Shared.GUI2D
                                 break; // Do nothing: user missed pressing Ok
                             case MessageBoxButtons.AcceptCancel:
                                 {
-                                    exitMesage = MessageBoxExitMessage.Cancel;
+                                    exitMessage = MessageBoxExitMessage.Cancel;
                                     EndDialog(); // User pressed cancel: close the window
                                 }
                                 break;
                             case MessageBoxButtons.YesNo:
                                 {
-                                    exitMesage = MessageBoxExitMessage.No;
+                                    exitMessage = MessageBoxExitMessage.No;
                                     EndDialog(); // User pressed No: close the window
                                 }
                                 break;
