@@ -2,7 +2,6 @@ namespace Interop.WMPLib
 {
     using System;
     using System.Linq;
-    using System.Reflection;
     using System.Runtime.InteropServices;
     using System.Runtime.InteropServices.ComTypes;
     
@@ -390,9 +389,9 @@ namespace Interop.WMPLib
                     try
                     {
                         // A removal that changed no handler leaves the shared count alone.
-                        object[] before = SinkState();
+                        object[] before = EventSinkFields.Of(EventSinkHelper);
                         EventSinkHelper.onblurDelegate -= value;
-                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
+                        if (!before.SequenceEqual(EventSinkFields.Of(EventSinkHelper))) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -425,9 +424,9 @@ namespace Interop.WMPLib
                     System.Threading.Monitor.Enter(this);
                     try
                     {
-                        object[] before = SinkState();
+                        object[] before = EventSinkFields.Of(EventSinkHelper);
                         EventSinkHelper.onfocusDelegate -= value;
-                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
+                        if (!before.SequenceEqual(EventSinkFields.Of(EventSinkHelper))) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -460,9 +459,9 @@ namespace Interop.WMPLib
                     System.Threading.Monitor.Enter(this);
                     try
                     {
-                        object[] before = SinkState();
+                        object[] before = EventSinkFields.Of(EventSinkHelper);
                         EventSinkHelper.onclickDelegate -= value;
-                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
+                        if (!before.SequenceEqual(EventSinkFields.Of(EventSinkHelper))) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -495,9 +494,9 @@ namespace Interop.WMPLib
                     System.Threading.Monitor.Enter(this);
                     try
                     {
-                        object[] before = SinkState();
+                        object[] before = EventSinkFields.Of(EventSinkHelper);
                         EventSinkHelper.ondblclickDelegate -= value;
-                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
+                        if (!before.SequenceEqual(EventSinkFields.Of(EventSinkHelper))) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -530,9 +529,9 @@ namespace Interop.WMPLib
                     System.Threading.Monitor.Enter(this);
                     try
                     {
-                        object[] before = SinkState();
+                        object[] before = EventSinkFields.Of(EventSinkHelper);
                         EventSinkHelper.onmousedownDelegate -= value;
-                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
+                        if (!before.SequenceEqual(EventSinkFields.Of(EventSinkHelper))) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -565,9 +564,9 @@ namespace Interop.WMPLib
                     System.Threading.Monitor.Enter(this);
                     try
                     {
-                        object[] before = SinkState();
+                        object[] before = EventSinkFields.Of(EventSinkHelper);
                         EventSinkHelper.onmouseupDelegate -= value;
-                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
+                        if (!before.SequenceEqual(EventSinkFields.Of(EventSinkHelper))) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -600,9 +599,9 @@ namespace Interop.WMPLib
                     System.Threading.Monitor.Enter(this);
                     try
                     {
-                        object[] before = SinkState();
+                        object[] before = EventSinkFields.Of(EventSinkHelper);
                         EventSinkHelper.onmousemoveDelegate -= value;
-                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
+                        if (!before.SequenceEqual(EventSinkFields.Of(EventSinkHelper))) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -635,9 +634,9 @@ namespace Interop.WMPLib
                     System.Threading.Monitor.Enter(this);
                     try
                     {
-                        object[] before = SinkState();
+                        object[] before = EventSinkFields.Of(EventSinkHelper);
                         EventSinkHelper.onmouseoverDelegate -= value;
-                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
+                        if (!before.SequenceEqual(EventSinkFields.Of(EventSinkHelper))) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -670,9 +669,9 @@ namespace Interop.WMPLib
                     System.Threading.Monitor.Enter(this);
                     try
                     {
-                        object[] before = SinkState();
+                        object[] before = EventSinkFields.Of(EventSinkHelper);
                         EventSinkHelper.onmouseoutDelegate -= value;
-                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
+                        if (!before.SequenceEqual(EventSinkFields.Of(EventSinkHelper))) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -705,9 +704,9 @@ namespace Interop.WMPLib
                     System.Threading.Monitor.Enter(this);
                     try
                     {
-                        object[] before = SinkState();
+                        object[] before = EventSinkFields.Of(EventSinkHelper);
                         EventSinkHelper.onkeypressDelegate -= value;
-                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
+                        if (!before.SequenceEqual(EventSinkFields.Of(EventSinkHelper))) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -740,9 +739,9 @@ namespace Interop.WMPLib
                     System.Threading.Monitor.Enter(this);
                     try
                     {
-                        object[] before = SinkState();
+                        object[] before = EventSinkFields.Of(EventSinkHelper);
                         EventSinkHelper.onkeydownDelegate -= value;
-                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
+                        if (!before.SequenceEqual(EventSinkFields.Of(EventSinkHelper))) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -775,9 +774,9 @@ namespace Interop.WMPLib
                     System.Threading.Monitor.Enter(this);
                     try
                     {
-                        object[] before = SinkState();
+                        object[] before = EventSinkFields.Of(EventSinkHelper);
                         EventSinkHelper.onkeyupDelegate -= value;
-                        if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
+                        if (!before.SequenceEqual(EventSinkFields.Of(EventSinkHelper))) this.CheckDisconnect();
                     }
                     catch 
                     {
@@ -860,12 +859,6 @@ namespace Interop.WMPLib
         /// shared count, so the connection stays open until removals across all events balance the
         /// adds.
         /// </summary>
-        // Returns the current values of the sink's fields, so a removal that changed nothing can be seen.
-        private object[] SinkState()
-        {
-            return System.Array.ConvertAll(EventSinkHelper.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance), f => f.GetValue(EventSinkHelper));
-        }
-
         private void CheckDisconnect()
         {
             ConnectionCount--;

@@ -1,7 +1,6 @@
 namespace Interop.WMPLib
 {
     using System.Linq;
-    using System.Reflection;
     using System.Runtime.InteropServices;
 
     /// <summary>
@@ -257,11 +256,11 @@ namespace Interop.WMPLib
                     {
                         try
                         {
-                            object[] before = SinkState();
+                            object[] before = EventSinkFields.Of(EventSinkHelper);
                             this.EventSinkHelper.ondragbeginDelegate -= value;
                             // Every removal that detached a handler counts down one, and the one
                             // that brings the count to zero unadvises the sink.
-                            if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
+                            if (!before.SequenceEqual(EventSinkFields.Of(EventSinkHelper))) this.CheckDisconnect();
                         }
                         catch (System.Exception)
                         {
@@ -296,9 +295,9 @@ namespace Interop.WMPLib
                     {
                         try
                         {
-                            object[] before = SinkState();
+                            object[] before = EventSinkFields.Of(EventSinkHelper);
                             this.EventSinkHelper.ondragendDelegate -= value;
-                            if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
+                            if (!before.SequenceEqual(EventSinkFields.Of(EventSinkHelper))) this.CheckDisconnect();
                         }
                         catch (System.Exception)
                         {
@@ -333,9 +332,9 @@ namespace Interop.WMPLib
                     {
                         try
                         {
-                            object[] before = SinkState();
+                            object[] before = EventSinkFields.Of(EventSinkHelper);
                             this.EventSinkHelper.onpositionchangeDelegate -= value;
-                            if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
+                            if (!before.SequenceEqual(EventSinkFields.Of(EventSinkHelper))) this.CheckDisconnect();
                         }
                         catch (System.Exception)
                         {
@@ -413,12 +412,6 @@ namespace Interop.WMPLib
             }
         }
     
-        // Returns the current values of the sink's fields, so a removal that changed nothing can be seen.
-        private object[] SinkState()
-        {
-            return System.Array.ConvertAll(EventSinkHelper.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance), f => f.GetValue(EventSinkHelper));
-        }
-
         private void CheckDisconnect()
         {
             this.ConnectionCount = (this.ConnectionCount - 1);
@@ -608,10 +601,10 @@ namespace Interop.WMPLib
                     {
                         try
                         {
-                            object[] before = SinkState();
+                            object[] before = EventSinkFields.Of(EventSinkHelper);
                             this.EventSinkHelper.onvideostartDelegate -= value;
                             // The removal that drops the count to zero unadvises the sink.
-                            if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
+                            if (!before.SequenceEqual(EventSinkFields.Of(EventSinkHelper))) this.CheckDisconnect();
                         }
                         catch (System.Exception)
                         {
@@ -646,9 +639,9 @@ namespace Interop.WMPLib
                     {
                         try
                         {
-                            object[] before = SinkState();
+                            object[] before = EventSinkFields.Of(EventSinkHelper);
                             this.EventSinkHelper.onvideoendDelegate -= value;
-                            if (!before.SequenceEqual(SinkState())) this.CheckDisconnect();
+                            if (!before.SequenceEqual(EventSinkFields.Of(EventSinkHelper))) this.CheckDisconnect();
                         }
                         catch (System.Exception)
                         {
@@ -712,12 +705,6 @@ namespace Interop.WMPLib
             {
                 System.Threading.Monitor.Exit(this);
             }
-        }
-
-        // Returns the current values of the sink's fields, so a removal that changed nothing can be seen.
-        private object[] SinkState()
-        {
-            return System.Array.ConvertAll(EventSinkHelper.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance), f => f.GetValue(EventSinkHelper));
         }
 
         private void CheckDisconnect()

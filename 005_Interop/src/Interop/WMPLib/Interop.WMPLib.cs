@@ -1,7 +1,6 @@
 namespace Interop.WMPLib 
 {
     using System.Linq;
-    using System.Reflection;
     using System.Runtime.InteropServices;
 
     [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
@@ -127,9 +126,9 @@ namespace Interop.WMPLib
                         // Delegate.Remove leaves the list unchanged when value was never
                         // subscribed; such a removal leaves the count alone, so other handlers
                         // stay attached.
-                        object[] before = SinkState();
+                        object[] before = EventSinkFields.Of(EventSinkHelper);
                         EventSinkHelper.onclickDelegate -= value;
-                        if (!before.SequenceEqual(SinkState())) CheckDisconnect();
+                        if (!before.SequenceEqual(EventSinkFields.Of(EventSinkHelper))) CheckDisconnect();
                     }
                     catch {
                     }
@@ -191,12 +190,6 @@ namespace Interop.WMPLib
             catch {
             }
             System.Threading.Monitor.Exit(this);
-        }
-
-        // Returns the current values of the sink's fields, so a removal that changed nothing can be seen.
-        private object[] SinkState()
-        {
-            return System.Array.ConvertAll(EventSinkHelper.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance), f => f.GetValue(EventSinkHelper));
         }
 
         private void CheckDisconnect()
@@ -407,9 +400,9 @@ namespace Interop.WMPLib
                     try {
                         // As with the button provider, an unmatched removal leaves the shared
                         // count alone.
-                        object[] before = SinkState();
+                        object[] before = EventSinkFields.Of(EventSinkHelper);
                         EventSinkHelper.ondragbeginDelegate -= value;
-                        if (!before.SequenceEqual(SinkState())) CheckDisconnect();
+                        if (!before.SequenceEqual(EventSinkFields.Of(EventSinkHelper))) CheckDisconnect();
                     }
                     catch {
                     }
@@ -434,9 +427,9 @@ namespace Interop.WMPLib
                 {
                     System.Threading.Monitor.Enter(this);
                     try {
-                        object[] before = SinkState();
+                        object[] before = EventSinkFields.Of(EventSinkHelper);
                         EventSinkHelper.ondragendDelegate -= value;
-                        if (!before.SequenceEqual(SinkState())) CheckDisconnect();
+                        if (!before.SequenceEqual(EventSinkFields.Of(EventSinkHelper))) CheckDisconnect();
                     }
                     catch {
                     }
@@ -461,9 +454,9 @@ namespace Interop.WMPLib
                 {
                     System.Threading.Monitor.Enter(this);
                     try {
-                        object[] before = SinkState();
+                        object[] before = EventSinkFields.Of(EventSinkHelper);
                         EventSinkHelper.onpositionchangeDelegate -= value;
-                        if (!before.SequenceEqual(SinkState())) CheckDisconnect();
+                        if (!before.SequenceEqual(EventSinkFields.Of(EventSinkHelper))) CheckDisconnect();
                     }
                     catch {
                     }
@@ -510,12 +503,6 @@ namespace Interop.WMPLib
             catch {
             }
             System.Threading.Monitor.Exit(this);
-        }
-
-        // Returns the current values of the sink's fields, so a removal that changed nothing can be seen.
-        private object[] SinkState()
-        {
-            return System.Array.ConvertAll(EventSinkHelper.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance), f => f.GetValue(EventSinkHelper));
         }
 
         private void CheckDisconnect()

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.InteropServices;
 
 namespace Interop.WMPLib
@@ -423,18 +422,12 @@ namespace Interop.WMPLib
                 try
                 {
                     // A removal that changed no handler leaves the count alone.
-                    object[] before = SinkState();
+                    object[] before = EventSinkFields.Of(EventSinkHelper);
                     detach();
-                    if (!before.SequenceEqual(SinkState()) && --ConnectionCount <= 0) Disconnect();
+                    if (!before.SequenceEqual(EventSinkFields.Of(EventSinkHelper)) && --ConnectionCount <= 0) Disconnect();
                 }
                 catch { }
             }
-        }
-
-        // Returns the current values of the sink's fields, so a removal that changed nothing can be seen.
-        private object[] SinkState()
-        {
-            return Array.ConvertAll(EventSinkHelper.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance), f => f.GetValue(EventSinkHelper));
         }
 
         event _WMPCoreEvents_OpenStateChangeEventHandler _WMPCoreEvents_Event.OpenStateChange

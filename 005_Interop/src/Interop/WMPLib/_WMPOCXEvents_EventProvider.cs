@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.InteropServices;
 
 namespace Interop.WMPLib
@@ -78,9 +77,9 @@ namespace Interop.WMPLib
 					// Detaches before the count check, so the handler is already gone from the
 					// sink when the connection may close. A removal that changed no handler
 					// leaves the count alone.
-					object[] before = SinkState();
+					object[] before = EventSinkFields.Of(EventSinkHelper);
 					detach();
-					if (!before.SequenceEqual(SinkState()))
+					if (!before.SequenceEqual(EventSinkFields.Of(EventSinkHelper)))
 					{
 						CheckDisconnect();
 					}
@@ -89,12 +88,6 @@ namespace Interop.WMPLib
 				{
 				}
 			}
-		}
-
-		// Returns the current values of the sink's fields, so a removal that changed nothing can be seen.
-		private object[] SinkState()
-		{
-			return Array.ConvertAll(EventSinkHelper.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance), f => f.GetValue(EventSinkHelper));
 		}
 
 		/// <summary>
