@@ -112,11 +112,11 @@ namespace Logic
             this.CreatePowerUps(ref enemyCount);
 
             // The number of active (alive) enemies starts as the number of enemies at the start.
-            // Counted as Update counts the active ones: walls, mines and background actors are left out.
+            // Counted as Update counts the active ones.
             for (int i = 0; i < level.Enemies.Count; ++i)
             {
                 BaseEnemy e = this.enemies[i];
-                if (e != null && !(e is WallEnemy) && !(e is MineEnemy) && !e.IsBackgroundActor) ++this.numEnemiesAtStart;
+                if (e != null && CountsForRespawns(e)) ++this.numEnemiesAtStart;
             }
             this.numActiveEnemies = this.numEnemiesAtStart;
             this.GenerateListOfEnemiesToCreate();
@@ -386,6 +386,12 @@ namespace Logic
             }
         }
 
+        // All enemies except for these count to be able to respawn additional enemies.
+        private static bool CountsForRespawns(BaseEnemy e)
+        {
+            return !(e is WallEnemy) && !(e is MineEnemy) && !e.IsBackgroundActor;
+        }
+
         public void Update(float deltaTime)
         {
             Profiler.Instance.StartProfiling("Enemies Update");
@@ -412,9 +418,7 @@ namespace Logic
                    this.canvas.AddEnemyToRespawnQueue(e);
                 }
 
-                // All enemies except for these count to be able to respawn additional enemies.
-                bool count = !(e is WallEnemy) && !(e is MineEnemy) && !e.IsBackgroundActor;
-                if (count && e.Active) ++this.numActiveEnemies;
+                if (CountsForRespawns(e) && e.Active) ++this.numActiveEnemies;
             }
 
             // Ask to respawn enemies that we previously asked to be respawned.
