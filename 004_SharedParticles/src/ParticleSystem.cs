@@ -270,6 +270,18 @@ public class ParticleSystem
 	}
 
 	/**
+	 * The descriptor's particle count scaled by the current level of detail. At least one particle
+	 * is always allocated. For example, 100 particles with a factor of 0.6 gives 60, and a factor
+	 * of 0 still gives 1.
+	 */
+	private int LODMaxNumParticles()
+	{
+		float lodNumParticlesFactor = desc.LODNumParticlesFactor[
+			(int)ParticleSystemManager.ParticlesLevelOfDetail];
+		return Math.Max(1, (int)Math.Round(desc.MaxNumParticles * lodNumParticlesFactor));
+	}
+
+	/**
 	 * Initializes the particle system based on the particle system descriptor. This method will
 	 * allocate all necessary memory in arrays and communication with the GPU.
 	 * Call this method to change the number of particles or their general render properties (those that
@@ -279,11 +291,7 @@ public class ParticleSystem
 	protected virtual void Init()
 	{
 		// Compute max number of particles and allocate particle array with that information
-		float lodNumParticlesFactor = desc.LODNumParticlesFactor[
-			(int)ParticleSystemManager.ParticlesLevelOfDetail];
-		// At least one particle is always allocated. For example, 100 particles with a factor of
-		// 0.6 gives 60, and a factor of 0 still gives 1.
-		maxNumParticles = Math.Max(1, (int)Math.Round(desc.MaxNumParticles * lodNumParticlesFactor));
+		maxNumParticles = LODMaxNumParticles();
 		particles = new Particle[maxNumParticles];
 
 		// Allocate vertices and indexes
@@ -515,9 +523,7 @@ public class ParticleSystem
 	{		
 		// The arrays are rebuilt only when the LoD-scaled particle count no longer matches the
 		// allocated vertex count.
-		int newMaxNumParticles = Math.Max(1, (int)Math.Round(desc.MaxNumParticles *
-			desc.LODNumParticlesFactor[(int)ParticleSystemManager.ParticlesLevelOfDetail]));
-		if (4 * newMaxNumParticles != vertices.Length)
+		if (4 * LODMaxNumParticles() != vertices.Length)
 		{
 			// Init replaces the particle array, so the old particles are dropped, as in Restart.
 			numParticles = 0;
