@@ -221,6 +221,11 @@ namespace AlviTra.Tests
                 See("thread kill", LastKill());
                 See("lives after thread kill", Player.LivesLeft);
                 See("state after thread kill", Player.CurrentState);
+                // A kamikaze on the waiting player's respawn point does not start its countdown.
+                KamikazeEnemy kamikaze = new KamikazeEnemy(Game.EnemiesManager, new EnemyInstance { EnemyName = "Basic" });
+                kamikaze.Reset(Player.ActorPos, new Vector2(1, 0));
+                kamikaze.Update(0f);
+                See("kamikaze by a waiting player", kamikaze.CurrentState);
                 Freeze();
                 Enemy.Reset(Vector2.Zero, new Vector2(1, 1));
             });
@@ -406,6 +411,7 @@ namespace AlviTra.Tests
         {
             Assert.Equal(Player.KillReason.EnemyHitThread, Seen<Player.KillReason>("thread kill"));
             Assert.Equal(Player.State.WaitingRespawn, Seen<Player.State>("state after thread kill"));
+            Assert.Equal(KamikazeEnemy.KamikazeState.SearchingPlayer, Seen<KamikazeEnemy.KamikazeState>("kamikaze by a waiting player"));
             Assert.Equal(Player.KillReason.EnemyHitPlayer, Seen<Player.KillReason>("touch kill 1"));
             Assert.Equal(Player.KillReason.EnemyHitPlayer, Seen<Player.KillReason>("touch kill 2"));
             Assert.True(Seen<bool>("lose screen"));

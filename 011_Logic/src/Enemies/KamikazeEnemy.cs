@@ -176,11 +176,13 @@ namespace Logic.Enemies
             base.Update(deltaTime);
 
             float realDetectionRadiusSq = DetectionRadius * DetectionRadius;
-            // Every player in range restarts the countdown at its full value, and no null or
-            // playing-state check is made, unlike HunterEnemy.
+            // Every playing player in range restarts the countdown at its full value; dead or
+            // waiting players are skipped, as HunterEnemy does.
             for (int i = 0; i < manager.Canvas.PlayerManager.NumPlayers; i++)
             {
                 Player p = manager.Canvas.PlayerManager.GetPlayer(i);
+                if (p.CurrentState != Player.State.Playing)
+                    continue;
                 float distSq = Vector2.DistanceSquared(pos, p.ActorPos);
                 if (distSq <= realDetectionRadiusSq)
                 {
@@ -199,6 +201,8 @@ namespace Logic.Enemies
             for (int i = 0; i < manager.Canvas.PlayerManager.NumPlayers; i++)
             {
                 Player p = manager.Canvas.PlayerManager.GetPlayer(i);
+                if (p.CurrentState != Player.State.Playing)
+                    continue;
                 float distSq = Vector2.DistanceSquared(pos, p.ActorPos);
                 // A player in the trigger radius cuts the countdown short and explodes on the next
                 // Update.

@@ -198,6 +198,9 @@ namespace Logic.Enemies
                 for (int i = 0; i < Canvas.PlayerManager.NumPlayers; ++i)
                 {
                     Player player = Canvas.PlayerManager.GetPlayer(i);
+                    // Dead or waiting players do not set the mine off.
+                    if (player.CurrentState != Player.State.Playing)
+                        continue;
                     float playerDistSq = Vector2.DistanceSquared(pos, player.ActorPos);
                     // Inclusive test: a player exactly on the trigger radius sets the mine off.
                     // Any number of players in range give the same result as one.
