@@ -92,9 +92,9 @@ namespace Logic.Enemies
 			dir.Normalize();
 
 			// The slot offset is expressed in the frame of dir: X along the heading, Y along its
-			// left-hand perpendicular.
-			pos = center + localPos.X * dir + localPos.Y * Up;
+			// left-hand perpendicular (Up, which reads the field, so it is set first).
 			this.dir = dir;
+			pos = center + localPos.X * dir + localPos.Y * Up;
 		}
 		public void Reset( Vector2 center, Vector2 localPos, Vector2 dir )
 		{
