@@ -256,6 +256,10 @@ namespace Shared.GUI2D
         /// </summary>
         public void OnKeyReleased(object sender, KeyEventArgs args)
         {
+            // Only the focused text box takes the key.
+            if (!focused)
+                return;
+
             bool keyHandled = false;
             string oldText = text;
             // Editing and arrow keys set keyHandled, so they never fall through to character

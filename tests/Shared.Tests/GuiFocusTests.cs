@@ -114,5 +114,21 @@ namespace Shared.Tests
             Assert.False(menu.Second.Focus);
             Assert.False(pressed);
         }
+
+        [Fact]
+        public void OnlyTheFocusedTextBoxTakesATypedKey()
+        {
+            InputManager input = new InputManager(new Rectangle(0, 0, 800, 600));
+            MenuScreen menu = new MenuScreen(input);
+            TextBox name = new TextBox(menu, "Font", new Vector2(0.5f, 0.3f), new Vector2(0.3f, 0.1f), 10);
+            TextBox other = new TextBox(menu, "Font", new Vector2(0.5f, 0.5f), new Vector2(0.3f, 0.1f), 10);
+            name.RegisterCallbacks();
+            other.RegisterCallbacks();
+            name.GainFocus();
+
+            Tap(input, Keys.A);
+            Assert.Equal("a", name.Text);
+            Assert.Equal("", other.Text);
+        }
     }
 }
