@@ -93,10 +93,11 @@ namespace Shared.Utils
                 string str = name + " \"" + enumValue.ToString() + "\"";
                 writer.WriteLine(str);
             }       
-            else if(type == typeof(int) || type == typeof(UInt32) || type == typeof(float) || type == typeof(string))
+            else if(type == typeof(int) || type == typeof(UInt32) || type == typeof(float) || type == typeof(string)
+                || type == typeof(double) || type == typeof(long) || type == typeof(short) || type == typeof(byte))
             {
-                // ToString uses the current culture, so a float may be written with a comma as the
-                // decimal separator on some machines.
+                // ToString uses the current culture, so a float or double may be written with a
+                // comma as the decimal separator on some machines.
                 string val = name + " \"" + obj.ToString() + "\"";
                 writer.WriteLine(val);
             }
