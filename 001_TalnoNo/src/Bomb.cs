@@ -162,8 +162,8 @@ namespace TalnoNo
         }
 
         /// <summary>
-        /// barrageIndex is raised before the range check, so impactPoints[0] never strikes; with N
-        /// points only points 1..N-1 hit.
+        /// barrageIndex is raised before the range check, so the last impact point never strikes;
+        /// with N points only points 0..N-2 hit (BombManager makes one point more for that).
         /// </summary>
         bool Detonate(World world, int x, int y)
         {

@@ -215,7 +215,7 @@ namespace TalnoNo
         
         Point[] GenerateImpactPoints(int amount, int cursorX, int cursorY)
         {
-            // One point more than amount, since the bomb skips the first entry; each is within
+            // One point more than amount, since the bomb skips the last entry; each is within
             // ±deviation tiles of the cursor.
             Point[] ImpactPoints = new Point[amount+1];
             
